@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class krvavnicka_skript : MonoBehaviour 
+{
+	void Start() 
+	{
+		Material surface = Resources.Load("surface", typeof(Material)) as Material;
+		surface.renderQueue = surface.renderQueue + 1;
+		transform.parent.GetComponent<SpriteRenderer>().material = surface;
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class target_skript : MonoBehaviour
+{
+    public Transform target;
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ammobox_skript : MonoBehaviour {
+
+
+	public int pocet_nabojov = 3;
+	// Use this for initialization
+	void Start () {
+		
+
+
+	}
+
+
+}
