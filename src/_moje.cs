@@ -314,7 +314,7 @@ public class _moje{
 	//objekty
 
 	//vytvori objekt v zdrojoch v danej suradnici, vyda mu rodica bordel
-	public static void vytvor_objekt(string nazov_objektu_v_zdrojoch, Vector2 poloha, float uhol){
+	public static void vytvor_objekt(string nazov_objektu_v_zdrojoch, Vector2 poloha, float uhol = 0f){
 
 		GameObject zdroj = GameObject.Find("zdroje").transform.Find(nazov_objektu_v_zdrojoch).gameObject;
 

@@ -295,7 +295,7 @@ public class nastav_panka_skript : MonoBehaviour {
 	}
 
 	/// nastavenie hladin
-	public void nastav_hladiny(bool vratane_neaktivnych){
+	public void nastav_hladiny(bool vratane_neaktivnych = false){
 		
 		/// iba prvykrat
 		if(hladina_prvykrat_nastavena == false){

@@ -50,6 +50,7 @@ public class _game : MonoBehaviour
 	void Awake()
 	{
 		resetuj_staticke_premenne();
+		preber_vlastnosti_levelky();
 
 	}
 
@@ -489,7 +490,7 @@ public class _game : MonoBehaviour
 		to_destroy = 0;
 	}
 
-	public void ukaz_textbox(string text, bool pravy, bool ukaz_sipku, string zvuk)
+	public void ukaz_textbox(string text, bool pravy, bool ukaz_sipku = true, string zvuk = "")
 	{
 
 		GameObject box;

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class singleton : MonoBehaviour
+{
+	public static void log(string text)
+	{
+		print("singleton: " + text);
+	}
+}

@@ -1,0 +1,231 @@
+// Stand-in for UnityEngine.Object, GameObject, Component and Behaviour: the object tree with names,
+// layers, tags and active state, components, Find, Destroy (after the frame) and Instantiate (deep clone).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		static int next_id;
+		internal bool destroyed;
+		internal int id = ++next_id;
+		string object_name = "";
+
+		public virtual string name { get => object_name; set => object_name = value; }
+		internal Object shallow_copy() { var o = (Object)MemberwiseClone(); o.id = ++next_id; o.destroyed = false; return o; }
+		public int GetInstanceID() => id;
+
+		static bool dead(Object o) => o is null || o.destroyed;
+		public static bool operator ==(Object a, Object b) => dead(a) ? dead(b) : !dead(b) && ReferenceEquals(a, b);
+		public static bool operator !=(Object a, Object b) => !(a == b);
+		public static implicit operator bool(Object o) => !dead(o);
+		public override bool Equals(object o) => o is Object u ? this == u : o is null && destroyed;
+		public override int GetHashCode() => id;
+		public override string ToString() => name + " (" + GetType().Name + ")";
+
+		public static void Destroy(Object o) => Destroy(o, 0f);
+		public static void Destroy(Object o, float t) { if (!dead(o)) Engine.destroy_later(o, t); }
+		public static void DestroyImmediate(Object o) { if (!dead(o)) Engine.destroy_now(o); }
+		public static void DontDestroyOnLoad(Object o)
+		{
+			GameObject g = o as GameObject ?? (o as Component)?.gameObject;
+			if (g != null) g.transform.root.gameObject.keep_on_load = true;
+		}
+
+		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.clone(original, null, false, Vector3.zero, Quaternion.identity);
+		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.clone(original, parent, false, Vector3.zero, Quaternion.identity);
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.clone(original, null, true, position, rotation);
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.clone(original, parent, true, position, rotation);
+		public static Object Instantiate(Object original) => Cloner.clone(original, null, false, Vector3.zero, Quaternion.identity);
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.clone(original, null, true, position, rotation);
+
+		public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			var list = new List<T>();
+			foreach (GameObject g in Engine.all_objects())
+			{
+				if (!g.activeInHierarchy) continue;
+				if (g is T t) list.Add(t);
+				foreach (Component c in g.components) if (c is T tc && !(c is Behaviour b && !b.enabled)) list.Add(tc);
+			}
+			return list.ToArray();
+		}
+	}
+
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum HideFlags { None, HideAndDontSave = 61 }
+
+	public class GameObject : Object
+	{
+		internal readonly List<Component> components = new List<Component>();
+		internal bool active_self = true;
+		internal bool keep_on_load;
+		/// <summary>An asset (a prefab): outside the scene, never found or updated; Instantiate copies it in.</summary>
+		internal bool asset;
+		Transform tr;
+
+		public int layer;
+		public string tag = "Untagged";
+		public HideFlags hideFlags;
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name) : this(name, false) { }
+		public GameObject(string name, params Type[] types) : this(name, types.Contains(typeof(RectTransform)))
+		{
+			foreach (Type t in types) if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
+		}
+		internal GameObject(string name, bool rect)
+		{
+			this.name = name;
+			tr = rect ? new RectTransform() : new Transform();
+			tr.game_object = this;
+			components.Add(tr);
+			Engine.register(this);
+		}
+
+		internal void swap_transform(Transform t) { components[components.IndexOf(tr)] = t; tr = t; t.game_object = this; }
+
+		public Transform transform => tr;
+		public GameObject gameObject => this;
+		public bool activeSelf => active_self;
+		public bool activeInHierarchy => active_self && !destroyed && !asset && (tr.parent is null || tr.parent.gameObject.activeInHierarchy);
+		public Scene scene => SceneManager.GetActiveScene();
+
+		public void SetActive(bool value)
+		{
+			if (active_self == value) return;
+			bool was = activeInHierarchy;
+			active_self = value;
+			if (activeInHierarchy != was) Engine.hierarchy_activation(this, !was);
+		}
+
+		public bool CompareTag(string t) => tag == t;
+
+		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+		public Component AddComponent(Type t)
+		{
+			if (typeof(Transform).IsAssignableFrom(t))
+			{
+				if (t == typeof(RectTransform) && !(tr is RectTransform)) { var rt = new RectTransform(); rt.copy_from(tr); swap_transform(rt); }
+				return tr;
+			}
+			var c = (Component)Activator.CreateInstance(t, true);
+			c.game_object = this;
+			components.Add(c);
+			Engine.component_added(c);
+			return c;
+		}
+
+		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+		public Component GetComponent(Type t) => components.FirstOrDefault(t.IsInstanceOfType);
+		public Component GetComponent(string type_name) => components.FirstOrDefault(c => c.GetType().Name == type_name);
+		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+		public T GetComponentInChildren<T>(bool include_inactive = false) => GetComponentsInChildren<T>(include_inactive).FirstOrDefault();
+		public T[] GetComponentsInChildren<T>(bool include_inactive = false)
+		{
+			var list = new List<T>();
+			collect(this, include_inactive, list);
+			return list.ToArray();
+		}
+		static void collect<T>(GameObject g, bool inactive, List<T> list)
+		{
+			if (!inactive && !g.activeInHierarchy) return;
+			list.AddRange(g.components.OfType<T>());
+			foreach (Transform c in g.transform.children.ToArray()) collect(c.gameObject, inactive, list);
+		}
+		public T GetComponentInParent<T>()
+		{
+			for (Transform t = tr; t != null; t = t.parent)
+			{
+				T c = t.gameObject.GetComponent<T>();
+				if (c != null && !c.Equals(null)) return c;
+			}
+			return default;
+		}
+		public T[] GetComponentsInParent<T>(bool include_inactive = false)
+		{
+			var list = new List<T>();
+			for (Transform t = tr; t != null; t = t.parent) list.AddRange(t.gameObject.GetComponents<T>());
+			return list.ToArray();
+		}
+
+		public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+			=> Engine.send(this, method, value, value != null);
+		public void SendMessage(string method, SendMessageOptions options) => Engine.send(this, method, null, false);
+		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			foreach (Transform t in tr.GetComponentsInChildren<Transform>()) Engine.send(t.gameObject, method, value, value != null);
+		}
+
+		/// <summary>Finds an active object by name, or by a path "a/b/c" from a root ("/a/b" too).</summary>
+		public static GameObject Find(string path)
+		{
+			string[] parts = path.TrimStart('/').Split('/');
+			bool from_root = path.StartsWith("/") || parts.Length > 1;
+			foreach (GameObject g in Engine.all_objects())
+			{
+				if (g.name != parts[0] || !g.activeInHierarchy) continue;
+				if (from_root && !(g.transform.parent is null)) continue;
+				Transform t = g.transform;
+				for (int i = 1; i < parts.Length && t != null; i++) t = t.Find(parts[i]);
+				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+			}
+			if (parts.Length > 1 && !path.StartsWith("/"))
+			{
+				// a relative path may also start below the top level
+				foreach (GameObject g in Engine.all_objects())
+				{
+					if (g.name != parts[0] || !g.activeInHierarchy || g.transform.parent is null) continue;
+					Transform t = g.transform;
+					for (int i = 1; i < parts.Length && t != null; i++) t = t.Find(parts[i]);
+					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+				}
+			}
+			return null;
+		}
+		public static GameObject FindWithTag(string t) => FindGameObjectWithTag(t);
+		public static GameObject FindGameObjectWithTag(string t) => Engine.all_objects().FirstOrDefault(g => g.tag == t && g.activeInHierarchy);
+		public static GameObject[] FindGameObjectsWithTag(string t) => Engine.all_objects().Where(g => g.tag == t && g.activeInHierarchy).ToArray();
+	}
+
+	public class Component : Object
+	{
+		internal GameObject game_object;
+		public GameObject gameObject => game_object;
+		public Transform transform => game_object?.transform;
+		public override string name { get => game_object?.name; set { if (game_object != null) game_object.name = value; } }
+		public string tag { get => game_object.tag; set => game_object.tag = value; }
+		public bool CompareTag(string t) => game_object.tag == t;
+		public T GetComponent<T>() => game_object.GetComponent<T>();
+		public Component GetComponent(Type t) => game_object.GetComponent(t);
+		public Component GetComponent(string t) => game_object.GetComponent(t);
+		public T[] GetComponents<T>() => game_object.GetComponents<T>();
+		public T GetComponentInChildren<T>(bool include_inactive = false) => game_object.GetComponentInChildren<T>(include_inactive);
+		public T[] GetComponentsInChildren<T>(bool include_inactive = false) => game_object.GetComponentsInChildren<T>(include_inactive);
+		public T GetComponentInParent<T>() => game_object.GetComponentInParent<T>();
+		public T[] GetComponentsInParent<T>(bool include_inactive = false) => game_object.GetComponentsInParent<T>(include_inactive);
+		public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => game_object.SendMessage(method, value, options);
+		public void SendMessage(string method, SendMessageOptions options) => game_object.SendMessage(method, options);
+		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => game_object.BroadcastMessage(method, value, options);
+	}
+
+	public class Behaviour : Component
+	{
+		internal bool is_enabled = true;
+		public bool enabled
+		{
+			get => is_enabled;
+			set
+			{
+				if (is_enabled == value) return;
+				is_enabled = value;
+				if (game_object != null && game_object.activeInHierarchy) Engine.enabled_changed(this);
+			}
+		}
+		public bool isActiveAndEnabled => is_enabled && game_object != null && game_object.activeInHierarchy;
+	}
+}
