@@ -56,7 +56,7 @@ public static class scenes
 	public static void menu()
 	{
 		GameObject cam = camera();
-		cam.AddComponent<set_cursor>();
+		cam.AddComponent<set_cursor>().kurzor_ruka = new Texture2D(32, 32) { name = "ruka" };
 		cam.AddComponent<player_prefs>().masterMixer = mixer;
 		Host.make("site_lock", typeof(site_lock_skript)).GetComponent<site_lock_skript>().povolene_domeny.Add("riorex.example");
 
@@ -95,8 +95,11 @@ public static class scenes
 		}
 		ui("Canvas/how_menu", -3200, 0);
 		ui("Canvas/how_menu/how_pozadie", 0, 0, typeof(Image));
+		button("Canvas/options_menu/back_btn", 0, 0, m.options_menu_odid);
+		button("Canvas/how_menu/back_btn", 0, 0, m.how_menu_odid);
 		ui("Canvas/cheat_menu", -1600, 0);
 		button("Canvas/cheat_menu/unlock_btn", 0, 0, m.unlock_all_levels);
+		button("Canvas/cheat_menu/delete_btn", 0, 0, m.delete_playerprefs);
 
 		ui("Canvas/levelky", 0, 1200);
 		ui("Canvas/levelky/total_score", 0, 0, typeof(TextMeshProUGUI));
