@@ -84,6 +84,7 @@ namespace UnityEngine
 	}
 
 	public class SpriteMask : Renderer { public Sprite sprite; public bool isCustomRangeActive; }
+	public class ParticleSystemRenderer : Renderer { }
 
 	public class LineRenderer : Renderer
 	{

@@ -17,7 +17,7 @@ public class set_alpha : MonoBehaviour {
             // image
             Image img = GetComponent<Image>();
             Color farba = img.color;
-            farba.a = 0;
+            farba.a = alpha;
             img.color = farba;
         }
         else

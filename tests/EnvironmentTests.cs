@@ -1,0 +1,148 @@
+// J41–J43: breakables, debris, explosions, ropes and wires, lifts and props.
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class EnvironmentTests
+{
+	public EnvironmentTests() { hra.nova(); _moje.seedko = 0; }
+
+	/// <summary>Level 1 with just what _game looks up (its level asks for 5 eaten), then the test's objects.</summary>
+	static void uroven(System.Action viac)
+	{
+		Host.scene("level001", () =>
+		{
+			Host.make("pozadie_camera/pozadie01");
+			Host.make("Canvas", typeof(Canvas));
+			foreach (string s in new[] { "left", "right" }) Host.make("Canvas/textboxy/textbox_" + s + "/sipka", typeof(Image));
+			foreach (string t in new[] { "textboxy/textbox_left", "textboxy/textbox_right", "scalovacka/eaten_txt", "scalovacka/level_txt", "score_txt" })
+				Host.make("Canvas/" + t, typeof(TextMeshProUGUI));
+			Host.make("Canvas/options_menu/options_pozadie", typeof(Image));
+			Host.make("Canvas/failed"); Host.make("Canvas/ovladanie");
+			scenes.gramec("Canvas/gramec", "melodia2_1");
+			Host.make("Canvas_zakrytie", typeof(Canvas)); Host.make("Canvas_zakrytie/zakrytie", typeof(Image));
+			Host.make("zdroje/skore_obj/skore_anim", typeof(TextMeshPro));
+			Host.make("zdroje/skore_obj").SetActive(false);
+			Host.make("bordel"); Host.make("trex");
+			GameObject cam = scenes.camera();
+			cam.AddComponent<vlastnosti_leveliek_skript>().vlastnost_levelky[1].vlastne_to_eat = 5;
+			cam.AddComponent<_game>();
+			viac();
+		});
+		Host.load("level001");
+	}
+
+	/// <summary>A body without gravity and a box collider, at a point.</summary>
+	static Rigidbody2D telo(string path, float x, float y, params System.Type[] more)
+	{
+		GameObject g = Host.make(path, more.Concat(new[] { typeof(Rigidbody2D), typeof(BoxCollider2D) }).ToArray());
+		g.transform.position = new Vector3(x, y, 0);
+		g.GetComponent<Rigidbody2D>().gravityScale = 0;
+		return g.GetComponent<Rigidbody2D>();
+	}
+
+	static Transform[] v_bordeli(string meno) => GameObject.Find("bordel").transform.Cast<Transform>().Where(t => t.name == meno).ToArray();
+
+	[Fact]
+	public void J41_wooden_crate_falls_on_a_destroyer_breaks_into_splinters_scores_150_and_goes()
+	{
+		GameObject bedna = null;
+		uroven(() =>
+		{
+			Host.make("zem", typeof(BoxCollider2D), typeof(nicitel_skript)).transform.localScale = new Vector3(20, 1, 1);
+			bedna = Host.make("bedna_drevena", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(rozbitie));
+			bedna.transform.position = new Vector3(2, 3, 0);
+			Host.make("bedna_drevena/TrailsWhite", typeof(ParticleSystem), typeof(ParticleSystemRenderer));
+			scenes.gramec("bedna_drevena/crepiny_drevo/gramec", "drevo01", "drevo02");
+			Host.make("bedna_drevena/crepiny_drevo/crepina", typeof(SpriteRenderer), typeof(Rigidbody2D));
+			Host.make("bedna_drevena/crepiny_drevo", typeof(crepiny_skript)).SetActive(false);
+		});
+
+		Assert.True(Host.until(() => !bedna.GetComponent<SpriteRenderer>().enabled, 3f));
+		Host.frames(1);
+		Assert.False(bedna.GetComponent<PolygonCollider2D>().enabled);
+		ParticleSystem vybuch = bedna.transform.Find("TrailsWhite").GetComponent<ParticleSystem>();
+		Assert.True(vybuch.isPlaying);
+		Assert.Equal("teren", vybuch.GetComponent<Renderer>().sortingLayerName);
+		Assert.Equal("SCORE: 150", GameObject.Find("Canvas/score_txt").GetComponent<TextMeshProUGUI>().text);
+		Assert.Equal("+150", v_bordeli("skore_obj(Clone)").Single().Find("skore_anim").GetComponent<TextMeshPro>().text);
+
+		// the splinters: copies of the shard flung in a fan, spinning; the shard itself is gone
+		Transform[] crepiny = v_bordeli("crepina(Clone)");
+		Assert.Equal(5, crepiny.Length);
+		Assert.Null(bedna.transform.Find("crepiny_drevo/crepina"));
+		Assert.All(crepiny, c => Assert.NotEqual(0f, c.GetComponent<Rigidbody2D>().angularVelocity));
+		Assert.Contains(crepiny, c => c.GetComponent<Rigidbody2D>().velocity.x > 3);
+		Assert.Contains(crepiny, c => c.GetComponent<Rigidbody2D>().velocity.x < -3);
+		Assert.Contains(new[] { "drevo01", "drevo02" }, s => bedna.transform.Find("crepiny_drevo/gramec/" + s).GetComponent<AudioSource>().isPlaying);
+
+		Host.seconds(5f);
+		Assert.True(bedna == null);
+		Host.seconds(4f);
+		Assert.Empty(v_bordeli("crepina(Clone)"));
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void J41_chain_explosion_lights_parts_in_turn_and_its_blast_pushes_and_hurts()
+	{
+		Host.resource("krvavnicka01", Host.asset("krvavnicka01", typeof(SpriteRenderer), typeof(krvavnicka_skript)));
+		GameObject retaz = Host.make("vybuch_postupny", typeof(vybuch_postupny_skript));
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject vlna = Host.make("vybuch_postupny/vybuch0" + i + "/tlakovka", typeof(CircleCollider2D), typeof(tlakovka_skript));
+			vlna.GetComponent<CircleCollider2D>().isTrigger = true;
+			vlna.GetComponent<CircleCollider2D>().radius = 3;
+			vlna.GetComponent<tlakovka_skript>().spalenie_panka = i == 1;
+			vlna.transform.parent.position = new Vector3(20 * i, 0, 0);
+			vlna.transform.parent.gameObject.SetActive(false);
+		}
+		Rigidbody2D sud = telo("sud", 1.5f, 0);
+		Rigidbody2D rex = telo("trex", -1.5f, 0);
+		Rigidbody2D pevny = telo("stlp", 0, -1.5f);
+		pevny.isKinematic = true;
+		auto_skript[] auta = new[] { "auto01", "heli01", "heli_bombarder01" }.Select((n, i) =>
+		{
+			telo(n + "/karoseria", -2 + 2 * i, 1.5f);
+			return Host.make(n, typeof(auto_skript)).GetComponent<auto_skript>();
+		}).ToArray();
+		panko_controller panko = telo("panko01", 1.5f, -1.5f, typeof(panko_controller)).GetComponent<panko_controller>();
+		// ragdolls of two people: one by the blast, one by the burning blast, each with its limbs' sprites
+		panko_controller[] ludia = new panko_controller[2];
+		for (int i = 0; i < 2; i++)
+		{
+			ludia[i] = Host.make("panko1" + i, typeof(panko_controller)).GetComponent<panko_controller>();
+			string kosti = "panko1" + i + "/ragdoll/hip_ragdoll";
+			telo(kosti, 20 * i - 1.5f, -1.5f, typeof(target_skript)).GetComponent<target_skript>().target = ludia[i].transform;
+			for (int k = 0; k < 6; k++) Host.make(kosti + "/bone/kus" + k, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().sortingOrder = 10 + k;
+		}
+		// the people's and cars' own scripts are not under test: their fields take the damage
+		foreach (Behaviour b in auta.Cast<Behaviour>().Concat(ludia).Append(panko)) b.enabled = false;
+
+		Host.seconds(0.45f);
+		Assert.False(retaz.transform.Find("vybuch00").gameObject.activeSelf);
+		Host.seconds(0.1f);
+		Assert.True(retaz.transform.Find("vybuch00").gameObject.activeSelf);
+		Assert.False(retaz.transform.Find("vybuch01").gameObject.activeSelf);
+		Assert.True(sud.velocity.x > 1 && Mathf.Abs(sud.velocity.y) < 0.01f);
+		Assert.Equal(Vector2.zero, rex.velocity);
+		Assert.Equal(Vector2.zero, pevny.velocity);
+		Assert.Equal(new[] { -10f, -10f, 100f }, auta.Select(a => a.zivot));
+		Assert.Equal(-20f, panko.zivot);
+		Assert.Equal(-20f, ludia[0].zivot);
+		Assert.False(ludia[0].smrt_uhorenim);
+		SpriteRenderer krvava = GameObject.Find("panko10/ragdoll/hip_ragdoll").GetComponentsInChildren<SpriteRenderer>().First(s => s.transform.Find("krvavnicka01(Clone)") != null);
+		Assert.Equal(krvava.sortingOrder + 1, krvava.transform.Find("krvavnicka01(Clone)").GetComponent<SpriteRenderer>().sortingOrder);
+		Assert.Equal(3001, krvava.material.renderQueue);
+		Host.seconds(0.3f);
+		Assert.Null(GameObject.Find("vybuch00/tlakovka"));
+
+		Host.seconds(0.2f);
+		Assert.True(retaz.transform.Find("vybuch01").gameObject.activeSelf);
+		Assert.True(ludia[1].smrt_uhorenim);
+		Assert.Contains(GameObject.Find("panko11/ragdoll/hip_ragdoll").GetComponentsInChildren<SpriteRenderer>(), s => s.name == "opekacka01(Clone)");
+		Assert.Empty(Host.exceptions);
+	}
+}
