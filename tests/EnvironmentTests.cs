@@ -145,4 +145,83 @@ public class EnvironmentTests
 		Assert.Contains(GameObject.Find("panko11/ragdoll/hip_ragdoll").GetComponentsInChildren<SpriteRenderer>(), s => s.name == "opekacka01(Clone)");
 		Assert.Empty(Host.exceptions);
 	}
+
+	[Fact]
+	public void J41_fast_hit_on_tagged_ground_makes_sparks_or_dust_and_a_sound_but_a_slow_one_does_not()
+	{
+		Host.make("bordel");
+		GameObject zem = Host.make("zem", typeof(BoxCollider2D));
+		zem.tag = "teren";
+		zem.transform.localScale = new Vector3(30, 1, 1);
+		foreach (var (meno, x, v) in new[] { ("sud_kov", 0f, -10f), ("sud_pomaly", -5f, -3f), ("sud_dreveny", 5f, -5f) })
+		{
+			Rigidbody2D rb = telo(meno, x, 2);
+			rb.velocity = new Vector2(0, v);
+			if (meno == "sud_dreveny")
+			{
+				rb.gameObject.AddComponent<kolizia_prach>().tagy = new[] { "teren" };
+				scenes.gramec(meno + "/gramec", "buch01", "mech_land");
+				Host.make(meno + "/prach_sud", typeof(ParticleSystem));
+			}
+			else
+			{
+				rb.gameObject.AddComponent<kolizia_iskra>().tagy = new[] { "teren" };
+				scenes.gramec(meno + "/gramec", "metal01", "metal02", "metal03");
+				Host.make(meno + "/iskra", typeof(ParticleSystem));
+			}
+		}
+
+		Transform iskra = GameObject.Find("sud_kov/iskra").transform;
+		Assert.True(Host.until(() => iskra.GetComponent<ParticleSystem>().isPlaying, 0.5f));
+		Assert.Equal(0f, iskra.position.x, 3);
+		Assert.InRange(iskra.position.y, 0f, 0.5f);
+		Assert.Contains(GameObject.Find("sud_kov/gramec").GetComponentsInChildren<AudioSource>(), a => a.isPlaying);
+		Host.seconds(0.5f);
+		Transform prach = GameObject.Find("bordel/prach_sud").transform;
+		Assert.True(prach.GetComponent<ParticleSystem>().isPlaying);
+		Assert.Equal(5f, prach.position.x, 3);
+		Assert.Contains(GameObject.Find("sud_dreveny/gramec").GetComponentsInChildren<AudioSource>(), a => a.isPlaying);
+		// a slow hit: no sparks, no sound
+		Assert.False(GameObject.Find("sud_pomaly/iskra").GetComponent<ParticleSystem>().isPlaying);
+		Assert.DoesNotContain(GameObject.Find("sud_pomaly/gramec").GetComponentsInChildren<AudioSource>(), a => a.isPlaying);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void J41_decals_sit_above_their_sprite_objects_come_from_zdroje_and_the_crosshair_flies_in()
+	{
+		scenes.camera();
+		Host.make("bordel");
+		SpriteRenderer farba = Host.make("auto01/karoseria/farba", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+		farba.sortingLayerName = "auta"; farba.sortingOrder = 4; farba.sprite = new Sprite { name = "auto_farba" };
+		_moje.skrabanec(farba.transform, new Vector2(1, 0.5f));
+		_moje.opekacka(farba.transform);
+		Transform sk = farba.transform.Find("skrabanec01(Clone)"), op = farba.transform.Find("opekacka01(Clone)");
+		Assert.Equal(new Vector3(1, 0.5f, 0), sk.position);
+		Assert.All(new[] { sk, op }, d => Assert.Equal(("auta", 5), (d.GetComponent<SpriteRenderer>().sortingLayerName, d.GetComponent<SpriteRenderer>().sortingOrder)));
+		Assert.Equal(farba.sprite, farba.GetComponent<SpriteMask>().sprite);
+		Assert.Equal(("auta", 4), (farba.GetComponent<UnityEngine.Rendering.SortingGroup>().sortingLayerName, farba.GetComponent<UnityEngine.Rendering.SortingGroup>().sortingOrder));
+
+		Host.make("zdroje/crepiny_auto", typeof(SpriteRenderer)).SetActive(false);
+		_moje.vytvor_objekt("crepiny_auto", new Vector2(3, 1), 90);
+		GameObject kopia = GameObject.Find("bordel/crepiny_auto_kopia_zdroje");
+		Assert.Equal(new Vector3(3, 1, 0), kopia.transform.position);
+		Assert.Equal(90f, kopia.transform.eulerAngles.z, 2);
+
+		GameObject[] kriziky = new[] { 0f, 40f }.Select(x =>
+		{
+			GameObject c = Host.make("crosshair" + x, typeof(crosshair_skript));
+			c.transform.position = new Vector3(x, 0, 0);
+			Host.make("crosshair" + x + "/cross_obr", typeof(SpriteRenderer)).transform.localPosition = new Vector3(3, 3, 0);
+			return c.transform.Find("cross_obr").gameObject;
+		}).ToArray();
+		Host.seconds(1f);
+		Assert.Equal(Vector3.zero, kriziky[0].transform.localPosition);
+		Assert.Equal(1f, kriziky[0].GetComponent<SpriteRenderer>().color.a);
+		Host.seconds(5f);
+		Assert.Equal(0f, kriziky[0].GetComponent<SpriteRenderer>().color.a);
+		// off screen the marker waits where it is
+		Assert.Equal(new Vector3(3, 3, 0), kriziky[1].transform.localPosition);
+		Assert.Empty(Host.exceptions);
+	}
 }
