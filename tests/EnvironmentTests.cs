@@ -224,4 +224,54 @@ public class EnvironmentTests
 		Assert.Equal(new Vector3(3, 3, 0), kriziky[1].transform.localPosition);
 		Assert.Empty(Host.exceptions);
 	}
+
+	[Fact]
+	public void J42_rope_builds_its_linked_pieces_between_its_ends_and_draws_its_path_from_them_on_screen()
+	{
+		GameObject cam = scenes.camera();
+		Host.make("trex");
+		Rigidbody2D hak = Host.make("hak", typeof(Rigidbody2D)).GetComponent<Rigidbody2D>();
+		hak.bodyType = RigidbodyType2D.Static;
+		Host.make("otyc/clanok_vzor", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D)).GetComponent<Rigidbody2D>().gravityScale = 0;
+		foreach (string k in new[] { "zaciatok", "koniec" }) Host.make("otyc/clanok_vzor/" + k, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().enabled = false;
+		GameObject.Find("otyc/clanok_vzor/koniec").transform.localPosition = new Vector3(1, 0, 0);
+		GameObject.Find("otyc/clanok_vzor").SetActive(false);
+		GameObject lano = Host.make("otyc/lano", typeof(SpriteRenderer), typeof(lano_skript));
+		lano.GetComponent<SpriteRenderer>().sortingLayerName = "objekt"; lano.GetComponent<SpriteRenderer>().sortingOrder = 3;
+		lano_skript ls = lano.GetComponent<lano_skript>();
+		ls.objekt_zaciatok = hak.gameObject; ls.ukaz_klbik_zaciatok = true;
+		Ferr2DT_PathTerrain ferr = Host.make("otyc/lano/lano_ferr", typeof(Ferr2DT_PathTerrain)).GetComponent<Ferr2DT_PathTerrain>();
+		Host.make("otyc/lano/zaciatok").transform.localPosition = new Vector3(-5, 0, 0);
+		Host.make("otyc/lano/koniec").transform.localPosition = new Vector3(5, 0, 0);
+		// the wire: a Ferr2D path bent in its middle
+		Ferr2DT_PathTerrain drot = Host.make("drot01", typeof(drot01_skript), typeof(Ferr2DT_PathTerrain)).GetComponent<Ferr2DT_PathTerrain>();
+		drot.Path.pathVerts.AddRange(new[] { new Vector2(0, 3), new Vector2(4, 2), new Vector2(8, 3) });
+
+		Host.frames(1);
+		GameObject[] clanky = Enumerable.Range(1, 10).Select(i => GameObject.Find("otyc/lano_clanok" + i)).ToArray();
+		Assert.All(clanky, c => Assert.Equal(("objekt", 3), (c.GetComponent<Renderer>().sortingLayerName, c.GetComponent<Renderer>().sortingOrder)));
+		Assert.Equal(new Vector3(-4, 0, 0), clanky[1].transform.position);
+		Assert.Null(GameObject.Find("otyc/clanok_vzor"));
+		Assert.False(lano.GetComponent<SpriteRenderer>().enabled);
+		Assert.Equal(hak, clanky[0].GetComponent<HingeJoint2D>().connectedBody);
+		Assert.Equal(clanky[4].GetComponent<Rigidbody2D>(), clanky[5].GetComponent<HingeJoint2D>().connectedBody);
+		Assert.Equal(new Vector2(1, 0), clanky[9].GetComponents<HingeJoint2D>()[1].anchor);
+		Assert.True(clanky[0].transform.Find("zaciatok").GetComponent<SpriteRenderer>().enabled);
+		Assert.Equal(13, clanky[0].transform.Find("zaciatok").GetComponent<Renderer>().sortingOrder);
+		Assert.Equal(11, ferr.Path.pathVerts.Count);
+		Assert.Equal(new Vector2(5, 0), ferr.Path.pathVerts[10]);
+
+		// a piece swings: the drawn path follows it while the rope is on screen
+		clanky[4].transform.position = new Vector3(0, -2, 0);
+		Host.frames(3);
+		Assert.Equal(new Vector2(0, -2), ferr.built[4]);
+		Assert.Equal(new Vector2(5, 0), ferr.built[10]);
+		cam.transform.position = new Vector3(100, 0, -10);
+		Host.frames(3);
+		clanky[4].transform.position = new Vector3(0, -3, 0);
+		Host.frames(3);
+		Assert.Equal(new Vector2(0, -2), ferr.built[4]);
+		Assert.Equal(new Vector2(4, 2), drot.Path.pathVerts[1]);
+		Assert.Empty(Host.exceptions);
+	}
 }
