@@ -274,4 +274,110 @@ public class EnvironmentTests
 		Assert.Equal(new Vector2(4, 2), drot.Path.pathVerts[1]);
 		Assert.Empty(Host.exceptions);
 	}
+
+	[Fact]
+	public void J43_lift_sounds_its_start_and_stop_and_meat_floats_in_its_jar_until_the_jar_breaks()
+	{
+		Rigidbody2D vytah = telo("vytah", 0, 0, typeof(vytah_skript));
+		scenes.gramec("vytah/gramec", "elevator_start", "elevator_stop");
+		AudioSource start = GameObject.Find("vytah/gramec/elevator_start").GetComponent<AudioSource>(), stop = GameObject.Find("vytah/gramec/elevator_stop").GetComponent<AudioSource>();
+		Rigidbody2D skumavka = telo("skumavka", 5, 2);
+		skumavka.isKinematic = true;
+		GameObject maso = Host.make("maso", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(maso_skript));
+		maso.transform.position = new Vector3(5, 2, 0);
+		maso.GetComponent<maso_skript>().skumavka = skumavka;
+		Animation anim = Host.make("maso/maso_anim", typeof(Animation), typeof(SpriteRenderer)).GetComponent<Animation>();
+		Host.make("maso/maso_snd", typeof(AudioSource)).SetActive(false);
+
+		Host.seconds(0.5f);
+		Assert.Equal((0, 0), (start.plays, stop.plays));
+		vytah.velocity = new Vector2(0, 1);
+		Host.seconds(1.5f);
+		Assert.Equal((1, 0), (start.plays, stop.plays));
+		vytah.velocity = Vector2.zero;
+		Host.seconds(0.5f);
+		Assert.Equal((1, 1), (start.plays, stop.plays));
+
+		Assert.Equal(new Vector3(5, 2, 0), maso.transform.position);
+		Assert.True(anim.enabled);
+		Assert.InRange(anim["maso_plavajuce"].time, 0f, 5f);
+		Assert.False(maso.GetComponent<SpriteRenderer>().enabled);
+		Object.Destroy(skumavka.gameObject); // the jar breaks
+		Host.seconds(0.5f);
+		Assert.True(maso.transform.position.y < 1);
+		Assert.False(anim.enabled);
+		Assert.Equal("poda", anim.GetComponent<SpriteRenderer>().sortingLayerName);
+		Assert.True(GameObject.Find("maso/maso_snd").activeSelf);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void J43_props_get_their_push_right_themselves_follow_their_target_and_take_their_start_alpha()
+	{
+		Rigidbody2D debna = telo("debna", 0, 0, typeof(aplikuj_silu), typeof(predmet_vlastnosti));
+		debna.GetComponent<aplikuj_silu>().force = new Vector2(10, 0);
+		Rigidbody2D[] lampy = new[] { 0f, 3f }.Select(v =>
+		{
+			Rigidbody2D l = telo("lampa" + v, 10 + 10 * v, 0, typeof(vyvazuj_skript));
+			l.transform.rotation = Quaternion.Euler(0, 0, 60);
+			l.velocity = new Vector2(v, 0);
+			return l;
+		}).ToArray();
+		Transform ciel = Host.make("ciel").transform;
+		ciel.position = new Vector3(1, 2, 0);
+		ciel.rotation = Quaternion.Euler(0, 0, 30);
+		Host.make("nasledovnik", typeof(nastav_transform)).GetComponent<nastav_transform>().target = ciel;
+		Host.make("dieta", typeof(nastav_parent)).GetComponent<nastav_parent>().target = ciel;
+		Host.make("tien", typeof(SpriteRenderer), typeof(set_alpha)).GetComponent<set_alpha>().alpha = 0.4f;
+		Host.make("Canvas", typeof(Canvas));
+		Host.make("Canvas/panel", typeof(Image), typeof(set_alpha)).GetComponent<set_alpha>().alpha = 0.6f;
+
+		Host.seconds(0.3f);
+		Assert.InRange(lampy[0].transform.eulerAngles.z, 30f, 45f);
+		Assert.True(lampy[0].angularVelocity < 0);
+		Assert.Equal(60f, lampy[1].transform.eulerAngles.z, 3); // too fast to right itself
+		Assert.Equal(new Vector3(1, 2, 0), GameObject.Find("nasledovnik").transform.position);
+		Assert.Equal(30f, GameObject.Find("nasledovnik").transform.eulerAngles.z, 3);
+		Assert.Equal(ciel, GameObject.Find("ciel/dieta").transform.parent);
+		Assert.Equal(0.4f, GameObject.Find("tien").GetComponent<SpriteRenderer>().color.a, 3);
+		Assert.Equal(0.6f, GameObject.Find("Canvas/panel").GetComponent<Image>().color.a, 3);
+
+		Host.seconds(0.7f);
+		Vector2 v1 = debna.velocity;
+		Assert.InRange(v1.x, 4.8f, 5.4f);
+		Host.seconds(1f);
+		Assert.Equal(v1, debna.velocity);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void J43_ignored_layers_and_names_do_not_collide_and_a_fast_prop_changes_layer()
+	{
+		GameObject stit = telo("stit", 0, 0, typeof(ignoruj_koliziu)).gameObject;
+		stit.GetComponent<ignoruj_koliziu>().ignorovane_layers.Add("panko");
+		stit.GetComponent<ignoruj_koliziu>().ignorovane_names.Add("strela");
+		Collider2D panko = telo("panko01", 0, 3).GetComponent<Collider2D>(), strela = telo("strela01", 3, 0).GetComponent<Collider2D>(), stena = telo("stena", -3, 0).GetComponent<Collider2D>();
+		panko.gameObject.layer = LayerMask.NameToLayer("panko");
+		Collider2D s = stit.GetComponent<Collider2D>();
+		Host.frames(1);
+		Assert.True(Physics2D.GetIgnoreCollision(s, panko));
+		Assert.True(Physics2D.GetIgnoreCollision(s, strela));
+		Assert.False(Physics2D.GetIgnoreCollision(s, stena));
+		// one made later is let go on its first touch
+		Collider2D neskor = telo("strela02", 0.5f, 0).GetComponent<Collider2D>();
+		Host.frames(2);
+		Assert.True(Physics2D.GetIgnoreCollision(s, neskor));
+		Assert.False(s.IsTouching(neskor));
+
+		Rigidbody2D[] hodene = new[] { 5f, 1f }.Select(v =>
+		{
+			Rigidbody2D h = telo("kus" + v, 10 * v, 10, typeof(nastav_hladinu_po_rychlosti));
+			h.velocity = new Vector2(v, 0);
+			return h;
+		}).ToArray();
+		Host.frames(2);
+		Assert.Equal("objekt", LayerMask.LayerToName(hodene[0].gameObject.layer));
+		Assert.Equal("Default", LayerMask.LayerToName(hodene[1].gameObject.layer));
+		Assert.Empty(Host.exceptions);
+	}
 }
