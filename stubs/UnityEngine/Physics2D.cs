@@ -1,6 +1,7 @@
 // Stand-in for Unity's 2D physics: bodies integrate forces, torque, gravity and drag; colliders give
 // world bounds from their transform; overlapping pairs send trigger or collision messages. There is no
-// collision response: bodies pass through each other. Joints only hold their settings.
+// collision response: bodies pass through each other. Joints hold their settings; a fixed joint keeps its
+// body where it was on the connected body.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -300,6 +301,9 @@ namespace UnityEngine
 				if (g.activeInHierarchy)
 					foreach (Rigidbody2D r in g.components.OfType<Rigidbody2D>().ToArray())
 						if (r.simulated && !r.destroyed) r.integrate(dt);
+			foreach (GameObject g in Engine.all_objects())
+				if (g.activeInHierarchy)
+					foreach (FixedJoint2D j in g.components.OfType<FixedJoint2D>().ToArray()) j.hold();
 
 			Collider2D[] cs = live_colliders().ToArray();
 			var now = new Dictionary<(Collider2D, Collider2D), bool>();
@@ -410,7 +414,21 @@ namespace UnityEngine
 		public JointMotor2D motor;
 		public float jointAngle => transform.eulerAngles.z - (connectedBody != null ? connectedBody.transform.eulerAngles.z : 0);
 	}
-	public class FixedJoint2D : AnchoredJoint2D { public float dampingRatio, frequency; }
+	public class FixedJoint2D : AnchoredJoint2D
+	{
+		public float dampingRatio, frequency;
+		Rigidbody2D held;
+		Vector3 at;
+		/// <summary>Keeps the body where it was on the connected body when the joint took hold.</summary>
+		internal void hold()
+		{
+			Rigidbody2D own = attachedRigidbody;
+			if (!enabled || own == null || connectedBody == null || !connectedBody.gameObject.activeInHierarchy) { held = null; return; }
+			if (held != connectedBody) { held = connectedBody; at = held.transform.InverseTransformPoint(transform.position); }
+			transform.position = held.transform.TransformPoint(at);
+			own.velocity = held.velocity;
+		}
+	}
 	public class WheelJoint2D : AnchoredJoint2D
 	{
 		public JointSuspension2D suspension;

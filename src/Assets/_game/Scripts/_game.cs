@@ -488,6 +488,7 @@ public class _game : MonoBehaviour
 		pocet_destroyed = 0;
 		to_eat = 0;
 		to_destroy = 0;
+		well_done_skript.pocet_hviezd = 0;
 	}
 
 	public void ukaz_textbox(string text, bool pravy, bool ukaz_sipku = true, string zvuk = "")
