@@ -97,4 +97,144 @@ public class LevelTests
 		Assert.Equal("+100", find("bordel").GetComponentsInChildren<TextMeshPro>().Last().text);
 		Assert.Empty(Host.exceptions);
 	}
+
+	[Fact]
+	public void J8_quota_met_then_the_finish_gives_well_done_saved_for_the_menu()
+	{
+		_menu.levelka = 3; _menu.pole_hviezdy[2] = 3; _menu.pole_score[2] = 100; // an earlier run of level 3
+		_game g = uroven.postav(3, null, () => { ciel(20); buttony(); });
+		stoj(0);
+		_game.to_eat = 2; // as two people's nastav_panka_skript count themselves
+		Host.seconds(3f);
+		// too early at the finish: "go back", once until the rex walks away
+		int svih = zvuk("svih3").plays;
+		foreach (float x in new[] { 20f, 10f, 20f, 0f, 20f }) { rex.position = new Vector3(x, 0, 0); Host.seconds(0.2f); }
+		Assert.Equal("go back and\neat them all!", text("textboxy/textbox_left"));
+		Assert.Equal(svih + 2, zvuk("svih3").plays);
+		Assert.Null(find("Canvas/well_done"));
+
+		rex.position = Vector3.zero;
+		_game.pocet_eaten = 2; g.pridaj_score(500, rex.position, true); // as the rex's swallows do (J14)
+		bool blesk = Host.until(() => find("Canvas/blesk") != null, 1f);
+		Host.seconds(2f);
+		Assert.True(blesk);
+		Assert.Equal("GO TO THE \nFINISH", text("textboxy/textbox_right"));
+		Assert.Equal(1, zvuk("blesk").plays);
+		Assert.Equal(pocet("eaten", 2, 2), text("scalovacka/eaten_txt"));
+
+		rex.position = new Vector3(20, 0, 0);
+		Host.seconds(1f);
+		Assert.Equal("SCORE: 500", text("well_done/score_txt"));
+		Assert.Null(find("well_done/hviezdy/hviezda01"));
+		Assert.Equal(0f, hra.pos("Canvas/well_done").x);
+		foreach (string s in new[] { "scalovacka/eaten_txt", "scalovacka/level_txt", "textboxy/textbox_right", "Canvas/ovladanie" }) Assert.Null(find(s));
+		Assert.Equal(3f, Camera.main.GetComponent<Awesome2DCamera>().minZoom);
+		Assert.False(zvuk("melodia2_1").isPlaying);
+		Assert.True(zvuk("melodia3_1").isPlaying);
+		// progress kept at its best and saved, the next level open
+		Assert.Equal((4, 3, 500), (_menu.levelka, _menu.pole_hviezdy[2], _menu.pole_score[2]));
+		Assert.Equal(4, PlayerPrefs.GetInt("riorex_levelka"));
+		Assert.Equal(500, PlayerPrefsX.GetIntArray("riorex_pole_score")[2]);
+
+		Host.tap(KeyCode.Space);
+		Assert.True(Host.until(() => scena == "_scene_medzi", 2f));
+		Assert.True(Host.until(() => scena == "_menu", 5f));
+		Host.seconds(2f);
+		Assert.True(find("lev004").GetComponent<Button>().interactable);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void J8_quota_overrides_gate_and_boss_level()
+	{
+		// five people counted, but this level asks for 2; a gate stands in the way until they are eaten
+		_game g = uroven.postav(4, v => v.vlastne_to_eat = 2, () => { brana(10); ciel(20); });
+		stoj(0);
+		_game.to_eat = 5;
+		Host.seconds(3f);
+		Assert.Equal(pocet("eaten", 0, 2), text("scalovacka/eaten_txt"));
+		rex.position = new Vector3(10, 0, 0);
+		Host.seconds(0.2f);
+		Assert.Equal("go back and eat \nall the people", text("textboxy/textbox_left"));
+		_game.pocet_eaten = 2;
+		Host.seconds(0.7f);
+		Assert.Null(find("objekty/zastavovacka"));
+		Assert.Equal("GO TO THE \nFINISH", text("textboxy/textbox_right"));
+		rex.position = new Vector3(20, 0, 0);
+		Host.seconds(0.2f);
+		Assert.True(find("Canvas/well_done").activeSelf);
+
+		// a boss level that counts destroyed ones ends on its quota (1 of 3 vehicles), without the finish
+		uroven.postav(5, v => { v.level_eaten = false; v.level_destroyed = true; v.boss_level = true; v.vlastne_to_destroy = 1; });
+		_game.to_destroy = 3;
+		Host.seconds(1f);
+		Assert.Equal(pocet("destroyed", 0, 1), text("scalovacka/eaten_txt"));
+		_game.pocet_destroyed = 1; // as the boss's auto_skript does when it breaks (J29)
+		Host.seconds(0.7f);
+		Assert.True(find("Canvas/well_done").activeSelf);
+		Assert.Equal(0, zvuk("blesk").plays);
+		Assert.Equal(6, _menu.levelka);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void J9_rex_dies_level_failed_then_R_restarts_it()
+	{
+		uroven.postav(3, null, () =>
+		{
+			find("trex").GetComponent<dino_controller>().weapon_bary_string.Add("minigun100");
+			find("Canvas/failed").GetComponent<RectTransform>().anchoredPosition = new Vector2(1600, 0); // off screen, as in the scene
+		});
+		stoj(0);
+		Host.seconds(3f);
+		Assert.Equal(0f, hra.pos("scalovacka/ammobar").y);
+		dc.zivot = 0; // the rex's life runs out (J17)
+		Host.seconds(2.5f);
+		Assert.Equal("", text("failed/dovod_failed_txt"));
+		Assert.Equal(0f, hra.pos("Canvas/failed").x);
+		Assert.Equal(60f, hra.pos("scalovacka/ammobar").y);
+		Assert.Equal(0f, find("btn01/kruh01").GetComponent<Image>().color.a);
+		Assert.Equal(0f, find("btn02/kruh02").GetComponent<Image>().color.a);
+		Assert.True(find("hlavicka/Canvas/logicko_btn").activeSelf);
+		Assert.Equal(0, admobdemo.requests); // not 40 s into the level yet
+
+		Host.tap(KeyCode.R);
+		Assert.True(Host.until(() => scena == "_scene_medzi", 2f));
+		Assert.True(Host.until(() => scena == "level003", 5f));
+		Host.seconds(1f);
+		Assert.Null(find("Canvas/failed"));
+		Assert.True(dc.enabled);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void J9_late_failure_asks_for_an_ad_Space_restarts_and_continue_leaves()
+	{
+		_game g = uroven.postav(4, null, buttony);
+		stoj(0);
+		Host.tap(KeyCode.Space); // nothing to confirm while playing
+		Host.seconds(41f);
+		Assert.Equal("level004", scena);
+		g.failed_prid("food escaped"); // as a civilian past the border does (J26)
+		Host.seconds(1.5f);
+		Assert.Equal("food escaped", text("failed/dovod_failed_txt"));
+		Assert.Equal(1, admobdemo.requests);
+		Host.tap(KeyCode.Space);
+		Assert.True(Host.until(() => scena == "_scene_medzi", 2f));
+		Assert.True(Host.until(() => scena == "level004", 5f));
+
+		g = Camera.main.GetComponent<_game>();
+		Host.seconds(3f);
+		g.failed_prid("food escaped");
+		Host.seconds(0.5f);
+		Host.tap(KeyCode.R); // R once more while the restart is on its way does no harm
+		Host.click(find("failed/buttons/restart_btn"));
+		Assert.True(Host.until(() => scena == "_scene_medzi", 2f));
+		Assert.True(Host.until(() => scena == "level004", 5f));
+		Host.seconds(3f);
+		Camera.main.GetComponent<_game>().failed_prid("");
+		Host.click(find("failed/buttons/continue_btn"));
+		Assert.True(Host.until(() => scena == "_menu", 8f));
+		Assert.Empty(Host.exceptions);
+	}
 }
