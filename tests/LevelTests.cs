@@ -37,13 +37,12 @@ public class LevelTests
 	}
 	static void ciel(float x) => box("objekty/ciel", x, true, typeof(ciel_skript));
 	static void brana(float x) => box("objekty/zastavovacka", x, false, typeof(menic_zastavovacka));
-	/// <summary>The failed and well-done buttons, wired to _game as the scene's inspector wires them.</summary>
+	/// <summary>The failed panel's buttons, wired to _game as the scene's inspector wires them.</summary>
 	static void buttony()
 	{
 		_game g = Camera.main.GetComponent<_game>();
 		uroven.o("Canvas/failed/buttons/restart_btn", typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(g.restart_btn_click);
 		uroven.o("Canvas/failed/buttons/continue_btn", typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(g.continue_btn_click);
-		uroven.o("Canvas/well_done/buttons/continue_btn", typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(g.continue_btn_click);
 	}
 	/// <summary>A hidden star (hviezda_skript prefab) on a body that holds it until the body goes.</summary>
 	static void hviezda(int i, float x)
@@ -102,6 +101,7 @@ public class LevelTests
 	public void J8_quota_met_then_the_finish_gives_well_done_saved_for_the_menu()
 	{
 		_menu.levelka = 3; _menu.pole_hviezdy[2] = 3; _menu.pole_score[2] = 100; // an earlier run of level 3
+		_menu.hrana_levelka = 3; // as the menu sets it when level 3 is picked
 		_game g = uroven.postav(3, null, () => { ciel(20); buttony(); });
 		stoj(0);
 		_game.to_eat = 2; // as two people's nastav_panka_skript count themselves
@@ -153,6 +153,8 @@ public class LevelTests
 		_game.to_eat = 5;
 		Host.seconds(3f);
 		Assert.Equal(pocet("eaten", 0, 2), text("scalovacka/eaten_txt"));
+		Assert.True(zvuk("melodia2_2").isPlaying); // an even level
+		Assert.False(zvuk("melodia2_1").isPlaying);
 		rex.position = new Vector3(10, 0, 0);
 		Host.seconds(0.2f);
 		Assert.Equal("go back and eat \nall the people", text("textboxy/textbox_left"));
@@ -235,6 +237,73 @@ public class LevelTests
 		Camera.main.GetComponent<_game>().failed_prid("");
 		Host.click(find("failed/buttons/continue_btn"));
 		Assert.True(Host.until(() => scena == "_menu", 8f));
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void J10_pause_stops_time_sound_and_rex_then_resumes()
+	{
+		_game g = uroven.postav(3);
+		stoj(0);
+		Host.seconds(3f);
+		Host.tap(KeyCode.Escape);
+		float cas = Time.time;
+		Host.seconds(1f);
+		Assert.True(find("Canvas/options_menu").activeSelf);
+		Assert.Null(find("Canvas/ovladanie"));
+		Assert.Equal((0f, 0f, cas), (Time.timeScale, AudioListener.volume, Time.time));
+		Assert.False(dc.enabled);
+		Camera.main.GetComponent<set_cursor>().OnMouseEnter(); // the hand over an options button
+		Host.tap(KeyCode.P);
+		Assert.Null(find("Canvas/options_menu"));
+		Assert.True(find("Canvas/ovladanie").activeSelf);
+		Assert.Equal((1f, 1f), (Time.timeScale, AudioListener.volume));
+		Assert.True(dc.enabled);
+		Assert.False(Camera.main.GetComponent<set_cursor>().ruka);
+
+		// paused after the rex died (its ragdoll stopped it): resuming wakes neither it nor the joysticks
+		dc.zivot = 0;
+		Host.seconds(1f);
+		Host.tap(KeyCode.P);
+		Host.tap(KeyCode.P);
+		Assert.False(dc.enabled);
+		Assert.Null(find("Canvas/ovladanie"));
+		Assert.True(find("Canvas/failed").activeSelf);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
+	public void J11_three_stars_pop_out_when_their_holders_go_and_light_the_HUD()
+	{
+		_game g = uroven.postav(3, null, () => { for (int i = 1; i <= 3; i++) hviezda(i, 10 * i); });
+		stoj(0);
+		Host.seconds(0.5f);
+		for (int i = 1; i <= 3; i++) Assert.Null(find("hviezdicky/hviezda0" + i));
+		Transform nositel1 = find("objekty/nositel01").transform, hviezda1 = find("objekty/hviezda01").transform;
+		nositel1.GetComponent<Rigidbody2D>().velocity = new Vector2(4, 0);
+		Host.seconds(1f);
+		Assert.Equal(nositel1.position.x + 0.5f, hviezda1.position.x, 2); // the star rides its holder, hidden
+		Assert.False(hviezda1.GetComponent<SpriteRenderer>().enabled);
+
+		// the holders go: one destroyed, one inactive, one hidden
+		Object.Destroy(nositel1.gameObject);
+		find("objekty/nositel02").SetActive(false);
+		find("objekty/nositel03").GetComponent<SpriteRenderer>().enabled = false;
+		Host.frames(2);
+		Assert.Equal(3, well_done_skript.pocet_hviezd);
+		Assert.True(hviezda1.GetComponent<SpriteRenderer>().enabled);
+		Assert.True(hviezda1.Find("particles").GetComponent<ParticleSystem>().isPlaying);
+		Assert.True(hviezda1.GetComponent<Rigidbody2D>().velocity.y > 0);
+		Host.seconds(0.5f);
+		Assert.Equal(3, zvuk("respawn").plays);
+		Assert.Null(find("hviezdicky/hviezda01"));
+		Assert.True(Host.until(() => find("objekty/hviezda01") == null && find("objekty/hviezda02") == null && find("objekty/hviezda03") == null, 9f));
+		for (int i = 1; i <= 3; i++) Assert.True(find("hviezdicky/hviezda0" + i).activeSelf);
+		Assert.Equal(3, zvuk("positivewin").plays);
+
+		g.zavolaj_well_done();
+		Assert.True(find("well_done/hviezdy/hviezda03").activeSelf);
+		Assert.Equal(3, _menu.pole_hviezdy[2]);
 		Assert.Empty(Host.exceptions);
 	}
 }

@@ -26,9 +26,9 @@ public class hviezda_skript : MonoBehaviour {
 		target2 = GameObject.Find("hviezdicky").transform.Find("hviezda02/particles").transform;
 		target3 = GameObject.Find("hviezdicky").transform.Find("hviezda03/particles").transform;
 
-		GameObject.Find ("Canvas/scalovacka/hviezdicky/hviezda01").SetActive (false);
-		GameObject.Find ("Canvas/scalovacka/hviezdicky/hviezda02").SetActive (false);
-		GameObject.Find ("Canvas/scalovacka/hviezdicky/hviezda03").SetActive (false);
+		target1.parent.gameObject.SetActive (false);
+		target2.parent.gameObject.SetActive (false);
+		target3.parent.gameObject.SetActive (false);
 		rb = GetComponent<Rigidbody2D> ();
 		ps = GameObject.Find ("Canvas/gramec").GetComponent<PlaySound> ();
 	}
