@@ -83,6 +83,9 @@ namespace UnityEngine
 		internal override Vector2 local_size => size;
 	}
 
+	/// <summary>The renderer each particle system has beside it (sorting of the particles).</summary>
+	public class ParticleSystemRenderer : Renderer { }
+
 	public class SpriteMask : Renderer { public Sprite sprite; public bool isCustomRangeActive; }
 
 	public class LineRenderer : Renderer
