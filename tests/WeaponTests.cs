@@ -56,4 +56,56 @@ public class WeaponTests
 		Assert.Equal(uhol(dc.oko.transform, hlaven, dc), hlaven.rotation.eulerAngles.z, 1);
 		bez_chyb();
 	}
+
+	[Fact]
+	public void lasergun_fires_laser_bullets_from_three_muzzles_at_its_rate()
+	{
+		dino_controller dc = zbrane.postav(2, "lasergun 40");
+		zbrane.huba("huba_zatvorena");
+		Host.frames(2);
+		Assert.Equal("lasergun", dc.zbran_rex);
+		zbrane.btn2(TouchPhase.Began);
+		zbrane.huba("huba_otvorena"); // otvor_hubu is set: the controller opens the mouth
+		Host.seconds(1f);
+		int vystrelene = 40 - dc.pocet_striel_lasergun;
+		Assert.InRange(vystrelene, 9, 12); // one each 0.08 s once the mouth is open 0.1 s
+		Assert.True(zbrane.zvuk("strela_laser01").isPlaying);
+		Assert.All(letiace(), s => Assert.Equal(12, s.GetComponent<strela_skript>().typ_strely));
+		Assert.Equal(3, letiace().Select(s => s.GetComponent<strela_skript>().hlaven).Distinct().Count());
+		Transform hlaven = GameObject.Find("trex/trex_anim/hips/lasergun/hlaven").transform;
+		Assert.Contains(new[] { 1, 2, 3 }, i => hlaven.Find("muzzle" + i).GetComponent<SpriteRenderer>().enabled);
+		zbrane.btn2(TouchPhase.Ended);
+		Host.seconds(0.3f);
+		Assert.DoesNotContain(new[] { 1, 2, 3 }, i => hlaven.Find("muzzle" + i).GetComponent<SpriteRenderer>().enabled); // the flash fades
+		Assert.Equal(40 - vystrelene, dc.pocet_striel_lasergun); // no more after the release
+		bez_chyb();
+	}
+
+	[Fact]
+	public void rocketgun_fires_a_guided_rocket_on_release_that_kills_the_person()
+	{
+		dino_controller dc = zbrane.postav(2, "rocketgun 2");
+		zbrane.huba("huba_zatvorena");
+		panko_controller panko = zbrane.panko(new Vector3(14, 4, 0));
+		Host.seconds(1f); // Time.time counts from the game's start: a second passes before the first shot
+		var bar = GameObject.Find("Canvas/scalovacka/rocketbar").transform;
+		int ikony() => Enumerable.Range(1, 5).Count(i => bar.Find("polozka0" + i).gameObject.activeSelf);
+		Assert.Equal(2, ikony());
+		zbrane.btn2(TouchPhase.Began);
+		Host.seconds(0.5f);
+		Assert.Null(GameObject.Find("raketa01(Clone)")); // nothing while held
+		zbrane.btn2(TouchPhase.Ended);
+		Host.frames(2);
+		GameObject raketa = GameObject.Find("raketa01(Clone)");
+		Assert.NotNull(raketa);
+		Assert.Equal(1, dc.pocet_rakiet);
+		Assert.Equal(1, ikony());
+		zbrane.btn2(TouchPhase.Began); Host.frames(2); zbrane.btn2(TouchPhase.Ended); Host.frames(2);
+		Assert.Equal(1, dc.pocet_rakiet); // at most one a second
+		Assert.True(Host.until(() => panko.zivot == 0, 3));
+		Assert.Equal(panko.gameObject, raketa.transform.Find("detektor_raketa").GetComponent<detektor_raketa>().target);
+		Assert.True(raketa.transform.Find("vybuch_moj").gameObject.activeSelf);
+		Assert.False(raketa.GetComponent<raketa_skript>().v_pohybe);
+		bez_chyb();
+	}
 }

@@ -96,6 +96,7 @@ public static class zbrane
 		o("pankovia/panko01/bones");
 		panko_controller pc = p.GetComponent<panko_controller>();
 		pc.enabled = false;
+		p.GetComponent<nastav_panka_skript>().enabled = false;
 		pc.flames = o("pankovia/panko01/flames", typeof(ParticleSystem), typeof(flames_skript));
 		pc.flames.GetComponent<flames_skript>().target1 = p.transform;
 		return pc;
