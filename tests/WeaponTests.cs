@@ -108,4 +108,51 @@ public class WeaponTests
 		Assert.False(raketa.GetComponent<raketa_skript>().v_pohybe);
 		bez_chyb();
 	}
+
+	[Fact]
+	public void weapon_bars_ammo_box_and_the_empty_weapon_dropping_off()
+	{
+		dino_controller dc = zbrane.postav(2, "rocketgun 3", "minigun 10");
+		zbrane.huba("huba_zatvorena");
+		GameObject box = zbrane.ammobox("minigun", 5);
+		Host.seconds(1.5f);
+		RectTransform ammobar = GameObject.Find("Canvas/scalovacka/ammobar").GetComponent<RectTransform>();
+		RectTransform rocketbar = GameObject.Find("Canvas/scalovacka/rocketbar").GetComponent<RectTransform>();
+		Assert.Equal("minigun", dc.zbran_rex); // the last entry is in hand
+		Transform hips = GameObject.Find("trex/trex_anim/hips").transform;
+		Assert.True(hips.Find("minigun").gameObject.activeSelf);
+		Assert.False(hips.Find("rocketgun").gameObject.activeSelf);
+		Assert.Equal(0, rocketbar.anchoredPosition.y, 1);
+		Assert.Equal(-45, ammobar.anchoredPosition.y, 1); // stacked under the rocket bar
+		Assert.Equal(3, Enumerable.Range(1, 5).Count(i => rocketbar.Find("polozka0" + i).gameObject.activeSelf));
+
+		// the rex bites the ammo box and swallows it: +5 rounds
+		box.SetActive(true);
+		zbrane.btn2(TouchPhase.Began); zbrane.huba("huba_otvorena"); Host.frames(3); // otvor_hubu: the mouth opens
+		zbrane.btn2(TouchPhase.Ended); zbrane.huba("huba_zatvorena"); Host.frames(3); // and snaps shut
+		zbrane.huba("huba_predmet"); // goto_huba_predmet set: the controller shows the box in the mouth
+		Assert.False(box.activeSelf);
+		Host.seconds(0.4f);
+		zbrane.btn2(TouchPhase.Began); Host.frames(2);
+		zbrane.btn2(TouchPhase.Ended); Host.frames(2);
+		zbrane.huba("huba_zatvorena"); // after goto_huba_zozratie_predmetu
+		Host.seconds(1f);
+		Assert.Equal(15, dc.pocet_striel_minigun);
+		Assert.Equal(new[] { "rocketgun 3", "minigun 15" }, dc.weapon_bary_string);
+
+		// firing the minigun empties it; the bar follows; at 0 it drops into bordel and the rocketgun takes over
+		zbrane.btn2(TouchPhase.Began);
+		Assert.True(Host.until(() => dc.pocet_striel_minigun < 8, 3));
+		Host.frames(1);
+		Assert.Equal(100f * dc.pocet_striel_minigun / 15, GameObject.Find("Canvas/scalovacka/ammobar").GetComponent<bar3_skript>().hodnota, 1);
+		Assert.True(Host.until(() => dc.zbran_rex == "rocketgun", 3));
+		zbrane.btn2(TouchPhase.Ended);
+		Host.seconds(1.5f);
+		Assert.Equal(new[] { "rocketgun 3" }, dc.weapon_bary_string);
+		Assert.NotNull(GameObject.Find("bordel").transform.Find("minigun(Clone)"));
+		Assert.False(hips.Find("minigun").gameObject.activeSelf);
+		Assert.True(hips.Find("rocketgun").gameObject.activeSelf);
+		Assert.Equal(100, ammobar.anchoredPosition.y, 1); // the empty bar leaves
+		bez_chyb();
+	}
 }

@@ -85,6 +85,19 @@ public static class zbrane
 		}
 	}
 
+	/// <summary>An ammo box at the mouth (inactive till the test shows it) and its look in the mouth.</summary>
+	public static GameObject ammobox(string zbran, int naboje)
+	{
+		GameObject b = o("objekty/ammobox_" + zbran, typeof(BoxCollider2D), typeof(ammobox_skript));
+		b.GetComponent<ammobox_skript>().pocet_nabojov = naboje;
+		b.transform.position = new Vector3(0.5f, 0, 0);
+		b.SetActive(false);
+		o(hlava + "/predmet_zradlo/ammobox_" + zbran + "/particles", typeof(SpriteRenderer));
+		o(hlava + "/predmet_zradlo/ammobox_" + zbran, typeof(SortingGroup));
+		o(hlava + "/maska_zradlo", typeof(SpriteRenderer));
+		return b;
+	}
+
 	/// <summary>The smallest person a bullet looks up: "panko…" with its life (panko_controller and
 	/// nastav_panka_skript, not run: the person's own behaviour is issue 7's), bones and flames.</summary>
 	public static panko_controller panko(Vector3 kde)
