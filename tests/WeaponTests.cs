@@ -155,4 +155,49 @@ public class WeaponTests
 		Assert.Equal(100, ammobar.anchoredPosition.y, 1); // the empty bar leaves
 		bez_chyb();
 	}
+
+	[Fact]
+	public void flamethrower_burns_the_person_who_dies_burnt()
+	{
+		dino_controller dc = zbrane.postav(1, "firegun 200");
+		zbrane.huba("huba_zatvorena");
+		panko_controller panko = zbrane.panko(new Vector3(4, 0, 0));
+		Host.seconds(1f);
+		RectTransform hint = GameObject.Find("Canvas/scalovacka/firebar/info").GetComponent<RectTransform>();
+		Assert.Equal(0, hint.anchoredPosition.y, 1);
+		Host.press(KeyCode.Mouse0);
+		Host.seconds(0.5f);
+		Assert.Equal(200, dc.pocet_striel_firegun); // the jaw is shut: no flames
+		zbrane.btn2(TouchPhase.Began);
+		zbrane.huba("huba_otvorena"); // otvor_hubu: the controller opens the jaw
+		Host.seconds(1f);
+		Assert.InRange(dc.pocet_striel_firegun, 175, 185);
+		Assert.True(zbrane.zvuk("nitro_loop").isPlaying);
+		Assert.All(letiace(), s => Assert.Equal(13, s.GetComponent<strela_skript>().typ_strely));
+		Assert.True(panko.zivot < 100);
+		ParticleSystem plamene = panko.flames.GetComponent<ParticleSystem>();
+		Assert.True(plamene.isPlaying);
+		panko.transform.position += Vector3.up;
+		Host.frames(1);
+		Assert.Equal((Vector2)panko.transform.position, (Vector2)plamene.transform.position); // the flames go with the person
+		Host.seconds(1.5f);
+		Assert.Equal(100, hint.anchoredPosition.y, 1); // the hint leaves after the first use
+
+		// knocked down (issue 7 sets ragdoll2): the flames follow the ragdoll's torso, and it burns to death
+		GameObject ragdoll = Host.make("bordel/ragdoll2");
+		Transform torso = Host.make("bordel/ragdoll2/torso_ragdoll", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(target_skript)).transform;
+		torso.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeAll; // lies on the ground
+		torso.GetComponent<target_skript>().target = panko.transform;
+		torso.position = new Vector3(3, 0.5f, 0);
+		panko.transform.position = new Vector3(30, 0, 0);
+		panko.ragdoll2 = ragdoll;
+		Host.frames(1);
+		Assert.Equal((Vector2)torso.position + new Vector2(0, 0.25f), (Vector2)plamene.transform.position);
+		Assert.True(Host.until(() => panko.zivot <= 0, 6));
+		Assert.True(panko.smrt_uhorenim);
+		Host.release(KeyCode.Mouse0);
+		Host.frames(2);
+		Assert.False(zbrane.zvuk("nitro_loop").isPlaying);
+		bez_chyb();
+	}
 }
