@@ -200,4 +200,57 @@ public class WeaponTests
 		Assert.False(zbrane.zvuk("nitro_loop").isPlaying);
 		bez_chyb();
 	}
+
+	[Fact]
+	public void bullets_from_the_pool_hit_people_vehicles_wood_ground_and_the_rex()
+	{
+		dino_controller dc = zbrane.postav(2);
+		GameObject panko = panko_builder.panko("pankovia/panko01", new Vector3(4, 3.5f, 0), 0);
+		auto_skript auto = zbrane.auto(new Vector3(4, -3, 0));
+		GameObject bedna = Host.make("objekty/bedna_drevena", typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(SpriteRenderer), typeof(rozbitie));
+		bedna.tag = "drevo"; bedna.GetComponent<Rigidbody2D>().gravityScale = 0; bedna.transform.position = new Vector3(-4, 2, 0);
+		Host.make("objekty/bedna_drevena/TrailsWhite", typeof(ParticleSystem), typeof(ParticleSystemRenderer));
+		Host.make("objekty/bedna_drevena/crepiny_drevo").SetActive(false);
+		Host.make("objekty/zem", typeof(BoxCollider2D)).tag = "poda";
+		GameObject.Find("objekty/zem").transform.position = new Vector3(-4, -3.5f, 0);
+		Transform ustie = Host.make("objekty/hlaven/ustie").transform; // a gun's muzzle (its parent has the sprite)
+		Host.make("objekty/hlaven", typeof(SpriteRenderer));
+		Host.frames(2);
+		vytvor_strely_skript pool = WeaponTests.pool();
+		Assert.Equal(51, pool.strely_list.Count);
+		Assert.Null(GameObject.Find("strely").transform.Find("strela")); // the pattern goes
+		Assert.Empty(letiace());
+		void strel(float x, float y, float uhol, bool moja, int typ = 11)
+		{
+			ustie.position = new Vector3(x, y, 0); ustie.rotation = Quaternion.Euler(0, 0, uhol);
+			GameObject najstarsia = pool.strely_list[0];
+			pool.vypusti_strelu(ustie.gameObject, typ, moja, Vector2.zero, 1f);
+			Assert.Same(najstarsia, pool.strely_list.Last()); // the oldest bullet flies, then goes last
+			Assert.Equal(typ, najstarsia.GetComponent<strela_skript>().typ_strely);
+			Assert.InRange(Mathf.DeltaAngle(uhol, najstarsia.transform.rotation.eulerAngles.z), -1.8f, 1.8f); // spread slightly
+			Host.seconds(0.3f);
+		}
+		ParticleSystem par(string co) => pool.strely_list.Last().transform.Find(co).GetComponent<ParticleSystem>();
+
+		strel(2, 3.5f, 0, true);
+		Assert.Equal(90, panko.GetComponent<panko_controller>().zivot, 1); // 10 a bullet
+		Assert.True(par("blood").isPlaying);
+		strel(1, -3, 0, true);
+		Assert.Equal(90, auto.zivot, 1);
+		Assert.True(par("iskra").isPlaying); // sparks
+		strel(-2, -3.5f, 180, true);
+		Assert.True(par("prach_sud").isPlaying); // dust on the ground
+		for (int i = 0; i < 3; i++) strel(-2, 2, 180, true);
+		Assert.True(bedna.GetComponent<rozbitie>().zivot <= 0);
+		Assert.True(GameObject.Find("objekty/bedna_drevena/crepiny_drevo").activeSelf); // broken at 0
+		strel(3, 0, 180, false, 1);
+		Assert.Equal(90, dc.zivot, 1); // an enemy bullet hurts the rex
+		Assert.True(GameObject.Find("trex/gramec/au_rex02").GetComponent<AudioSource>().isPlaying);
+		pool.vypusti_raketu(ustie.gameObject, 2, false, Vector2.zero, false);
+		Assert.True(Host.until(() => dc.zivot < 90, 3)); // an enemy rocket too
+		Assert.Equal(70, dc.zivot, 1);
+		Host.seconds(2.5f);
+		Assert.Empty(letiace()); // spent bullets back in the pool
+		bez_chyb();
+	}
 }
