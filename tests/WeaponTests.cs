@@ -253,4 +253,34 @@ public class WeaponTests
 		Assert.Empty(letiace()); // spent bullets back in the pool
 		bez_chyb();
 	}
+
+	[Fact]
+	public void rocket_targets_helicopter_before_person_before_car_and_the_last_rocket_drops_the_gun()
+	{
+		dino_controller dc = zbrane.postav(2, "rocketgun 1");
+		zbrane.huba("huba_zatvorena");
+		auto_skript auto = zbrane.auto(new Vector3(5, -4.5f, 0));
+		panko_controller panko = zbrane.panko(new Vector3(5, -4.5f, 0));
+		GameObject heli = Host.make("objekty/heli01/karoseria", typeof(BoxCollider2D));
+		heli.transform.position = new Vector3(5, -4.5f, 0);
+		foreach (GameObject g in new[] { auto.gameObject, panko.gameObject, heli }) g.SetActive(false);
+		Host.seconds(1f);
+		zbrane.btn2(TouchPhase.Began); Host.frames(2); zbrane.btn2(TouchPhase.Ended); Host.frames(1);
+		detektor_raketa det = GameObject.Find("raketa01(Clone)/detektor_raketa").GetComponent<detektor_raketa>();
+		GameObject karoseria = auto.transform.Find("karoseria").gameObject;
+		auto.gameObject.SetActive(true); Host.frames(1);
+		Assert.Same(karoseria, det.target);
+		panko.gameObject.SetActive(true); Host.frames(1);
+		Assert.Same(panko.gameObject, det.target); // a person before a car
+		heli.SetActive(true); Host.frames(1);
+		Assert.Same(heli, det.target); // a helicopter before all
+		Assert.Equal(0, dc.pocet_rakiet);
+		Host.seconds(1.5f);
+		Assert.Equal("none", dc.zbran_rex); // the empty rocketgun drops off
+		Assert.Empty(dc.weapon_bary_string);
+		Assert.NotNull(GameObject.Find("bordel").transform.Find("rocketgun(Clone)"));
+		zbrane.btn2(TouchPhase.Began); Host.frames(2); zbrane.btn2(TouchPhase.Ended); Host.frames(2);
+		Assert.Single(Object.FindObjectsOfType<raketa_skript>()); // no rocket left: nothing more flies
+		bez_chyb();
+	}
 }
