@@ -51,4 +51,40 @@ public class VehicleTests
 		Assert.Null(najdi("bordel/lifebar"));
 		ok();
 	}
+
+	[Fact]
+	public void police_car_brakes_by_the_rex_and_lets_policemen_out()
+	{
+		level(4, () =>
+		{
+			auto_builder.auto("policecar", new Vector3(12, 0, 0), 1, typeof(policecar_skript));
+			for (int i = 1; i <= 2; i++)
+			{
+				GameObject p = panko_builder.panko("auto_policecar/pasazieri/panko_" + i, new Vector3(12, 0, 0), 0);
+				p.GetComponent<nastav_panka_skript>().zmrznuty = true;
+				p.transform.localScale = new Vector3(-1, 1, 1); // facing the rex
+			}
+		});
+		Transform root = najdi("policecar").transform, karo = root.Find("karoseria");
+		Rigidbody2D kolo = root.Find("koleso_predne").GetComponent<Rigidbody2D>();
+		Host.frames(3);
+		Assert.True(karo.Find("gramec_predmet/police01").GetComponent<AudioSource>().isPlaying);
+		Assert.True(kolo.angularVelocity > 0); // the engine turns the wheels
+		// the turning wheels would drive the body on the ground (no collision response here)
+		karo.GetComponent<Rigidbody2D>().velocity = new Vector2(-6, 0);
+		Assert.True(Host.until(() => karo.Find("gramec_predmet/skid01").GetComponent<AudioSource>().isPlaying, 3));
+		Assert.True(karo.position.x < 7.2f);
+		Assert.True(Host.until(() => kolo.constraints == RigidbodyConstraints2D.FreezeRotation, 2));
+		Assert.True(najdi("auto_policecar/pasazieri/panko_1").GetComponent<Rigidbody2D>().simulated == false);
+		karo.GetComponent<Rigidbody2D>().velocity = Vector2.zero; // locked wheels on the ground stop it
+		Host.seconds(0.6f);
+		GameObject p = najdi("pankovia/panko_1");
+		Assert.True(p.GetComponent<panko_controller>().enabled && p.GetComponent<Rigidbody2D>().simulated);
+		Assert.Equal(1, p.GetComponent<nastav_panka_skript>().typ_zbran);
+		Assert.Same(karo.gameObject, p.GetComponent<panko_controller>().policecar_karo);
+		Assert.False(root.GetComponent<auto_skript>().kamion);
+		Assert.True(Host.until(() => p.GetComponent<panko_controller>().policecar_karo == null, 2));
+		Assert.True(Mathf.Abs(p.transform.position.x - karo.position.x) > 2.5f);
+		ok();
+	}
 }

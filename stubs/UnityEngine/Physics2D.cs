@@ -35,7 +35,9 @@ namespace UnityEngine
 			set => constraints = value ? constraints | RigidbodyConstraints2D.FreezeRotation : constraints & ~RigidbodyConstraints2D.FreezeRotation;
 		}
 		public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
-		public float rotation { get => transform.eulerAngles.z; set => transform.rotation = Quaternion.Euler(0, 0, value); }
+		/// <summary>The body's angle, counted on past full turns (a wheel's goes beyond 360).</summary>
+		public float rotation { get => turned + Mathf.DeltaAngle(turned, transform.eulerAngles.z); set { turned = value; transform.rotation = Quaternion.Euler(0, 0, value); } }
+		internal float turned;
 		public Vector2 worldCenterOfMass => transform.TransformPoint(centerOfMass);
 		public float inertia
 		{
@@ -88,7 +90,7 @@ namespace UnityEngine
 			if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0) velocity.y = 0;
 			if ((constraints & RigidbodyConstraints2D.FreezeRotation) != 0) angularVelocity = 0;
 			if (velocity != Vector2.zero) position += velocity * dt;
-			if (angularVelocity != 0) transform.rotation = Quaternion.Euler(0, 0, angularVelocity * dt) * transform.rotation;
+			if (angularVelocity != 0) { turned = rotation + angularVelocity * dt; transform.rotation = Quaternion.Euler(0, 0, angularVelocity * dt) * transform.rotation; }
 		}
 	}
 

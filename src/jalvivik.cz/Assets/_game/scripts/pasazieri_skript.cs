@@ -3,14 +3,30 @@ using UnityEngine;
 //na objekte pasazieri vedla auta - pankovia vo vnutri su neaktivni alebo zmrznuti, az kym nevystupia
 public class pasazieri_skript : MonoBehaviour
 {
+	Transform karo;
+	Vector3 odstup;
+
+	void Start()
+	{
+		auto_skript auto = transform.parent.GetComponentInChildren<auto_skript>(true);
+		if (auto != null) karo = auto.transform.Find("karoseria");
+		if (karo != null) odstup = transform.position - karo.position;
+	}
+
+	//pasazieri sa vezu v aute
+	void LateUpdate()
+	{
+		if (karo != null) transform.position = karo.position + odstup;
+	}
+
 	public void vypusti_pasazierov(bool vyhodit)
 	{
 		Transform pankovia = GameObject.Find("pankovia").transform;
 		policecar_skript policajne_auto = transform.parent.GetComponentInChildren<policecar_skript>();
-		Transform karo = transform.parent.GetComponentInChildren<auto_skript>(true) != null ? transform.parent.GetComponentInChildren<auto_skript>(true).transform : null;
 
-		foreach (Transform pasazier in transform)
+		for (int i = transform.childCount - 1; i >= 0; i--)
 		{
+			Transform pasazier = transform.GetChild(i);
 			pasazier.parent = pankovia;
 			pasazier.gameObject.SetActive(true);
 			nastav_panka_skript nastavenie = pasazier.GetComponent<nastav_panka_skript>();
