@@ -87,4 +87,33 @@ public class VehicleTests
 		Assert.True(Mathf.Abs(p.transform.position.x - karo.position.x) > 2.5f);
 		ok();
 	}
+
+	[Fact]
+	public void helicopter_lands_by_the_rex_and_lets_people_out()
+	{
+		level(4, () =>
+		{
+			auto_builder.auto("heli", new Vector3(20, 15, 0), 1, typeof(heli_skript));
+			panko_builder.panko("auto_heli/pasazieri/panko_1", new Vector3(20, 15, 0), 1).SetActive(false);
+		});
+		Transform karo = najdi("heli/karoseria").transform;
+		Rigidbody2D rb = karo.GetComponent<Rigidbody2D>();
+		rb.gravityScale = 1f; rb.mass = 50f;
+		karo.rotation = Quaternion.Euler(0, 0, 20);
+		Host.seconds(1f);
+		Assert.Equal(15f, karo.position.y, 3);
+		najdi("trex").transform.position = new Vector3(8, 0, 0); // the rex walks up
+		float najrychlejsie = 0;
+		Assert.True(Host.until(() => { najrychlejsie = Mathf.Min(najrychlejsie, rb.velocity.y); return karo.position.y < 1; }, 15));
+		Assert.InRange(najrychlejsie, -2.5f, -1.5f);
+		Assert.InRange(Mathf.DeltaAngle(0, karo.eulerAngles.z), -3f, 3f);
+		rb.velocity = Vector2.zero; rb.gravityScale = 0f; // the ground holds it (no collision response here)
+		Host.seconds(0.4f);
+		Assert.False(najdi("auto_heli/pasazieri").transform.Find("panko_1").gameObject.activeSelf);
+		Host.seconds(0.2f);
+		GameObject p = najdi("pankovia/panko_1");
+		Assert.True(p.activeSelf);
+		Assert.InRange(p.transform.position.y, 0f, 1f);
+		ok();
+	}
 }
