@@ -116,4 +116,35 @@ public class VehicleTests
 		Assert.InRange(p.transform.position.y, 0f, 1f);
 		ok();
 	}
+
+	/// <summary>Shots fired so far: each leaves its muzzle flash in bordel.</summary>
+	static int vystrely() => najdi("bordel").transform.Cast<Transform>().Count(t => t.name == "vybuch_moj_velmi_maly2_kopia_zdroje");
+
+	[Fact]
+	public void tank_drives_at_the_rex_and_fires_at_each_crossing()
+	{
+		level(4, () => auto_builder.vyzbroj(auto_builder.auto("tank01", new Vector3(12, 0, 0), 1, typeof(tank_skript))));
+		Transform karo = najdi("tank01/karoseria").transform, rex = najdi("trex").transform;
+		Transform delo = karo.Find("farba01/tank_hlava/delo01");
+		dino_controller dc = rex.GetComponent<dino_controller>();
+		Host.seconds(0.5f);
+		Assert.Equal(12f, karo.position.x, 3); // asleep
+		rex.position = new Vector3(5, 0, 0); // the rex walks up: 7 units, it wakes and the rex crossed 10
+		Host.seconds(0.7f);
+		Assert.InRange(Mathf.DeltaAngle(0, delo.localEulerAngles.z), 3f, 10f); // the barrel sweeps up
+		Assert.Equal(12f, karo.position.x, 3);
+		Assert.Equal(0.4f, karo.Find("snd").GetComponent<AudioSource>().pitch, 3);
+		Host.seconds(2.5f);
+		Assert.Equal(3, vystrely());
+		Assert.Equal(3, Object.FindObjectsOfType<raketa_skript>().Length);
+		Assert.True(Host.until(() => karo.position.x < rex.position.x, 5)); // drives at the rex, through it
+		Host.frames(2);
+		Assert.Equal(80f, dc.zivot);
+		Assert.True(rex.Find("gramec/au_rex02").GetComponent<AudioSource>().isPlaying);
+		Assert.True(Host.until(() => karo.Find("farba01").localScale.x < 0, 10)); // turned 20 past the rex
+		Assert.True(karo.position.x < rex.position.x - 20);
+		Assert.True(Host.until(() => vystrely() > 3, 15)); // back, stopped at the crossing and fired
+		Assert.InRange(rex.position.x - karo.position.x, 8f, 10f);
+		ok();
+	}
 }

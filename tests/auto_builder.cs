@@ -46,14 +46,17 @@ public static class auto_builder
 
 	/// <summary>The turret (delo01, delo02 with hlaven01), the pull point and, for the megatank, the
 	/// barrier, the bomb mouth and the bomb pattern; the rocket patterns raketa01/raketa02 and the muzzle
-	/// flash in zdroje. Call after panko_builder.strely().</summary>
+	/// flash in zdroje; the body gets drag for the ground's friction. Call after panko_builder.strely().</summary>
 	public static void vyzbroj(GameObject root)
 	{
 		string k = root.transform.parent.name + "/" + root.name + "/karoseria/farba01/";
+		root.transform.Find("karoseria").GetComponent<Rigidbody2D>().drag = 1f; // stands in for the ground's friction
 		foreach (string d in new[] { "delo01", "delo02" })
 		{
 			o(k + "tank_hlava/" + d, typeof(SpriteRenderer));
-			o(k + "tank_hlava/" + d + "/hlaven01").transform.localPosition = new Vector3(-2, 0.5f, 0);
+			Transform hlaven = o(k + "tank_hlava/" + d + "/hlaven01").transform;
+			hlaven.localPosition = new Vector3(-2, 0.5f, 0);
+			hlaven.localRotation = Quaternion.Euler(0, 0, 180); // the barrel points ahead (left)
 		}
 		o(k + "bod_tahania");
 		o(k + "zabrana", typeof(BoxCollider2D)).SetActive(false);
