@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class VehicleTests
@@ -145,6 +146,48 @@ public class VehicleTests
 		Assert.True(karo.position.x < rex.position.x - 20);
 		Assert.True(Host.until(() => vystrely() > 3, 15)); // back, stopped at the crossing and fired
 		Assert.InRange(rex.position.x - karo.position.x, 8f, 10f);
+		ok();
+	}
+
+	[Fact]
+	public void megatank_boss_fires_salvos_lobs_bombs_and_ends_the_level()
+	{
+		level(5, () =>
+		{
+			GameObject m = auto_builder.auto("megatank", new Vector3(12, 0, 0), 1, typeof(megatank_skript));
+			auto_builder.vyzbroj(m);
+			m.transform.Find("karoseria").GetComponent<Rigidbody2D>().mass = 40f;
+			GameObject bar = uroven.o("Canvas/scalovacka/bossbar", typeof(bar3_skript), typeof(boss_bar_skript));
+			uroven.o("Canvas/scalovacka/bossbar/vrch", typeof(Image)).GetComponent<RectTransform>().sizeDelta = new Vector2(200, 20);
+			bar.GetComponent<boss_bar_skript>().auto_skript = m.GetComponent<auto_skript>();
+		}, v => { v.level_eaten = false; v.level_destroyed = true; v.boss_level = true; });
+		Transform karo = najdi("megatank/karoseria").transform, rex = najdi("trex").transform;
+		auto_skript aus = karo.parent.GetComponent<auto_skript>();
+		dino_controller dc = rex.GetComponent<dino_controller>();
+		Host.seconds(1.3f);
+		Assert.Equal(-42.8f, hra.pos("Canvas/scalovacka/bossbar").y, 2); // the boss bar slid in
+		rex.position = new Vector3(5, 0, 0); // the rex walks up past 10 units
+		Host.frames(2);
+		Assert.True(karo.Find("farba01/zabrana").gameObject.activeSelf);
+		Host.seconds(5.2f);
+		Assert.Equal(4, vystrely());
+		Assert.True(Host.until(() => dc.zivot < 100, 5)); // it drives through the rex
+		Assert.Equal(80f, dc.zivot);
+		Assert.True(Host.until(() => vystrely() == 8, 20)); // back, the second stop: another salvo
+		Assert.True(Host.until(() => najdi("bordel/bomba(Clone)") != null, 30)); // the third stop lobs bombs
+		Host.seconds(3.5f);
+		Transform[] bomby = najdi("bordel").transform.Cast<Transform>().Where(t => t.name == "bomba(Clone)").ToArray();
+		Assert.Equal(3, bomby.Length);
+		Assert.True(bomby.All(b => b.Find("zavazie").GetComponent<Rigidbody2D>().velocity.y >= 8));
+		Assert.Equal(8, vystrely() - 3);
+
+		aus.zivot = 40; // hits of the rex's weapons
+		Host.frames(2);
+		Assert.Equal(80f, najdi("Canvas/scalovacka/bossbar/vrch").GetComponent<RectTransform>().sizeDelta.x, 2);
+		aus.zivot = 0;
+		Assert.True(Host.until(() => najdi("Canvas/well_done") != null, 2));
+		Assert.Equal(1, _game.pocet_destroyed);
+		Assert.Equal(0f, najdi("Canvas/scalovacka/bossbar/vrch").GetComponent<RectTransform>().sizeDelta.x, 2);
 		ok();
 	}
 }

@@ -61,7 +61,9 @@ public static class auto_builder
 		o(k + "bod_tahania");
 		o(k + "zabrana", typeof(BoxCollider2D)).SetActive(false);
 		o(k + "ustie_bomba");
-		GameObject b = o(k + "bomba", typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(bomba_skript));
+		// the bomb's weight (zavazie) would pull it along through a joint; joints do nothing here, so the
+		// bomb has no collider (else each bomb would burst on the next one lobbed from the same spot)
+		GameObject b = o(k + "bomba", typeof(Rigidbody2D), typeof(bomba_skript));
 		b.GetComponent<Rigidbody2D>().gravityScale = 0f;
 		foreach (string p in new[] { "maska", "prach_bomba", "vybuch_bomba", "lava_light", "mech_hit" }) o(k + "bomba/" + p).SetActive(false);
 		o(k + "bomba/raketa_snd", typeof(AudioSource));

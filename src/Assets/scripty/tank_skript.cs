@@ -6,7 +6,7 @@ public class megatank_detektor: MonoBehaviour
 	GameObject rex;
 	dino_controller dc;
 	auto_skript auto_skript; //toto je parent od parenta od parenta (nasho)
-	tank_skript tank_skript; //toto je parent od parenta od parenta (nasho)
+	megatank_skript tank_skript; //toto je parent od parenta od parenta (nasho)
 	Rigidbody2D karo;
 
 	public float bulldozer_ubytok_zivota = 10f;
@@ -20,7 +20,7 @@ public class megatank_detektor: MonoBehaviour
 		rex = GameObject.Find ("trex").gameObject;
 		dc = rex.GetComponent<dino_controller> ();
 		auto_skript = transform.parent.parent.parent.GetComponent<auto_skript>();
-		tank_skript = transform.parent.parent.parent.GetComponent<tank_skript>();
+		tank_skript = transform.parent.parent.parent.GetComponent<megatank_skript>();
 		karo = transform.parent.parent.GetComponent<Rigidbody2D> ();
 
 	}
