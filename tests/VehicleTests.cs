@@ -135,6 +135,10 @@ public class VehicleTests
 		Assert.InRange(Mathf.DeltaAngle(0, delo.localEulerAngles.z), 3f, 10f); // the barrel sweeps up
 		Assert.Equal(12f, karo.position.x, 3);
 		Assert.Equal(0.4f, karo.Find("snd").GetComponent<AudioSource>().pitch, 3);
+		rex.position = new Vector3(11, 0, 0); // the rex walks into the stopped (stunned) tank: no harm
+		Host.frames(2);
+		Assert.Equal(100f, dc.zivot);
+		rex.position = new Vector3(5, 0, 0);
 		Host.seconds(2.5f);
 		Assert.Equal(3, vystrely());
 		Assert.Equal(3, Object.FindObjectsOfType<raketa_skript>().Length);
@@ -188,6 +192,92 @@ public class VehicleTests
 		Assert.True(Host.until(() => najdi("Canvas/well_done") != null, 2));
 		Assert.Equal(1, _game.pocet_destroyed);
 		Assert.Equal(0f, najdi("Canvas/scalovacka/bossbar/vrch").GetComponent<RectTransform>().sizeDelta.x, 2);
+		ok();
+	}
+
+	[Fact]
+	public void cars_take_colours_in_turn_and_count_the_kinds_into_the_quota()
+	{
+		level(4, () => // level 4 starts the colours at 1
+		{
+			foreach (string n in new[] { "auto_a", "auto_b", "auto_c", "auto_d", "auto_e", "tank_maly", "bulldozer01", "teplaren_samostrel", "transporter01" })
+				auto_builder.auto(n, new Vector3(30, 0, 0));
+			najdi("auto_e").GetComponent<auto_skript>().vynutena_farba = 2;
+			auto_builder.auto("monster01", new Vector3(30, 35, 0)); // above border_top
+		});
+		Host.frames(2);
+		int farba(string n) => new[] { 1, 2, 3 }.Single(i => najdi(n + "/karoseria/farba0" + i) != null);
+		Assert.Equal(new[] { 1, 2, 3, 1, 2 }, new[] { "auto_a", "auto_b", "auto_c", "auto_d", "auto_e" }.Select(farba));
+		Assert.Equal(2, najdi("auto_e").GetComponent<auto_skript>().farba_auta);
+		Assert.Equal(2, farba("tank_maly")); // the forced colour took no turn
+		Assert.Equal(2, _game.to_destroy);
+
+		Transform karo = najdi("auto_a/karoseria").transform;
+		karo.GetComponent<Rigidbody2D>().velocity = new Vector2(5, 0);
+		najdi("auto_a").GetComponent<auto_skript>().zivot = 50;
+		Host.frames(2);
+		Assert.Equal(1.3f, karo.Find("motor").GetComponent<AudioSource>().pitch, 3);
+		Assert.False(karo.Find("flames").GetComponent<ParticleSystem>().isPlaying);
+		najdi("auto_a").GetComponent<auto_skript>().zivot = 49;
+		Host.frames(2);
+		Assert.True(karo.Find("flames").GetComponent<ParticleSystem>().isPlaying);
+
+		foreach (string n in new[] { "auto_b", "transporter01", "tank_maly" }) najdi(n).GetComponent<auto_skript>().zivot = 0;
+		najdi("auto_auto_c/pasazieri").GetComponent<pasazieri_skript>().vypusti_pasazierov(false); // nobody inside: nobody out
+		Host.frames(2);
+		Assert.Equal(2, _game.pocet_destroyed);
+		Assert.Equal(0, najdi("pankovia").transform.childCount);
+		ok();
+	}
+
+	[Fact]
+	public void a_stomp_or_the_crusher_ends_a_car_and_the_crusher_breaks_wood()
+	{
+		level(4, () =>
+		{
+			auto_builder.auto("auto01", new Vector3(20, 0, 0));
+			auto_builder.auto("auto02", new Vector3(40, 0, 0));
+			uroven.o("lis", typeof(BoxCollider2D), typeof(nicitel_skript)).transform.position = new Vector3(40, 3, 0);
+			GameObject drevo = uroven.o("drevo", typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(SpriteRenderer), typeof(rozbitie));
+			drevo.GetComponent<Rigidbody2D>().gravityScale = 0f;
+			drevo.transform.position = new Vector3(40, 3.5f, 0);
+			uroven.o("drevo/TrailsWhite", typeof(ParticleSystem), typeof(Renderer));
+			uroven.o("drevo/crepiny_drevo").SetActive(false);
+		});
+		Host.frames(2);
+		GameObject pata = najdi("trex/trex_anim/iks/r_foot_ik/r_toes_ik/detektor_pata");
+		pata.GetComponent<CircleCollider2D>().isTrigger = true;
+		najdi("trex").GetComponent<dino_controller>().je_v_skoku = true; // the rex's jump (the jump key sets it)
+		pata.transform.position = new Vector3(20, 0.5f, 0); // the foot comes down on the car
+		Host.frames(3);
+		Assert.Null(najdi("auto_auto01/auto01"));
+		Assert.NotNull(najdi("bordel/vrak"));
+
+		najdi("auto02/karoseria").GetComponent<Rigidbody2D>().velocity = new Vector2(0, 10); // thrown up into the crusher
+		Host.frames(20);
+		Assert.Null(najdi("auto_auto02/auto02"));
+		Assert.True(najdi("drevo/crepiny_drevo").activeSelf);
+		Assert.False(najdi("drevo").GetComponent<SpriteRenderer>().enabled);
+		ok();
+	}
+
+	[Fact]
+	public void tank_wakes_near_drives_without_a_crossing_and_brakes_by_a_dead_rex()
+	{
+		level(4, () => auto_builder.vyzbroj(auto_builder.auto("tank01", new Vector3(9, 0, 0), 1, typeof(tank_skript))));
+		Transform karo = najdi("tank01/karoseria").transform, rex = najdi("trex").transform;
+		Rigidbody2D rb = karo.GetComponent<Rigidbody2D>();
+		Host.seconds(0.5f);
+		Assert.Equal(9f, karo.position.x, 3); // 9 units: asleep
+		rex.position = new Vector3(2, 0, 0); // 7 units, but never crossed 10: it drives, no shots
+		Host.seconds(0.5f);
+		Assert.True(rb.velocity.x < -1);
+		Assert.Equal(0, vystrely());
+		Assert.True(Host.until(() => Mathf.Abs(karo.position.x - rex.position.x) < 1.5f, 5));
+		rex.GetComponent<dino_controller>().zivot = 0; // the rex dies under it
+		Host.frames(10);
+		Assert.True(karo.parent.GetComponent<tank_skript>().ochromeny);
+		Assert.InRange(rb.velocity.x, -0.5f, 0.5f);
 		ok();
 	}
 }
