@@ -9,14 +9,14 @@ public class VehicleTests
 
 	/// <summary>Level n with the bullet pool and the vehicles from pridaj; the rex stands at x 0
 	/// (gravityScale 0: no ground here).</summary>
-	static _game level(int n, System.Action pridaj, System.Action<vlastnosti_levelky> nastav = null)
+	static void level(int n, System.Action pridaj, System.Action<vlastnosti_levelky> nastav = null)
 	{
-		_game g = uroven.postav(n, nastav, () => { panko_builder.strely(); pridaj(); });
-		GameObject.Find("trex").GetComponent<Rigidbody2D>().gravityScale = 0f;
-		return g;
+		uroven.postav(n, nastav, () => { panko_builder.strely(); pridaj(); });
+		c<Rigidbody2D>("trex").gravityScale = 0f;
 	}
 
 	static GameObject najdi(string path) => GameObject.Find(path);
+	static T c<T>(string path) => GameObject.Find(path).GetComponent<T>();
 	static void ok() { foreach (var e in Host.exceptions) System.Console.WriteLine(e); Assert.Empty(Host.exceptions); }
 
 	[Fact]
@@ -27,7 +27,7 @@ public class VehicleTests
 			auto_builder.auto("auto01", new Vector3(10, 0, 0));
 			panko_builder.panko("auto_auto01/pasazieri/panko_1", new Vector3(10, 0, 0), 0).SetActive(false);
 		});
-		auto_skript aus = najdi("auto01").GetComponent<auto_skript>();
+		auto_skript aus = c<auto_skript>("auto01");
 		Transform karo = aus.transform.Find("karoseria");
 		Host.frames(2);
 		aus.zivot -= 60; // a hit of the rex's weapon
@@ -44,7 +44,7 @@ public class VehicleTests
 		GameObject panko = najdi("pankovia/panko_1");
 		Assert.True(panko.activeSelf);
 		Assert.True(panko.GetComponent<Rigidbody2D>().velocity.y > 0);
-		Assert.Equal("SCORE: 200", najdi("Canvas/score_txt").GetComponent<TMPro.TextMeshProUGUI>().text);
+		Assert.Equal("SCORE: 200", c<TMPro.TextMeshProUGUI>("Canvas/score_txt").text);
 		GameObject vrak = najdi("bordel/vrak");
 		Assert.True(vrak.GetComponent<Rigidbody2D>().velocity.y > 0);
 		Assert.NotNull(najdi("bordel/vybuch_moj"));
@@ -76,7 +76,7 @@ public class VehicleTests
 		Assert.True(Host.until(() => karo.Find("gramec_predmet/skid01").GetComponent<AudioSource>().isPlaying, 3));
 		Assert.True(karo.position.x < 7.2f);
 		Assert.True(Host.until(() => kolo.constraints == RigidbodyConstraints2D.FreezeRotation, 2));
-		Assert.True(najdi("auto_policecar/pasazieri/panko_1").GetComponent<Rigidbody2D>().simulated == false);
+		Assert.True(c<Rigidbody2D>("auto_policecar/pasazieri/panko_1").simulated == false);
 		karo.GetComponent<Rigidbody2D>().velocity = Vector2.zero; // locked wheels on the ground stop it
 		Host.seconds(0.6f);
 		GameObject p = najdi("pankovia/panko_1");
@@ -187,11 +187,11 @@ public class VehicleTests
 
 		aus.zivot = 40; // hits of the rex's weapons
 		Host.frames(2);
-		Assert.Equal(80f, najdi("Canvas/scalovacka/bossbar/vrch").GetComponent<RectTransform>().sizeDelta.x, 2);
+		Assert.Equal(80f, c<RectTransform>("Canvas/scalovacka/bossbar/vrch").sizeDelta.x, 2);
 		aus.zivot = 0;
 		Assert.True(Host.until(() => najdi("Canvas/well_done") != null, 2));
 		Assert.Equal(1, _game.pocet_destroyed);
-		Assert.Equal(0f, najdi("Canvas/scalovacka/bossbar/vrch").GetComponent<RectTransform>().sizeDelta.x, 2);
+		Assert.Equal(0f, c<RectTransform>("Canvas/scalovacka/bossbar/vrch").sizeDelta.x, 2);
 		ok();
 	}
 
@@ -202,28 +202,28 @@ public class VehicleTests
 		{
 			foreach (string n in new[] { "auto_a", "auto_b", "auto_c", "auto_d", "auto_e", "tank_maly", "bulldozer01", "teplaren_samostrel", "transporter01" })
 				auto_builder.auto(n, new Vector3(30, 0, 0));
-			najdi("auto_e").GetComponent<auto_skript>().vynutena_farba = 2;
+			c<auto_skript>("auto_e").vynutena_farba = 2;
 			auto_builder.auto("monster01", new Vector3(30, 35, 0)); // above border_top
 		});
 		Host.frames(2);
 		int farba(string n) => new[] { 1, 2, 3 }.Single(i => najdi(n + "/karoseria/farba0" + i) != null);
 		Assert.Equal(new[] { 1, 2, 3, 1, 2 }, new[] { "auto_a", "auto_b", "auto_c", "auto_d", "auto_e" }.Select(farba));
-		Assert.Equal(2, najdi("auto_e").GetComponent<auto_skript>().farba_auta);
+		Assert.Equal(2, c<auto_skript>("auto_e").farba_auta);
 		Assert.Equal(2, farba("tank_maly")); // the forced colour took no turn
 		Assert.Equal(2, _game.to_destroy);
 
 		Transform karo = najdi("auto_a/karoseria").transform;
 		karo.GetComponent<Rigidbody2D>().velocity = new Vector2(5, 0);
-		najdi("auto_a").GetComponent<auto_skript>().zivot = 50;
+		c<auto_skript>("auto_a").zivot = 50;
 		Host.frames(2);
 		Assert.Equal(1.3f, karo.Find("motor").GetComponent<AudioSource>().pitch, 3);
 		Assert.False(karo.Find("flames").GetComponent<ParticleSystem>().isPlaying);
-		najdi("auto_a").GetComponent<auto_skript>().zivot = 49;
+		c<auto_skript>("auto_a").zivot = 49;
 		Host.frames(2);
 		Assert.True(karo.Find("flames").GetComponent<ParticleSystem>().isPlaying);
 
-		foreach (string n in new[] { "auto_b", "transporter01", "tank_maly" }) najdi(n).GetComponent<auto_skript>().zivot = 0;
-		najdi("auto_auto_c/pasazieri").GetComponent<pasazieri_skript>().vypusti_pasazierov(false); // nobody inside: nobody out
+		foreach (string n in new[] { "auto_b", "transporter01", "tank_maly" }) c<auto_skript>(n).zivot = 0;
+		c<pasazieri_skript>("auto_auto_c/pasazieri").vypusti_pasazierov(false); // nobody inside: nobody out
 		Host.frames(2);
 		Assert.Equal(2, _game.pocet_destroyed);
 		Assert.Equal(0, najdi("pankovia").transform.childCount);
@@ -247,17 +247,17 @@ public class VehicleTests
 		Host.frames(2);
 		GameObject pata = najdi("trex/trex_anim/iks/r_foot_ik/r_toes_ik/detektor_pata");
 		pata.GetComponent<CircleCollider2D>().isTrigger = true;
-		najdi("trex").GetComponent<dino_controller>().je_v_skoku = true; // the rex's jump (the jump key sets it)
+		c<dino_controller>("trex").je_v_skoku = true; // the rex's jump (the jump key sets it)
 		pata.transform.position = new Vector3(20, 0.5f, 0); // the foot comes down on the car
 		Host.frames(3);
 		Assert.Null(najdi("auto_auto01/auto01"));
 		Assert.NotNull(najdi("bordel/vrak"));
 
-		najdi("auto02/karoseria").GetComponent<Rigidbody2D>().velocity = new Vector2(0, 10); // thrown up into the crusher
+		c<Rigidbody2D>("auto02/karoseria").velocity = new Vector2(0, 10); // thrown up into the crusher
 		Host.frames(20);
 		Assert.Null(najdi("auto_auto02/auto02"));
 		Assert.True(najdi("drevo/crepiny_drevo").activeSelf);
-		Assert.False(najdi("drevo").GetComponent<SpriteRenderer>().enabled);
+		Assert.False(c<SpriteRenderer>("drevo").enabled);
 		ok();
 	}
 

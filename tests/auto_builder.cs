@@ -44,7 +44,7 @@ public static class auto_builder
 		return root;
 	}
 
-	/// <summary>The turret (delo01, delo02 with hlaven01), the pull point and, for the megatank, the
+	/// <summary>The turret (delo01, delo02 with hlaven01), the pull point, the touch detector and (used by the megatank) the
 	/// barrier, the bomb mouth and the bomb pattern; the rocket patterns raketa01/raketa02 and the muzzle
 	/// flash in zdroje; the body gets drag for the ground's friction. Call after panko_builder.strely().</summary>
 	public static void vyzbroj(GameObject root)
