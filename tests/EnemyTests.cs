@@ -76,5 +76,67 @@ public class EnemyTests
 		ok();
 	}
 
+	[Fact]
+	public void J35_monster_truck_wakes_bombs_from_ahead_turns_and_hurts_unless_landed_on()
+	{
+		level(() =>
+		{
+			nepriatel.detektor(nepriatel.vozidlo("monster_truck", 12, 0, typeof(monster_truck_skript)), typeof(monster_truck_detektor));
+			nepriatel.bomba("objekty/monster_truck/karoseria/bomba02", typeof(bomba_sud_skript)).transform.localPosition = new Vector3(0, 2, 0);
+		});
+		Host.seconds(1);
+		Transform k = karo("monster_truck");
+		Assert.Equal(12, k.position.x, 1);
+		rex.transform.position = new Vector3(5, 0, 0);
+		Host.until(() => k.position.x < 2, 5); // wakes, drives left at the rex
+		Assert.Empty(bordel("bomba02"));
+		Host.until(() => k.position.x < -10, 5);
+		Assert.Equal(80, dc.zivot, 1); // ran into the walking rex: -20
+		Assert.Single(bordel("bomba02")); // 4–20 ahead of the rex (the rex behind it): a bomb every 2 s
+		Assert.True(bordel("bomba02")[0].activeSelf);
+		Host.until(() => k.GetComponent<Rigidbody2D>().velocity.x > 0, 5); // turns 20 past the rex
+		Assert.Equal(-1, k.localScale.x, 1);
+		rex.GetComponentInChildren<Animator>().Play("dino_falling"); // the controller's state in the air
+		Host.until(() => k.position.x > 10, 5);
+		Assert.Equal(80, dc.zivot, 1); // falling onto it costs nothing
+		ok();
+	}
+
+	[Fact]
+	public void J36_transporter_counts_wakes_stops_by_the_rex_and_fires_two_rockets()
+	{
+		RectTransform panel = null;
+		level(() =>
+		{
+			nepriatel.strely();
+			panel = nepriatel.infopanel("infopanel_transporter");
+			nepriatel.detektor(nepriatel.vozidlo("transporter", 9, 0, typeof(transporter_skript)), typeof(transporter_detektor));
+			nepriatel.hlaven("objekty/transporter/karoseria/farba01").transform.localEulerAngles = new Vector3(0, 0, 180); // the barrel looks where it drives
+		});
+		Host.seconds(1.5f);
+		Assert.Equal(1, _game.to_destroy);
+		Assert.Equal(-45, panel.anchoredPosition.y, 1);
+		Transform k = karo("transporter");
+		Assert.Equal(9, k.position.x, 1); // asleep 9 from the rex
+		rex.transform.position = new Vector3(5, 0, 0);
+		Host.until(() => k.position.x < -10, 5); // wakes, drives left past the rex
+		Assert.Equal(80, dc.zivot, 1); // ran into it: -20
+		Host.until(() => k.GetComponent<Rigidbody2D>().velocity.x > 0, 5); // turns 20 past the rex
+		Assert.True(Host.until(() => k.GetComponent<Rigidbody2D>().velocity.x == 0, 5)); // back within 10 of the rex: stops
+		float x = k.position.x;
+		Assert.Equal(-5, x, 0);
+		Host.seconds(1.1f);
+		Assert.Single(rakety());
+		Host.seconds(3);
+		Assert.Equal(2, rakety().Length);
+		Assert.Equal(x, k.position.x, 1); // still standing
+		Assert.True(Host.until(() => k.position.x > x + 2, 3)); // moves on after 6 s
+		Assert.Equal(40, dc.zivot, 1); // both rockets hit the rex: -20 each
+		Assert.Equal(160, panel.anchoredPosition.y, 1);
+		ok();
+	}
+
+	static GameObject[] rakety() => Object.FindObjectsOfType<raketa_skript>().Select(r => r.gameObject).Where(g => g.activeSelf).ToArray();
+
 	static GameObject[] bordel(string meno) => GameObject.Find("bordel").transform.Cast<Transform>().Where(t => t.name.StartsWith(meno)).Select(t => t.gameObject).ToArray();
 }

@@ -52,9 +52,23 @@ public static class nepriatel
 		{
 			GameObject g = o("trex/trex_coll/" + c, typeof(BoxCollider2D));
 			g.layer = vrstva;
+			g.GetComponent<BoxCollider2D>().isTrigger = true;
 			g.GetComponent<BoxCollider2D>().size = c == "body" ? new Vector2(2, 3) : new Vector2(0.5f, 0.5f);
 		}
 		o("trex/trex_coll/tail").transform.localPosition = new Vector3(-3, 0, 0);
+	}
+
+	/// <summary>A hidden bomb (bomba_skript) or bomb barrel (bomba_sud_skript) at a path, with the children they look up;
+	/// it keeps gravity and a solid collider (it hits the rex's trigger colliders and the ground).</summary>
+	public static GameObject bomba(string cesta, Type skript)
+	{
+		GameObject b = o(cesta, typeof(Rigidbody2D), typeof(CircleCollider2D), skript);
+		b.GetComponent<CircleCollider2D>().radius = 0.4f;
+		foreach (string c in new[] { "maska", "prach_bomba", "vybuch_bomba", "lava_light", "mech_hit" }) o(cesta + "/" + c).SetActive(false);
+		o(cesta + "/raketa_snd", typeof(AudioSource));
+		o(cesta + "/zavazie", typeof(Rigidbody2D));
+		b.SetActive(false);
+		return b;
 	}
 
 	/// <summary>Hint panel of an enemy (Canvas/name), out of view at y 160.</summary>

@@ -117,6 +117,7 @@ namespace UnityEngine
 			c.game_object = this;
 			components.Add(c);
 			Engine.component_added(c);
+			if (c is ParticleSystem && GetComponent<ParticleSystemRenderer>() == null) AddComponent(typeof(ParticleSystemRenderer)); // comes with its renderer
 			return c;
 		}
 

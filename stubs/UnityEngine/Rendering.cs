@@ -150,6 +150,9 @@ namespace UnityEngine
 		public Vector3 ScreenToViewportPoint(Vector3 s) => new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
 	}
 
+	/// <summary>The renderer a ParticleSystem comes with (its sorting and material).</summary>
+	public class ParticleSystemRenderer : Renderer { }
+
 	public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
 
 	/// <summary>Particles are not simulated: the system keeps whether it plays, and what it emitted.</summary>
