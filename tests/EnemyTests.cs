@@ -136,6 +136,76 @@ public class EnemyTests
 		ok();
 	}
 
+	[Fact]
+	public void J37_bombers_fly_over_the_rex_turn_and_drop_bombs_or_fire_rockets()
+	{
+		level(() =>
+		{
+			nepriatel.strely();
+			nepriatel.lietadlo("bombarder", 12, 8, typeof(bombarder_skript));
+			nepriatel.bomba("objekty/bombarder/karoseria/bomba", typeof(bomba_skript));
+			nepriatel.lietadlo("bombarder2", -14, 8, typeof(bombarder2_skript));
+			nepriatel.hlaven("objekty/bombarder2/karoseria/farba04");
+		});
+		Transform b1 = karo("bombarder"), b2 = karo("bombarder2");
+		Host.seconds(0.5f); // both within 15: awake, flying towards -x
+		Assert.True(b1.position.x < 11 && b2.position.x < -15);
+		Assert.True(Host.until(() => b1.localScale.x < 0, 5)); // 20 past the rex: turns
+		Assert.True(b1.position.x < -20);
+		Assert.Equal(8, b1.position.y, 1);
+		Assert.True(Host.until(() => bordel("bomba_copy").Length == 1, 5)); // within 10: a bomb every 3 s
+		Assert.True(bordel("bomba_copy")[0].activeSelf);
+		Assert.NotEmpty(rakety()); // the other one fires a guided rocket
+		Assert.True(b2.localScale.x < 0 || b2.position.x > 0);
+		ok();
+	}
+
+	[Fact]
+	public void bombs_hurt_the_rex_body_not_its_tail_and_explode_on_shots_and_bombs_and_land_on_the_ground()
+	{
+		GameObject bomba(string meno, float x, float y, System.Type skript = null)
+		{
+			GameObject b = nepriatel.bomba("objekty/" + meno, skript ?? typeof(bomba_skript));
+			b.transform.position = new Vector3(x, y, 0);
+			b.SetActive(true);
+			return b;
+		}
+		GameObject telo = null, chvost = null, strela = null, zem = null, sud = null, d = null, e = null;
+		level(() =>
+		{
+			telo = bomba("bomba_telo", 0, 4);
+			chvost = bomba("bomba_chvost", -3, 4);
+			strela = bomba("bomba_strela", 10, 4);
+			GameObject x = Host.make("objekty/strela_x", typeof(BoxCollider2D));
+			x.transform.position = new Vector3(10, -1, 0);
+			x.GetComponent<BoxCollider2D>().isTrigger = true;
+			GameObject poda = Host.make("objekty/poda", typeof(BoxCollider2D));
+			poda.transform.position = new Vector3(0, -6, 0);
+			poda.GetComponent<BoxCollider2D>().size = new Vector2(100, 1);
+			d = bomba("bomba_d", 20, 4);
+			e = bomba("bomba_e", 20, -2);
+			sud = bomba("bomba_sud", 2.2f, 0, typeof(bomba_sud_skript));
+		});
+		e.GetComponent<Rigidbody2D>().gravityScale = 0;
+		sud.GetComponent<Rigidbody2D>().gravityScale = 0; // rolls out level towards the rex
+		Host.seconds(0.8f);
+		Assert.True(telo == null && sud == null); // both hit the body: -19 each, pushed, exploded
+		Assert.Equal(100 - 2 * 19, dc.zivot, 1);
+		Assert.Equal(2, bordel("vybuch_bomba").Count(v => v.activeSelf));
+		Assert.True(chvost != null); // the tail is not hurt
+		Rigidbody2D rb = rex.GetComponent<Rigidbody2D>();
+		Assert.True(rb.velocity.x < 0 && rb.velocity.y < 0); // pushed away from both
+		rb.velocity = Vector2.zero; // the ground would stop it (none here)
+		Host.seconds(1);
+		Assert.True(strela == null && d == null && e == null); // a shot after 0.5 s, another bomb
+		Assert.Equal(5, bordel("vybuch_bomba").Length);
+		Assert.Equal(RigidbodyType2D.Static, chvost.GetComponent<Rigidbody2D>().bodyType); // landed on the ground
+		Assert.True(chvost.transform.Find("prach_bomba").gameObject.activeSelf && chvost.transform.Find("maska").gameObject.activeSelf);
+		Assert.False(chvost.transform.Find("zavazie").gameObject.activeSelf);
+		Assert.Equal(100 - 2 * 19, dc.zivot, 1);
+		ok();
+	}
+
 	static GameObject[] rakety() => Object.FindObjectsOfType<raketa_skript>().Select(r => r.gameObject).Where(g => g.activeSelf).ToArray();
 
 	static GameObject[] bordel(string meno) => GameObject.Find("bordel").transform.Cast<Transform>().Where(t => t.name.StartsWith(meno)).Select(t => t.gameObject).ToArray();

@@ -35,6 +35,19 @@ public static class nepriatel
 		return root;
 	}
 
+	/// <summary>A bomber "objekty/meno" flying at x,y: karoseria with bod_tahania and vrak, and the script.</summary>
+	public static GameObject lietadlo(string meno, float x, float y, Type skript)
+	{
+		string r = "objekty/" + meno;
+		GameObject root = o(r);
+		root.transform.position = new Vector3(x, y, 0);
+		telo(r + "/karoseria", typeof(Rigidbody2D), typeof(BoxCollider2D));
+		o(r + "/karoseria/bod_tahania");
+		o(r + "/karoseria/vrak").SetActive(false);
+		root.AddComponent(skript);
+		return root;
+	}
+
 	/// <summary>The detector trigger under karoseria/farba01 (its script looks three parents up).</summary>
 	public static GameObject detektor(GameObject vozidlo, Type skript)
 	{
