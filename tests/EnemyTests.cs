@@ -206,6 +206,73 @@ public class EnemyTests
 		ok();
 	}
 
+	[Fact]
+	public void J38_drone_hovers_cannon_aims_and_fires_laser_draws_to_the_hit_chainsaw_cuts()
+	{
+		GameObject delo = null, laser = null, pila = null;
+		level(() =>
+		{
+			nepriatel.strely();
+			Host.make("objekty/dron/karoseria/bod_tahania").transform.parent.gameObject.AddComponent<Rigidbody2D>().gravityScale = 0;
+			Host.make("objekty/dron", typeof(dron_skript)).transform.position = new Vector3(-8, 0, 0);
+			delo = Host.make("objekty/delo", typeof(delo01_skript));
+			delo.transform.position = new Vector3(6, 3, 0);
+			delo.GetComponent<delo01_skript>().pravdepodobnost_strielania_perc = 100;
+			scenes.gramec("objekty/delo/gramec", "vystrel06");
+			Host.make("objekty/delo/hlaven01/ustie/muzzle", typeof(SpriteRenderer)).transform.parent.parent.gameObject.AddComponent<SpriteRenderer>();
+			laser = Host.make("objekty/laser", typeof(LineRenderer), typeof(SpriteRenderer), typeof(laserovy_luc_skript));
+			laser.transform.position = new Vector3(20, 10, 0);
+			laser.transform.eulerAngles = new Vector3(0, 0, -90);
+			Host.make("objekty/laser/laser_koniec");
+			GameObject zem = Host.make("objekty/zem", typeof(BoxCollider2D));
+			zem.layer = LayerMask.NameToLayer("poda");
+			zem.transform.position = new Vector3(0, -4, 0);
+			zem.GetComponent<BoxCollider2D>().size = new Vector2(100, 1);
+			pila = Host.make("objekty/drevorubac/ruka/motorovka", typeof(BoxCollider2D), typeof(motorovka_skript));
+			pila.GetComponent<BoxCollider2D>().isTrigger = true;
+			pila.GetComponent<BoxCollider2D>().size = new Vector2(0.4f, 0.4f);
+			Host.make("objekty/drevorubac/ruka/motorovka/blood", typeof(ParticleSystem));
+			foreach (string z in new[] { "motorovka_zvuk1", "motorovka_zvuk2" }) Host.make("objekty/drevorubac/ruka/motorovka/" + z, typeof(AudioSource));
+		});
+		GameObject.Find("objekty/drevorubac").transform.position = new Vector3(30, 0, 0);
+		Transform dron = GameObject.Find("objekty/dron/karoseria").transform, mieritko = GameObject.Find("mieritko").transform;
+		Host.seconds(0.1f);
+		Vector2 k = laser.GetComponent<LineRenderer>().GetPosition(1);
+		Assert.True((k - new Vector2(20, -3.5f)).magnitude < 0.01f); // the laser ends on the ground
+		Assert.Equal(k, (Vector2)laser.transform.Find("laser_koniec").position);
+		Assert.False(laser.GetComponent<SpriteRenderer>().enabled);
+		rex.transform.position = new Vector3(20, 0, 0);
+		Host.seconds(0.1f);
+		Assert.Equal(1.5f, laser.GetComponent<LineRenderer>().GetPosition(1).y, 2); // ... or on the rex
+		rex.transform.position = Vector3.zero;
+
+		Host.seconds(1.05f); // the cannon aims at the rex's head and fires a burst each second
+		float uhol = Mathf.Atan2(mieritko.position.y - 3, mieritko.position.x - 6) * Mathf.Rad2Deg;
+		Assert.Equal(uhol, Mathf.DeltaAngle(0, delo.transform.eulerAngles.z), 0);
+		Assert.True(Host.until(() => dc.zivot < 100, 2)); // its shots hit the rex
+		Assert.True(GameObject.Find("objekty/delo/gramec/vystrel06").GetComponent<AudioSource>().isPlaying);
+
+		Host.seconds(4);
+		Assert.InRange(dron.position.y - rex.transform.position.y, 4.5f, 7); // the drone hovers above and ahead
+		Assert.InRange(dron.position.x - rex.transform.position.x, 2.5f, 5);
+
+		delo.SetActive(false);
+		Host.seconds(1);
+		float zivot = dc.zivot;
+		GameObject.Find("objekty/drevorubac").transform.position = rex.transform.position + new Vector3(0.8f, 0, 0); // the chainsaw cuts into the rex's body
+		Host.seconds(1.3f);
+		Assert.InRange(zivot - dc.zivot, 2, 3); // -1 on each touch, the collider refreshed every 0.6 s
+		Assert.True(pila.transform.Find("motorovka_zvuk2").gameObject.activeSelf && pila.transform.Find("blood").GetComponent<ParticleSystem>().isPlaying);
+		Assert.True(Camera.main.GetComponent<Awesome2DCamera>().shakeAmount > 0);
+		GameObject.Find("objekty/drevorubac/ruka").transform.parent = GameObject.Find("bordel").transform; // dropped
+		zivot = dc.zivot;
+		Host.seconds(3.1f);
+		Assert.Equal(zivot, dc.zivot);
+		Assert.False(pila.transform.Find("motorovka_zvuk2").gameObject.activeSelf || pila.transform.Find("blood").GetComponent<ParticleSystem>().isPlaying);
+		Assert.Equal(0, pila.transform.Find("motorovka_zvuk1").GetComponent<AudioSource>().volume, 2); // faded out
+		ok();
+	}
+
 	static GameObject[] rakety() => Object.FindObjectsOfType<raketa_skript>().Select(r => r.gameObject).Where(g => g.activeSelf).ToArray();
 
 	static GameObject[] bordel(string meno) => GameObject.Find("bordel").transform.Cast<Transform>().Where(t => t.name.StartsWith(meno)).Select(t => t.gameObject).ToArray();

@@ -101,7 +101,10 @@ public static class nepriatel
 		scenes.gramec(s + "/gramec", new[] { "strela_zem" });
 		foreach (string p in new[] { "prach_sud", "iskra", "iskra/ziara", "blood", "strela13/Fire" }) o(s + "/" + p, typeof(ParticleSystem));
 		foreach (int t in new[] { 1, 2, 3 })
-			o(s + "/strela0" + t, typeof(SpriteRenderer), typeof(TrailRenderer), typeof(vlastnosti_strely_skript)).GetComponent<vlastnosti_strely_skript>().typ_strely = t;
+		{
+			var v = o(s + "/strela0" + t, typeof(SpriteRenderer), typeof(TrailRenderer), typeof(vlastnosti_strely_skript)).GetComponent<vlastnosti_strely_skript>();
+			v.typ_strely = t; v.rychlost_strely = 20; v.sila_strely = 2;
+		}
 		o("strely").AddComponent<vytvor_strely_skript>();
 
 		string r = "strely/raketa01";
