@@ -39,7 +39,7 @@ public class EnemyTests
 		uroven.postav(3, null, () => { nepriatel.trex_coll(); nepriatel.zdroj("crepiny_auto"); nepriatel.zdroj("vybuch_moj_velmi_maly2"); navyse(); });
 		rex.GetComponent<Rigidbody2D>().gravityScale = 0;
 	}
-	static Transform karo(string meno) => GameObject.Find("objekty/" + meno + "/karoseria").transform;
+	static Transform karo(string meno) => GameObject.Find(nepriatel.cesta(meno) + "/karoseria").transform;
 
 	[Fact]
 	public void J34_bulldozer_hint_wakes_drives_turns_and_is_hurt_by_a_landing()
@@ -50,7 +50,7 @@ public class EnemyTests
 			panel = nepriatel.infopanel("infopanel_jump");
 			GameObject b = nepriatel.vozidlo("bulldozer", 12, 0, typeof(bulldozer_skript));
 			nepriatel.detektor(b, typeof(bulldozer_detektor));
-			foreach (string p in new[] { "pasy/pas1", "pasy/pas2" }) Host.make("objekty/bulldozer/" + p, typeof(SpriteRenderer), typeof(HingeJoint2D));
+			foreach (string p in new[] { "pasy/pas1", "pasy/pas2" }) Host.make(nepriatel.cesta("bulldozer") + "/" + p, typeof(SpriteRenderer), typeof(HingeJoint2D));
 		});
 		Transform k = karo("bulldozer");
 		Host.seconds(1.5f);
@@ -63,7 +63,7 @@ public class EnemyTests
 		Assert.Equal(-1, k.Find("farba01").localScale.x, 1);
 
 		rex.GetComponentInChildren<Animator>().Play("dino_falling"); // the controller's state in the air
-		GameObject.Find("objekty/bulldozer").GetComponent<auto_skript>().zivot = 10;
+		GameObject.Find(nepriatel.cesta("bulldozer")).GetComponent<auto_skript>().zivot = 10;
 		Assert.True(Host.until(() => _game.pocet_destroyed == 1, 10)); // comes back under the falling rex
 		Assert.Equal(80, dc.zivot, 1);
 		Assert.Equal(500 + 700, Camera.main.GetComponent<_game>().score_level); // 500, then the wreck's 200 within 1 s adds up to +700
@@ -82,7 +82,7 @@ public class EnemyTests
 		level(() =>
 		{
 			nepriatel.detektor(nepriatel.vozidlo("monster_truck", 12, 0, typeof(monster_truck_skript)), typeof(monster_truck_detektor));
-			nepriatel.bomba("objekty/monster_truck/karoseria/bomba02", typeof(bomba_sud_skript)).transform.localPosition = new Vector3(0, 2, 0);
+			nepriatel.bomba(nepriatel.cesta("monster_truck") + "/karoseria/bomba02", typeof(bomba_sud_skript)).transform.localPosition = new Vector3(0, 2, 0);
 		});
 		Host.seconds(1);
 		Transform k = karo("monster_truck");
@@ -111,7 +111,7 @@ public class EnemyTests
 			nepriatel.strely();
 			panel = nepriatel.infopanel("infopanel_transporter");
 			nepriatel.detektor(nepriatel.vozidlo("transporter", 9, 0, typeof(transporter_skript)), typeof(transporter_detektor));
-			nepriatel.hlaven("objekty/transporter/karoseria/farba01").transform.localEulerAngles = new Vector3(0, 0, 180); // the barrel looks where it drives
+			nepriatel.hlaven(nepriatel.cesta("transporter") + "/karoseria/farba01").transform.localEulerAngles = new Vector3(0, 0, 180); // the barrel looks where it drives
 		});
 		Host.seconds(1.5f);
 		Assert.Equal(1, _game.to_destroy);
@@ -147,7 +147,7 @@ public class EnemyTests
 			nepriatel.lietadlo("bombarder2", -14, 8, typeof(bombarder2_skript));
 			nepriatel.hlaven("objekty/bombarder2/karoseria/farba04");
 		});
-		Transform b1 = karo("bombarder"), b2 = karo("bombarder2");
+		Transform b1 = GameObject.Find("objekty/bombarder/karoseria").transform, b2 = GameObject.Find("objekty/bombarder2/karoseria").transform;
 		Host.seconds(0.5f); // both within 15: awake, flying towards -x
 		Assert.True(b1.position.x < 11 && b2.position.x < -15);
 		Assert.True(Host.until(() => b1.localScale.x < 0, 5)); // 20 past the rex: turns

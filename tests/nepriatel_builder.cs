@@ -1,6 +1,6 @@
 // Test helper: enemies as the level scenes hold them, built in code with just the children their
-// scripts look up (issue 9). Bodies get gravityScale 0 (the stand-in has no ground to stand on) and
-// the body drag 2 in place of the ground's friction.
+// scripts look up (issue 9), on auto_builder's vehicles and panko_builder's shots. Bodies get
+// gravityScale 0 (the stand-in has no ground to stand on) and drag in place of the ground's friction.
 using System;
 using UnityEngine;
 
@@ -15,25 +15,18 @@ public static class nepriatel
 		return g;
 	}
 
-	/// <summary>An enemy vehicle "objekty/meno" at x,y: auto_skript with the karoseria parts, wheels and the scripts.</summary>
-	public static GameObject vozidlo(string meno, float x, float y, params Type[] skripty)
+	/// <summary>An enemy vehicle from auto_builder (one colour) with its script, the pull point farba01/bod_tahania
+	/// and a light body (mass 1, drag 2 in place of the ground's friction). Its path is cesta(meno).</summary>
+	public static GameObject vozidlo(string meno, float x, float y, Type skript)
 	{
-		string r = "objekty/" + meno;
-		GameObject root = o(r);
-		root.transform.position = new Vector3(x, y, 0);
-		GameObject karo = telo(r + "/karoseria", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer));
-		karo.GetComponent<BoxCollider2D>().size = new Vector2(4, 2);
-		karo.GetComponent<Rigidbody2D>().drag = 2; // stands for the ground's friction
-		o(r + "/karoseria/flames", typeof(ParticleSystem));
-		telo(r + "/karoseria/vrak", typeof(Rigidbody2D)).SetActive(false);
-		o(r + "/karoseria/vybuch_moj").SetActive(false);
-		o(r + "/karoseria/snd", typeof(AudioSource));
-		o(r + "/karoseria/farba01/bod_tahania");
-		foreach (string k in new[] { "koleso_bull1", "koleso_bull2", "koleso_predne" }) telo(r + "/" + k, typeof(Rigidbody2D));
-		root.AddComponent<auto_skript>();
-		foreach (Type t in skripty) root.AddComponent(t);
+		GameObject root = auto_builder.auto(meno, new Vector3(x, y, 0), 1, skript);
+		Rigidbody2D karo = root.transform.Find("karoseria").GetComponent<Rigidbody2D>();
+		karo.mass = 1;
+		karo.drag = 2;
+		o(cesta(meno) + "/karoseria/farba01/bod_tahania");
 		return root;
 	}
+	public static string cesta(string meno) => "auto_" + meno + "/" + meno;
 
 	/// <summary>A bomber "objekty/meno" flying at x,y: karoseria with bod_tahania and vrak, and the script.</summary>
 	public static GameObject lietadlo(string meno, float x, float y, Type skript)
@@ -51,7 +44,7 @@ public static class nepriatel
 	/// <summary>The detector trigger under karoseria/farba01 (its script looks three parents up).</summary>
 	public static GameObject detektor(GameObject vozidlo, Type skript)
 	{
-		GameObject d = o("objekty/" + vozidlo.name + "/karoseria/farba01/detektor", typeof(BoxCollider2D), skript);
+		GameObject d = o(cesta(vozidlo.name) + "/karoseria/farba01/detektor", typeof(BoxCollider2D), skript);
 		d.GetComponent<BoxCollider2D>().isTrigger = true;
 		d.GetComponent<BoxCollider2D>().size = new Vector2(4, 3);
 		return d;
@@ -63,10 +56,11 @@ public static class nepriatel
 		int vrstva = LayerMask.NameToLayer("trex_coll");
 		foreach (string c in new[] { "body", "tail", "hjaw", "jaw2" })
 		{
-			GameObject g = o("trex/trex_coll/" + c, typeof(BoxCollider2D));
+			GameObject g = o("trex/trex_coll/" + c);
+			BoxCollider2D b = g.GetComponent<BoxCollider2D>() ?? g.AddComponent<BoxCollider2D>();
 			g.layer = vrstva;
-			g.GetComponent<BoxCollider2D>().isTrigger = true;
-			g.GetComponent<BoxCollider2D>().size = c == "body" ? new Vector2(2, 3) : new Vector2(0.5f, 0.5f);
+			b.isTrigger = true;
+			b.size = c == "body" ? new Vector2(2, 3) : new Vector2(0.5f, 0.5f);
 		}
 		o("trex/trex_coll/tail").transform.localPosition = new Vector3(-3, 0, 0);
 	}
@@ -92,32 +86,14 @@ public static class nepriatel
 		return r;
 	}
 
-	/// <summary>The enemies' shots: "strely" with the bullet pool template and the enemy rocket raketa01.</summary>
+	/// <summary>The shots (panko_builder.strely) with the enemy rocket raketa01 beside raketa02.</summary>
 	public static void strely()
 	{
-		o("strely");
-		string s = "strely/strela";
-		telo(s, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(SpriteRenderer), typeof(strela_skript)).GetComponent<CircleCollider2D>().isTrigger = true;
-		scenes.gramec(s + "/gramec", new[] { "strela_zem" });
-		foreach (string p in new[] { "prach_sud", "iskra", "iskra/ziara", "blood", "strela13/Fire" }) o(s + "/" + p, typeof(ParticleSystem));
-		foreach (int t in new[] { 1, 2, 3 })
-		{
-			var v = o(s + "/strela0" + t, typeof(SpriteRenderer), typeof(TrailRenderer), typeof(vlastnosti_strely_skript)).GetComponent<vlastnosti_strely_skript>();
-			v.typ_strely = t; v.rychlost_strely = 20; v.sila_strely = 2;
-		}
-		o("strely").AddComponent<vytvor_strely_skript>();
-
-		string r = "strely/raketa01";
-		GameObject raketa = telo(r, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(SpriteRenderer), typeof(vlastnosti_strely_skript), typeof(raketa_skript));
-		raketa.GetComponent<CircleCollider2D>().isTrigger = true;
-		raketa.GetComponent<vlastnosti_strely_skript>().rychlost_strely = 10;
-		o(r + "/chvost", typeof(ParticleSystem));
-		o(r + "/nitro_snd", typeof(AudioSource));
-		o(r + "/vybuch_moj").SetActive(false);
-		GameObject d = o(r + "/detektor_raketa", typeof(CircleCollider2D), typeof(detektor_raketa));
-		d.GetComponent<CircleCollider2D>().isTrigger = true;
-		d.GetComponent<CircleCollider2D>().radius = 8;
-		raketa.SetActive(false);
+		panko_builder.strely();
+		Transform strely = GameObject.Find("strely").transform;
+		GameObject r1 = UnityEngine.Object.Instantiate(strely.Find("raketa02").gameObject);
+		r1.name = "raketa01";
+		r1.transform.SetParent(strely, false);
 	}
 
 	/// <summary>A resource in zdroje that _moje.vytvor_objekt copies into bordel.</summary>
