@@ -273,6 +273,83 @@ public class EnemyTests
 		ok();
 	}
 
+	[Fact]
+	public void J39_escaping_truck_and_cable_cars_run_right_boss_shuttles_crane_cabin_slides_and_fails_level()
+	{
+		GameObject zeriavnik = null;
+		level(() =>
+		{
+			nepriatel.strely();
+			Host.make("objekty/hranica_plnej_rychlosti_tahaca").transform.position = new Vector3(60, 0, 0);
+			nepriatel.vozidlo("tahac", 25, 0, typeof(tahac_skript));
+			nepriatel.vozidlo("lanovka", 8, 10, typeof(lanovka_skript));
+			nepriatel.vozidlo("lanovka_boss", -15, 10, typeof(lanovka_boss_skript));
+			Host.make("auto_lanovka_boss/pasazieri/panko_policajt_v_aute");
+			nepriatel.vozidlo("kabinka", 50, 0, typeof(kabika_zeriav_skript));
+			zeriavnik = panko_builder.panko("objekty/pankovia/panko_zeriavnik", new Vector3(50, 5, 0), 0);
+			foreach (string z in new[] { "elevator_start", "elevator_stop" })
+				Host.make("trex/gramec/" + z, typeof(AudioSource)).GetComponent<AudioSource>().clip = new AudioClip { name = z, length = 1 };
+		});
+		Rigidbody2D tahac = karo("tahac").GetComponent<Rigidbody2D>(), lanovka = karo("lanovka").GetComponent<Rigidbody2D>();
+		Rigidbody2D boss = karo("lanovka_boss").GetComponent<Rigidbody2D>();
+		Transform kolo = GameObject.Find(nepriatel.cesta("lanovka") + "/koleso_predne").transform, kolo_boss = GameObject.Find(nepriatel.cesta("lanovka_boss") + "/koleso_predne").transform;
+		void jazda(float t) // joints are not solved here: the test carries each cable car's body with its wheel
+		{
+			for (float i = 0; i < t; i += Host.frame_time) { Host.frames(1); lanovka.position = kolo.position; boss.position = kolo_boss.position; }
+		}
+		auto_skript kabinka = GameObject.Find(nepriatel.cesta("kabinka")).GetComponent<auto_skript>();
+		jazda(0.5f);
+		Assert.Equal(25, tahac.position.x, 1); // within 30: held for 1 s, then off
+		Assert.Equal(RigidbodyConstraints2D.FreezeAll, tahac.constraints);
+		Assert.True(GameObject.Find(nepriatel.cesta("lanovka") + "/karoseria/snd").GetComponent<AudioSource>().pitch >= 0.9f); // within 9: started (0.4 asleep)
+		jazda(1);
+		Assert.InRange(tahac.velocity.x, 25, 30); // 30 before the full-speed line
+		Assert.InRange(kolo.GetComponent<Rigidbody2D>().velocity.x, 4.1f, 4.3f); // 7 × 0.6
+		Assert.True(boss.position.x < -15); // the boss goes left first...
+
+		kabinka.zivot = 90; // first damage: the cabin slides down with its operator
+		jazda(1.6f);
+		Assert.Equal(-13.38f, kabinka.transform.localPosition.y, 2);
+		Assert.Equal(5.133f, zeriavnik.transform.localPosition.y, 2);
+		Assert.True(GameObject.Find("trex/gramec/elevator_stop").GetComponent<AudioSource>().isPlaying);
+		kabinka.zivot = 50; // below 60: the operator falls out, the cabin is done
+		jazda(0.1f);
+		Assert.True(zeriavnik.GetComponent<Rigidbody2D>().simulated && zeriavnik.GetComponent<panko_controller>().enabled);
+		Assert.True(kabinka == null);
+
+		Assert.True(tahac.position.x > 60);
+		Assert.InRange(tahac.velocity.x, 17, 20); // past the line: 20 (15 when the rex is near)
+		Assert.True(boss.velocity.x > 0 || kolo_boss.GetComponent<Rigidbody2D>().velocity.x > 0); // ... and turns 20 past the rex
+		Assert.False(_game.failed_vybehlo);
+		Host.until(() => _game.failed_vybehlo, 10);
+		Assert.True(tahac.position.x > 200); // past border_right: failed
+		Assert.Equal("truck escaped", GameObject.Find("Canvas/failed/dovod_failed_txt").GetComponent<TMPro.TextMeshProUGUI>().text);
+		ok();
+	}
+
+	[Fact]
+	public void truck_slows_near_the_rex_and_when_damaged_cable_car_escape_has_its_reason()
+	{
+		level(() =>
+		{
+			Host.make("objekty/hranica_plnej_rychlosti_tahaca").transform.position = new Vector3(60, 0, 0);
+			nepriatel.vozidlo("tahac", 70, 0, typeof(tahac_skript));
+			nepriatel.vozidlo("lanovka", 150, 10, typeof(lanovka_skript));
+		});
+		rex.transform.position = new Vector3(55, 0, 0);
+		Rigidbody2D tahac = karo("tahac").GetComponent<Rigidbody2D>();
+		Host.seconds(1.1f);
+		Assert.InRange(tahac.velocity.x, 14, 15); // the rex within 20 (none eaten): 15, not 20
+		GameObject.Find(nepriatel.cesta("tahac")).GetComponent<auto_skript>().zivot = 70;
+		Host.seconds(0.5f);
+		Assert.True(tahac.velocity.x < 1); // below 80 life it slows to a stop
+		Assert.False(_game.failed_vybehlo);
+		karo("lanovka").position = new Vector3(201, 10, 0); // carried there by its wheel
+		Host.frames(2);
+		Assert.Equal("cable car escaped", GameObject.Find("Canvas/failed/dovod_failed_txt").GetComponent<TMPro.TextMeshProUGUI>().text);
+		ok();
+	}
+
 	static GameObject[] rakety() => Object.FindObjectsOfType<raketa_skript>().Select(r => r.gameObject).Where(g => g.activeSelf).ToArray();
 
 	static GameObject[] bordel(string meno) => GameObject.Find("bordel").transform.Cast<Transform>().Where(t => t.name.StartsWith(meno)).Select(t => t.gameObject).ToArray();
