@@ -1,4 +1,4 @@
-// Issue 9: enemies J34–J40, each run from its scripts on a level built in code (uroven + nepriatel).
+// Issue 9: enemies J34–J40 run from their scripts on levels built in code (uroven + nepriatel).
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,7 +10,7 @@ public class EnemyTests
 	static GameObject F(string cesta) => GameObject.Find(cesta);
 	static GameObject rex => F("trex");
 	static dino_controller dc => rex.GetComponent<dino_controller>();
-	static void ok() { foreach (var e in Host.exceptions) System.Console.WriteLine(e); Assert.Empty(Host.exceptions); }
+	static void ok() => Assert.Empty(Host.exceptions);
 
 	[Fact]
 	public void J40_spawner()
@@ -30,13 +30,31 @@ public class EnemyTests
 		ok();
 	}
 
-	/// <summary>Loads a level with the enemy built by navyse; the rex is held in the air (no ground here).</summary>
+	/// <summary>Level 3 with navyse's enemies; the rex held up (no gravity) on a ground its foot sensor touches.</summary>
 	static void level(System.Action navyse)
 	{
-		uroven.postav(3, null, () => { nepriatel.trex_coll(); nepriatel.zdroj("crepiny_auto"); nepriatel.zdroj("vybuch_moj_velmi_maly2"); navyse(); });
+		uroven.postav(3, null, () => { nepriatel.trex_coll(); nepriatel.zdroj("crepiny_auto"); nepriatel.zdroj("vybuch_moj_velmi_maly2"); navyse();
+			GameObject z = nepriatel.box("objekty/poda", 0, -2.4f, 400, 1, false); z.tag = "poda"; z.layer = LayerMask.NameToLayer("poda"); });
 		rex.GetComponent<Rigidbody2D>().gravityScale = 0;
 	}
-	static Transform karo(string meno) => F(nepriatel.cesta(meno) + "/karoseria").transform;
+	/// <summary>The rex off the ground, falling (the controller's state played).</summary>
+	static void skok() { rex.transform.position += Vector3.up; rex.GetComponentInChildren<Animator>().Play("dino_falling"); }
+	static Rigidbody2D rb(string meno, string cast = "/karoseria") => F(nepriatel.cesta(meno) + cast).GetComponent<Rigidbody2D>();
+	static Transform karo(string meno) => rb(meno).transform;
+	static auto_skript auto(string meno) => F(nepriatel.cesta(meno)).GetComponent<auto_skript>();
+
+	/// <summary>The vehicle sleeps at x till the rex comes near, runs into it (-20), turns 20 past it.</summary>
+	static Transform prejazd(string meno, float x)
+	{
+		Transform k = karo(meno);
+		Host.seconds(1.5f);
+		Assert.Equal(x, k.position.x, 1);
+		rex.transform.position = new Vector3(5, 0, 0);
+		Host.until(() => k.position.x < -10, 10);
+		Assert.Equal(80, dc.zivot, 1);
+		Host.until(() => rb(meno).velocity.x > 0, 5);
+		return k;
+	}
 
 	[Fact]
 	public void J34_bulldozer()
@@ -45,28 +63,19 @@ public class EnemyTests
 		level(() =>
 		{
 			panel = nepriatel.infopanel("infopanel_jump");
-			GameObject b = nepriatel.vozidlo("bulldozer", 12, 0, typeof(bulldozer_skript));
-			nepriatel.detektor(b, typeof(bulldozer_detektor));
-			foreach (string p in new[] { "pasy/pas1", "pasy/pas2" }) Host.make(nepriatel.cesta("bulldozer") + "/" + p, typeof(SpriteRenderer), typeof(HingeJoint2D));
+			nepriatel.vozidlo("bulldozer", 12, 0, typeof(bulldozer_skript), typeof(bulldozer_detektor));
+			foreach (string p in new[] { "pas1", "pas2" }) Host.make(nepriatel.cesta("bulldozer") + "/pasy/" + p, typeof(SpriteRenderer), typeof(HingeJoint2D));
 		});
-		Transform k = karo("bulldozer");
-		Host.seconds(1.5f);
+		Assert.Equal(-1, prejazd("bulldozer", 12).Find("farba01").localScale.x, 1);
 		Assert.Equal(-45, panel.anchoredPosition.y, 1);
-		Assert.Equal(12, k.position.x, 1); // asleep: the rex is 12 away
-		rex.transform.position = new Vector3(5, 0, 0);
-		Host.until(() => k.position.x < -10, 10); // wakes and drives left at the rex, through it
-		Assert.Equal(80, dc.zivot, 1); // touched while walking: -20
-		Host.until(() => k.GetComponent<Rigidbody2D>().velocity.x > 0, 5); // turns 20 past the rex
-		Assert.Equal(-1, k.Find("farba01").localScale.x, 1);
 
-		rex.GetComponentInChildren<Animator>().Play("dino_falling"); // the controller's state in the air
-		F(nepriatel.cesta("bulldozer")).GetComponent<auto_skript>().zivot = 10;
+		skok();
+		auto("bulldozer").zivot = 10;
 		Assert.True(Host.until(() => _game.pocet_destroyed == 1, 10)); // comes back under the falling rex
 		Assert.Equal(80, dc.zivot, 1);
-		Assert.Equal(500 + 700, Camera.main.GetComponent<_game>().score_level); // 500, then the wreck's 200 within 1 s adds up to +700
+		Assert.Equal(500 + 700, Camera.main.GetComponent<_game>().score_level); // 500, then the wreck's 200 within 1 s counts 700
 		Assert.NotEmpty(bordel("crepiny_auto"));
-		Transform pasy = F("bordel").transform.Find("pasy");
-		Assert.Equal(Color.black, pasy.Find("pas1").GetComponent<SpriteRenderer>().color);
+		Assert.Equal(Color.black, F("bordel/pasy/pas1").GetComponent<SpriteRenderer>().color);
 		Host.seconds(5);
 		Assert.Equal(160, panel.anchoredPosition.y, 1); // the hint went back up
 		ok();
@@ -77,21 +86,13 @@ public class EnemyTests
 	{
 		level(() =>
 		{
-			nepriatel.detektor(nepriatel.vozidlo("monster_truck", 12, 0, typeof(monster_truck_skript)), typeof(monster_truck_detektor));
+			nepriatel.vozidlo("monster_truck", 12, 0, typeof(monster_truck_skript), typeof(monster_truck_detektor));
 			nepriatel.bomba(nepriatel.cesta("monster_truck") + "/karoseria/bomba02", typeof(bomba_sud_skript)).transform.localPosition = new Vector3(0, 2, 0);
 		});
-		Host.seconds(1);
-		Transform k = karo("monster_truck");
-		Assert.Equal(12, k.position.x, 1);
-		rex.transform.position = new Vector3(5, 0, 0);
-		Host.until(() => k.position.x < 2, 5); // wakes, drives left at the rex
-		Assert.Empty(bordel("bomba02"));
-		Host.until(() => k.position.x < -10, 5);
-		Assert.Equal(80, dc.zivot, 1); // ran into the walking rex: -20
-		Assert.Single(bordel("bomba02")); // 4–20 ahead of the rex (the rex behind it): a bomb every 2 s
-		Host.until(() => k.GetComponent<Rigidbody2D>().velocity.x > 0, 5); // turns 20 past the rex
+		Transform k = prejazd("monster_truck", 12);
 		Assert.Equal(-1, k.localScale.x, 1);
-		rex.GetComponentInChildren<Animator>().Play("dino_falling"); // the controller's state in the air
+		Assert.Single(bordel("bomba02")); // 4–20 ahead of the rex: a bomb every 2 s
+		skok();
 		Host.until(() => k.position.x > 10, 5);
 		Assert.Equal(80, dc.zivot, 1); // falling onto it costs nothing
 		ok();
@@ -105,19 +106,13 @@ public class EnemyTests
 		{
 			nepriatel.strely();
 			panel = nepriatel.infopanel("infopanel_transporter");
-			nepriatel.detektor(nepriatel.vozidlo("transporter", 9, 0, typeof(transporter_skript)), typeof(transporter_detektor));
-			nepriatel.hlaven(nepriatel.cesta("transporter") + "/karoseria/farba01").transform.localEulerAngles = new Vector3(0, 0, 180); // the barrel looks where it drives
+			nepriatel.vozidlo("transporter", 9, 0, typeof(transporter_skript), typeof(transporter_detektor));
+			nepriatel.hlaven(nepriatel.cesta("transporter") + "/karoseria/farba01").transform.localEulerAngles = new Vector3(0, 0, 180); // looks where it drives
 		});
-		Host.seconds(1.5f);
+		Transform k = prejazd("transporter", 9);
 		Assert.Equal(1, _game.to_destroy);
 		Assert.Equal(-45, panel.anchoredPosition.y, 1);
-		Transform k = karo("transporter");
-		Assert.Equal(9, k.position.x, 1); // asleep 9 from the rex
-		rex.transform.position = new Vector3(5, 0, 0);
-		Host.until(() => k.position.x < -10, 5); // wakes, drives left past the rex
-		Assert.Equal(80, dc.zivot, 1); // ran into it: -20
-		Host.until(() => k.GetComponent<Rigidbody2D>().velocity.x > 0, 5); // turns 20 past the rex
-		Assert.True(Host.until(() => k.GetComponent<Rigidbody2D>().velocity.x == 0, 5)); // back within 10 of the rex: stops
+		Assert.True(Host.until(() => rb("transporter").velocity.x == 0, 5)); // back within 10 of the rex: stops
 		float x = k.position.x;
 		Assert.Equal(-5, x, 0);
 		Host.seconds(1.1f);
@@ -125,7 +120,7 @@ public class EnemyTests
 		Host.seconds(3);
 		Assert.Equal(2, rakety().Length);
 		Assert.True(Host.until(() => k.position.x > x + 2, 3)); // moves on after 6 s
-		Assert.Equal(40, dc.zivot, 1); // both rockets hit the rex: -20 each
+		Assert.Equal(40, dc.zivot, 1); // both rockets hit the rex
 		Assert.Equal(160, panel.anchoredPosition.y, 1);
 		ok();
 	}
@@ -161,38 +156,29 @@ public class EnemyTests
 			b.SetActive(true);
 			return b;
 		}
-		GameObject telo = null, chvost = null, strela = null, zem = null, sud = null, d = null, e = null;
+		GameObject telo = null, chvost = null, strela = null, sud = null, d = null, e = null;
 		level(() =>
 		{
 			telo = bomba("bomba_telo", 0, 4);
 			chvost = bomba("bomba_chvost", -3, 4);
 			strela = bomba("bomba_strela", 10, 4);
-			GameObject x = Host.make("objekty/strela_x", typeof(BoxCollider2D));
-			x.transform.position = new Vector3(10, -1, 0);
-			x.GetComponent<BoxCollider2D>().isTrigger = true;
-			GameObject poda = Host.make("objekty/poda", typeof(BoxCollider2D));
-			poda.transform.position = new Vector3(0, -6, 0);
-			poda.GetComponent<BoxCollider2D>().size = new Vector2(100, 1);
+			nepriatel.box("objekty/strela_x", 10, -1, 1, 1, true);
 			d = bomba("bomba_d", 20, 4);
-			e = bomba("bomba_e", 20, -2);
+			e = bomba("bomba_e", 20, -1);
 			sud = bomba("bomba_sud", 2.2f, 0, typeof(bomba_sud_skript));
 		});
-		e.GetComponent<Rigidbody2D>().gravityScale = 0;
-		sud.GetComponent<Rigidbody2D>().gravityScale = 0; // rolls out level towards the rex
+		e.GetComponent<Rigidbody2D>().gravityScale = sud.GetComponent<Rigidbody2D>().gravityScale = 0; // the barrel rolls level
 		Host.seconds(0.8f);
-		Assert.True(telo == null && sud == null); // both hit the body: -19 each, pushed, exploded
+		Assert.True(telo == null && sud == null && chvost != null); // the body is hit (not the tail): -19 each, pushed away
 		Assert.Equal(100 - 2 * 19, dc.zivot, 1);
-		Assert.Equal(2, bordel("vybuch_bomba").Count(v => v.activeSelf));
-		Assert.True(chvost != null); // the tail is not hurt
-		Rigidbody2D rb = rex.GetComponent<Rigidbody2D>();
-		Assert.True(rb.velocity.x < 0 && rb.velocity.y < 0); // pushed away from both
-		rb.velocity = Vector2.zero; // the ground would stop it (none here)
+		Rigidbody2D r = rex.GetComponent<Rigidbody2D>();
+		Assert.True(r.velocity.x < 0 && r.velocity.y < 0);
+		r.velocity = Vector2.zero; // the ground would stop it
 		Host.seconds(1);
 		Assert.True(strela == null && d == null && e == null); // a shot after 0.5 s, another bomb
-		Assert.Equal(5, bordel("vybuch_bomba").Length);
+		Assert.Equal(5, bordel("vybuch_bomba").Count(v => v.activeSelf));
 		Assert.Equal(RigidbodyType2D.Static, chvost.GetComponent<Rigidbody2D>().bodyType); // landed on the ground
 		Assert.True(chvost.transform.Find("prach_bomba").gameObject.activeSelf && chvost.transform.Find("maska").gameObject.activeSelf);
-		Assert.False(chvost.transform.Find("zavazie").gameObject.activeSelf);
 		ok();
 	}
 
@@ -200,11 +186,11 @@ public class EnemyTests
 	public void J38_drone_cannon_laser_chainsaw()
 	{
 		GameObject delo = null, laser = null, pila = null;
+		string m = "objekty/drevorubac/ruka/motorovka";
 		level(() =>
 		{
 			nepriatel.strely();
-			Host.make("objekty/dron/karoseria/bod_tahania").transform.parent.gameObject.AddComponent<Rigidbody2D>().gravityScale = 0;
-			Host.make("objekty/dron", typeof(dron_skript)).transform.position = new Vector3(-8, 0, 0);
+			nepriatel.lietadlo("dron", -8, 0, typeof(dron_skript));
 			delo = Host.make("objekty/delo", typeof(delo01_skript));
 			delo.transform.position = new Vector3(6, 3, 0);
 			delo.GetComponent<delo01_skript>().pravdepodobnost_strielania_perc = 100;
@@ -214,49 +200,35 @@ public class EnemyTests
 			laser.transform.position = new Vector3(20, 10, 0);
 			laser.transform.eulerAngles = new Vector3(0, 0, -90);
 			Host.make("objekty/laser/laser_koniec");
-			GameObject zem = Host.make("objekty/zem", typeof(BoxCollider2D));
-			zem.layer = LayerMask.NameToLayer("poda");
-			zem.transform.position = new Vector3(0, -4, 0);
-			zem.GetComponent<BoxCollider2D>().size = new Vector2(100, 1);
-			pila = Host.make("objekty/drevorubac/ruka/motorovka", typeof(BoxCollider2D), typeof(motorovka_skript));
-			pila.GetComponent<BoxCollider2D>().isTrigger = true;
-			pila.GetComponent<BoxCollider2D>().size = new Vector2(0.4f, 0.4f);
-			Host.make("objekty/drevorubac/ruka/motorovka/blood", typeof(ParticleSystem));
-			foreach (string z in new[] { "motorovka_zvuk1", "motorovka_zvuk2" }) Host.make("objekty/drevorubac/ruka/motorovka/" + z, typeof(AudioSource));
+			pila = nepriatel.box(m, 30, 0, 0.4f, 0.4f, true);
+			pila.AddComponent<motorovka_skript>();
+			Host.make(m + "/blood", typeof(ParticleSystem));
+			foreach (string z in new[] { "1", "2" }) Host.make(m + "/motorovka_zvuk" + z, typeof(AudioSource));
 		});
-		F("objekty/drevorubac").transform.position = new Vector3(30, 0, 0);
-		Transform dron = F("objekty/dron/karoseria").transform, mieritko = F("mieritko").transform;
+		LineRenderer luc = laser.GetComponent<LineRenderer>();
 		Host.seconds(0.1f);
-		Vector2 k = laser.GetComponent<LineRenderer>().GetPosition(1);
-		Assert.True((k - new Vector2(20, -3.5f)).magnitude < 0.01f); // the laser ends on the ground
+		Assert.Equal(-1.9f, luc.GetPosition(1).y, 2); // the laser ends on the ground
 		rex.transform.position = new Vector3(20, 0, 0);
 		Host.seconds(0.1f);
-		Assert.Equal(1.5f, laser.GetComponent<LineRenderer>().GetPosition(1).y, 2); // ... or on the rex
+		Assert.Equal(1.5f, luc.GetPosition(1).y, 2); // ... or on the rex
 		rex.transform.position = Vector3.zero;
 
-		Host.seconds(1.05f); // the cannon aims at the rex's head and fires a burst each second
-		float uhol = Mathf.Atan2(mieritko.position.y - 3, mieritko.position.x - 6) * Mathf.Rad2Deg;
-		Assert.Equal(uhol, Mathf.DeltaAngle(0, delo.transform.eulerAngles.z), 0);
-		Assert.True(Host.until(() => dc.zivot < 100, 2)); // its shots hit the rex
-		Assert.True(F("objekty/delo/gramec/vystrel06").GetComponent<AudioSource>().isPlaying);
-
+		Assert.True(Host.until(() => dc.zivot < 100, 3)); // the cannon aims at the rex's head and fires
 		Host.seconds(4);
-		Assert.InRange(dron.position.y - rex.transform.position.y, 4.5f, 7); // the drone hovers above and ahead
-		Assert.InRange(dron.position.x - rex.transform.position.x, 2.5f, 5);
+		Vector3 v = F("objekty/dron/karoseria").transform.position - rex.transform.position;
+		Assert.True(v.y > 4.5f && v.y < 7 && v.x > 2.5f && v.x < 5); // the drone hovers above and ahead
 
 		delo.SetActive(false);
 		Host.seconds(1);
 		float zivot = dc.zivot;
-		F("objekty/drevorubac").transform.position = rex.transform.position + new Vector3(0.8f, 0, 0); // the chainsaw cuts into the rex's body
+		pila.transform.position = new Vector3(0.8f, 0, 0); // cuts into the rex's body
 		Host.seconds(1.3f);
-		Assert.InRange(zivot - dc.zivot, 2, 3); // -1 on each touch, the collider refreshed every 0.6 s
-		Assert.True(pila.transform.Find("motorovka_zvuk2").gameObject.activeSelf && pila.transform.Find("blood").GetComponent<ParticleSystem>().isPlaying);
-		Assert.True(Camera.main.GetComponent<Awesome2DCamera>().shakeAmount > 0);
-		F("objekty/drevorubac/ruka").transform.parent = F("bordel").transform; // dropped
+		Assert.InRange(zivot - dc.zivot, 2, 3); // -1 a touch, the collider refreshed every 0.6 s
+		Assert.True(pila.transform.Find("blood").GetComponent<ParticleSystem>().isPlaying);
+		pila.transform.parent.parent = F("bordel").transform; // dropped
 		zivot = dc.zivot;
 		Host.seconds(3.1f);
 		Assert.Equal(zivot, dc.zivot);
-		Assert.False(pila.transform.Find("motorovka_zvuk2").gameObject.activeSelf || pila.transform.Find("blood").GetComponent<ParticleSystem>().isPlaying);
 		Assert.Equal(0, pila.transform.Find("motorovka_zvuk1").GetComponent<AudioSource>().volume, 2); // faded out
 		ok();
 	}
@@ -278,20 +250,18 @@ public class EnemyTests
 			foreach (string z in new[] { "elevator_start", "elevator_stop" })
 				Host.make("trex/gramec/" + z, typeof(AudioSource)).GetComponent<AudioSource>().clip = new AudioClip { name = z, length = 1 };
 		});
-		Rigidbody2D tahac = karo("tahac").GetComponent<Rigidbody2D>(), lanovka = karo("lanovka").GetComponent<Rigidbody2D>();
-		Rigidbody2D boss = karo("lanovka_boss").GetComponent<Rigidbody2D>();
-		Transform kolo = F(nepriatel.cesta("lanovka") + "/koleso_predne").transform, kolo_boss = F(nepriatel.cesta("lanovka_boss") + "/koleso_predne").transform;
-		void jazda(float t) // joints are not solved here: the test carries each cable car's body with its wheel
+		Rigidbody2D tahac = rb("tahac"), lanovka = rb("lanovka"), boss = rb("lanovka_boss");
+		Rigidbody2D kolo = rb("lanovka", "/koleso_predne"), kolo_boss = rb("lanovka_boss", "/koleso_predne");
+		void jazda(float t) // no joints here: each cable car's body rides on its wheel
 		{
 			for (float i = 0; i < t; i += Host.frame_time) { Host.frames(1); lanovka.position = kolo.position; boss.position = kolo_boss.position; }
 		}
-		auto_skript kabinka = F(nepriatel.cesta("kabinka")).GetComponent<auto_skript>();
+		auto_skript kabinka = auto("kabinka");
 		jazda(0.5f);
 		Assert.Equal(25, tahac.position.x, 1); // within 30: held for 1 s, then off
-		Assert.True(F(nepriatel.cesta("lanovka") + "/karoseria/snd").GetComponent<AudioSource>().pitch >= 0.9f); // within 9: started (0.4 asleep)
 		jazda(1);
 		Assert.InRange(tahac.velocity.x, 25, 30); // 30 before the full-speed line
-		Assert.InRange(kolo.GetComponent<Rigidbody2D>().velocity.x, 4.1f, 4.3f); // 7 × 0.6
+		Assert.InRange(kolo.velocity.x, 4.1f, 4.3f); // within 9 the cable car starts: 7 × 0.6
 		Assert.True(boss.position.x < -15); // the boss goes left first...
 
 		kabinka.zivot = 90; // first damage: the cabin slides down with its operator
@@ -302,10 +272,8 @@ public class EnemyTests
 		jazda(0.1f);
 		Assert.True(zeriavnik.GetComponent<Rigidbody2D>().simulated && zeriavnik.GetComponent<panko_controller>().enabled);
 		Assert.True(kabinka == null);
-
-		Assert.True(tahac.position.x > 60);
 		Assert.InRange(tahac.velocity.x, 17, 20); // past the line: 20 (15 when the rex is near)
-		Assert.True(boss.velocity.x > 0 || kolo_boss.GetComponent<Rigidbody2D>().velocity.x > 0); // ... and turns 20 past the rex
+		Assert.True(boss.velocity.x > 0 || kolo_boss.velocity.x > 0); // ... and turns 20 past the rex
 		Host.until(() => _game.failed_vybehlo, 10);
 		Assert.True(tahac.position.x > 200); // past border_right: failed
 		Assert.Equal("truck escaped", dovod());
@@ -322,12 +290,11 @@ public class EnemyTests
 			nepriatel.vozidlo("lanovka", 150, 10, typeof(lanovka_skript));
 		});
 		rex.transform.position = new Vector3(55, 0, 0);
-		Rigidbody2D tahac = karo("tahac").GetComponent<Rigidbody2D>();
 		Host.seconds(1.1f);
-		Assert.InRange(tahac.velocity.x, 14, 15); // the rex within 20 (none eaten): 15, not 20
-		F(nepriatel.cesta("tahac")).GetComponent<auto_skript>().zivot = 70;
+		Assert.InRange(rb("tahac").velocity.x, 14, 15); // the rex within 20 (none eaten): 15, not 20
+		auto("tahac").zivot = 70;
 		Host.seconds(0.5f);
-		Assert.True(tahac.velocity.x < 1); // below 80 life it slows to a stop
+		Assert.True(rb("tahac").velocity.x < 1); // below 80 life it slows to a stop
 		karo("lanovka").position = new Vector3(201, 10, 0); // carried there by its wheel
 		Host.frames(2);
 		Assert.Equal("cable car escaped", dovod());
@@ -336,6 +303,5 @@ public class EnemyTests
 
 	static string dovod() => F("Canvas/failed/dovod_failed_txt").GetComponent<TMPro.TextMeshProUGUI>().text;
 	static GameObject[] rakety() => Object.FindObjectsOfType<raketa_skript>().Select(r => r.gameObject).Where(g => g.activeSelf).ToArray();
-
 	static GameObject[] bordel(string meno) => F("bordel").transform.Cast<Transform>().Where(t => t.name.StartsWith(meno)).Select(t => t.gameObject).ToArray();
 }

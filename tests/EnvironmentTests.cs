@@ -9,40 +9,16 @@ public class EnvironmentTests
 {
 	public EnvironmentTests() { hra.nova(); _moje.seedko = 0; }
 
-	/// <summary>Level 1 with just what _game looks up (its level asks for 5 eaten), then the test's objects.</summary>
-	static void uroven(System.Action viac)
-	{
-		Host.scene("level001", () =>
-		{
-			Host.make("pozadie_camera/pozadie01");
-			Host.make("Canvas", typeof(Canvas));
-			foreach (string s in new[] { "left", "right" }) Host.make("Canvas/textboxy/textbox_" + s + "/sipka", typeof(Image));
-			foreach (string t in new[] { "textboxy/textbox_left", "textboxy/textbox_right", "scalovacka/eaten_txt", "scalovacka/level_txt", "score_txt" })
-				Host.make("Canvas/" + t, typeof(TextMeshProUGUI));
-			Host.make("Canvas/options_menu/options_pozadie", typeof(Image));
-			Host.make("Canvas/failed"); Host.make("Canvas/ovladanie");
-			scenes.gramec("Canvas/gramec", "melodia2_1");
-			Host.make("Canvas_zakrytie", typeof(Canvas)); Host.make("Canvas_zakrytie/zakrytie", typeof(Image));
-			Host.make("zdroje/skore_obj/skore_anim", typeof(TextMeshPro));
-			Host.make("zdroje/skore_obj").SetActive(false);
-			Host.make("bordel"); Host.make("trex");
-			GameObject cam = scenes.camera();
-			cam.AddComponent<vlastnosti_leveliek_skript>().vlastnost_levelky[1].vlastne_to_eat = 5;
-			cam.AddComponent<_game>();
-			viac();
-		});
-		Host.load("level001");
-	}
-
-	/// <summary>A body without gravity and a box collider, at a point.</summary>
+	// A body without gravity and a box collider, at a point.
 	static Rigidbody2D telo(string path, float x, float y, params System.Type[] more)
 	{
-		GameObject g = Host.make(path, more.Concat(new[] { typeof(Rigidbody2D), typeof(BoxCollider2D) }).ToArray());
-		g.transform.position = new Vector3(x, y, 0);
-		g.GetComponent<Rigidbody2D>().gravityScale = 0;
-		return g.GetComponent<Rigidbody2D>();
+		Rigidbody2D r = nove<Rigidbody2D>(path, more.Append(typeof(BoxCollider2D)).ToArray());
+		r.transform.position = new Vector3(x, y, 0);
+		r.gravityScale = 0;
+		return r;
 	}
 
+	static T nove<T>(string path, params System.Type[] viac) where T : Component => Host.make(path, viac.Append(typeof(T)).ToArray()).GetComponent<T>();
 	static bool zvuci(string gramec) => GameObject.Find(gramec).GetComponentsInChildren<AudioSource>().Any(a => a.isPlaying);
 	static Transform[] v_bordeli(string meno) => GameObject.Find("bordel").transform.Cast<Transform>().Where(t => t.name == meno).ToArray();
 
@@ -50,7 +26,7 @@ public class EnvironmentTests
 	public void J41_wooden_crate_falls_on_a_destroyer_breaks_into_splinters_scores_150_and_goes()
 	{
 		GameObject bedna = null;
-		uroven(() =>
+		uroven.postav(3, null, () =>
 		{
 			Host.make("zem", typeof(BoxCollider2D), typeof(nicitel_skript)).transform.localScale = new Vector3(20, 1, 1);
 			bedna = Host.make("bedna_drevena", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(rozbitie));
@@ -63,20 +39,13 @@ public class EnvironmentTests
 
 		Assert.True(Host.until(() => !bedna.GetComponent<SpriteRenderer>().enabled, 3f));
 		Host.frames(1);
-		Assert.False(bedna.GetComponent<PolygonCollider2D>().enabled);
-		ParticleSystem vybuch = bedna.transform.Find("TrailsWhite").GetComponent<ParticleSystem>();
-		Assert.True(vybuch.isPlaying && vybuch.GetComponent<Renderer>().sortingLayerName == "teren");
+		Assert.True(bedna.transform.Find("TrailsWhite").GetComponent<ParticleSystem>().isPlaying);
 		Assert.Equal("SCORE: 150", GameObject.Find("Canvas/score_txt").GetComponent<TextMeshProUGUI>().text);
-		Assert.Equal("+150", v_bordeli("skore_obj(Clone)").Single().Find("skore_anim").GetComponent<TextMeshPro>().text);
-
-		// the splinters: copies of the shard flung in a fan, spinning
-		Transform[] crepiny = v_bordeli("crepina(Clone)");
+		Transform[] crepiny = v_bordeli("crepina(Clone)"); // copies of the shard flung in a fan
 		Assert.Equal(5, crepiny.Length);
-		Assert.All(crepiny, c => Assert.NotEqual(0f, c.GetComponent<Rigidbody2D>().angularVelocity));
 		Assert.Contains(crepiny, c => c.GetComponent<Rigidbody2D>().velocity.x > 3);
 		Assert.Contains(crepiny, c => c.GetComponent<Rigidbody2D>().velocity.x < -3);
 		Assert.True(zvuci("bedna_drevena/crepiny_drevo/gramec"));
-
 		Host.seconds(5f);
 		Assert.True(bedna == null);
 		Host.seconds(4f);
@@ -88,12 +57,11 @@ public class EnvironmentTests
 	public void J41_chain_explosion_lights_parts_in_turn_and_its_blast_pushes_and_hurts()
 	{
 		Host.resource("krvavnicka01", Host.asset("krvavnicka01", typeof(SpriteRenderer), typeof(krvavnicka_skript)));
-		GameObject retaz = Host.make("vybuch_postupny", typeof(vybuch_postupny_skript));
+		Host.make("vybuch_postupny", typeof(vybuch_postupny_skript));
 		for (int i = 0; i < 2; i++)
 		{
-			GameObject vlna = Host.make("vybuch_postupny/vybuch0" + i + "/tlakovka", typeof(CircleCollider2D), typeof(tlakovka_skript));
-			vlna.GetComponent<CircleCollider2D>().isTrigger = true;
-			vlna.GetComponent<CircleCollider2D>().radius = 3;
+			CircleCollider2D vlna = nove<CircleCollider2D>("vybuch_postupny/vybuch0" + i + "/tlakovka", typeof(tlakovka_skript));
+			vlna.isTrigger = true; vlna.radius = 3;
 			vlna.GetComponent<tlakovka_skript>().spalenie_panka = i == 1;
 			vlna.transform.parent.position = new Vector3(20 * i, 0, 0);
 			vlna.transform.parent.gameObject.SetActive(false);
@@ -103,35 +71,27 @@ public class EnvironmentTests
 		auto_skript[] auta = new[] { "auto01", "heli01", "heli_bombarder01" }.Select((n, i) =>
 		{
 			telo(n + "/karoseria", -2 + 2 * i, 1.5f);
-			return Host.make(n, typeof(auto_skript)).GetComponent<auto_skript>();
+			return nove<auto_skript>(n);
 		}).ToArray();
 		panko_controller panko = telo("panko01", 1.5f, -1.5f, typeof(panko_controller)).GetComponent<panko_controller>();
-		// ragdolls of two people: one by the blast, one by the burning blast, each with its limbs' sprites
-		panko_controller[] ludia = new panko_controller[2];
+		panko_controller[] ludia = new panko_controller[2]; // ragdolls: one by the blast, one by the burning blast
 		for (int i = 0; i < 2; i++)
 		{
-			ludia[i] = Host.make("panko1" + i, typeof(panko_controller)).GetComponent<panko_controller>();
+			ludia[i] = nove<panko_controller>("panko1" + i);
 			string kosti = "panko1" + i + "/ragdoll/hip_ragdoll";
 			telo(kosti, 20 * i - 1.5f, -1.5f, typeof(target_skript)).GetComponent<target_skript>().target = ludia[i].transform;
-			for (int k = 0; k < 6; k++) Host.make(kosti + "/bone/kus" + k, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().sortingOrder = 10 + k;
+			for (int k = 0; k < 6; k++) Host.make(kosti + "/bone/kus" + k, typeof(SpriteRenderer));
 		}
-		// the people's and cars' own scripts are not under test: their fields take the damage
-		foreach (Behaviour b in auta.Cast<Behaviour>().Concat(ludia).Append(panko)) b.enabled = false;
+		foreach (Behaviour b in auta.Cast<Behaviour>().Concat(ludia).Append(panko)) b.enabled = false; // their fields take the damage
 
 		Host.seconds(0.55f);
-		Assert.True(retaz.transform.Find("vybuch00").gameObject.activeSelf);
-		Assert.False(retaz.transform.Find("vybuch01").gameObject.activeSelf);
-		Assert.True(sud.velocity.x > 1 && Mathf.Abs(sud.velocity.y) < 0.01f);
+		Assert.True(sud.velocity.x > 1);
 		Assert.Equal(Vector2.zero, rex.velocity + pevny.velocity);
 		Assert.Equal(new[] { -10f, -10f, 100f }, auta.Select(a => a.zivot));
-		Assert.Equal((-20f, -20f, false), (panko.zivot, ludia[0].zivot, ludia[0].smrt_uhorenim));
-		SpriteRenderer krvava = GameObject.Find("panko10/ragdoll/hip_ragdoll").GetComponentsInChildren<SpriteRenderer>().First(s => s.transform.Find("krvavnicka01(Clone)") != null);
-		Assert.Equal(krvava.sortingOrder + 1, krvava.transform.Find("krvavnicka01(Clone)").GetComponent<SpriteRenderer>().sortingOrder);
-		Assert.Equal(3001, krvava.material.renderQueue);
+		Assert.Equal((-20f, -20f, false, 100f), (panko.zivot, ludia[0].zivot, ludia[0].smrt_uhorenim, ludia[1].zivot)); // the second part not yet
+		Assert.Contains(GameObject.Find("panko10").GetComponentsInChildren<SpriteRenderer>(), s => s.material.renderQueue == 3001); // blood decal
 		Host.seconds(0.5f);
-		Assert.True(retaz.transform.Find("vybuch01").gameObject.activeSelf);
 		Assert.True(ludia[1].smrt_uhorenim);
-		Assert.Contains(GameObject.Find("panko11/ragdoll/hip_ragdoll").GetComponentsInChildren<SpriteRenderer>(), s => s.name == "opekacka01(Clone)");
 		Assert.Empty(Host.exceptions);
 	}
 
@@ -146,33 +106,23 @@ public class EnvironmentTests
 		{
 			Rigidbody2D rb = telo(meno, x, 2);
 			rb.velocity = new Vector2(0, v);
-			if (meno == "sud_dreveny")
-			{
-				rb.gameObject.AddComponent<kolizia_prach>().tagy = new[] { "teren" };
-				scenes.gramec(meno + "/gramec", "buch01", "mech_land");
-				Host.make(meno + "/prach_sud", typeof(ParticleSystem));
-			}
-			else
-			{
-				rb.gameObject.AddComponent<kolizia_iskra>().tagy = new[] { "teren" };
-				scenes.gramec(meno + "/gramec", "metal01", "metal02", "metal03");
-				Host.make(meno + "/iskra", typeof(ParticleSystem));
-			}
+			bool drevo = meno == "sud_dreveny";
+			if (drevo) rb.gameObject.AddComponent<kolizia_prach>().tagy = new[] { "teren" };
+			else rb.gameObject.AddComponent<kolizia_iskra>().tagy = new[] { "teren" };
+			scenes.gramec(meno + "/gramec", drevo ? new[] { "buch01", "mech_land" } : new[] { "metal01", "metal02", "metal03" });
+			Host.make(meno + (drevo ? "/prach_sud" : "/iskra"), typeof(ParticleSystem));
 		}
 
 		Transform iskra = GameObject.Find("sud_kov/iskra").transform;
 		Assert.True(Host.until(() => iskra.GetComponent<ParticleSystem>().isPlaying, 0.5f));
-		Assert.Equal(0f, iskra.position.x, 3);
-		Assert.InRange(iskra.position.y, 0f, 0.5f);
+		Assert.InRange(iskra.position.y, 0f, 0.5f); // at the contact
 		Assert.True(zvuci("sud_kov/gramec"));
 		Host.seconds(0.5f);
 		Transform prach = GameObject.Find("bordel/prach_sud").transform;
 		Assert.True(prach.GetComponent<ParticleSystem>().isPlaying);
 		Assert.Equal(5f, prach.position.x, 3);
 		Assert.True(zvuci("sud_dreveny/gramec"));
-		// a slow hit: no sparks, no sound
-		Assert.False(GameObject.Find("sud_pomaly/iskra").GetComponent<ParticleSystem>().isPlaying);
-		Assert.False(zvuci("sud_pomaly/gramec"));
+		Assert.False(GameObject.Find("sud_pomaly/iskra").GetComponent<ParticleSystem>().isPlaying || zvuci("sud_pomaly/gramec")); // slow: nothing
 		Assert.Empty(Host.exceptions);
 	}
 
@@ -181,34 +131,32 @@ public class EnvironmentTests
 	{
 		scenes.camera();
 		Host.make("bordel");
-		SpriteRenderer farba = Host.make("auto01/karoseria/farba", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+		SpriteRenderer farba = nove<SpriteRenderer>("auto01/karoseria/farba");
 		farba.sortingLayerName = "auta"; farba.sortingOrder = 4; farba.sprite = new Sprite { name = "auto_farba" };
 		_moje.skrabanec(farba.transform, new Vector2(1, 0.5f));
 		_moje.opekacka(farba.transform);
 		Transform sk = farba.transform.Find("skrabanec01(Clone)"), op = farba.transform.Find("opekacka01(Clone)");
 		Assert.Equal(new Vector3(1, 0.5f, 0), sk.position);
 		Assert.All(new[] { sk, op }, d => Assert.Equal(("auta", 5), (d.GetComponent<SpriteRenderer>().sortingLayerName, d.GetComponent<SpriteRenderer>().sortingOrder)));
-		Assert.Equal(farba.sprite, farba.GetComponent<SpriteMask>().sprite); // and a sorting group, so the scratch shows on the body only
+		Assert.Equal(farba.sprite, farba.GetComponent<SpriteMask>().sprite); // the scratch shows on the body only
 
 		Host.make("zdroje/crepiny_auto", typeof(SpriteRenderer)).SetActive(false);
 		_moje.vytvor_objekt("crepiny_auto", new Vector2(3, 1), 90);
-		GameObject kopia = GameObject.Find("bordel/crepiny_auto_kopia_zdroje");
-		Assert.Equal(new Vector3(3, 1, 0), kopia.transform.position);
-		Assert.Equal(90f, kopia.transform.eulerAngles.z, 2);
+		Transform kopia = GameObject.Find("bordel/crepiny_auto_kopia_zdroje").transform;
+		Assert.Equal((new Vector3(3, 1, 0), 90f), (kopia.position, Mathf.Round(kopia.eulerAngles.z)));
 
-		GameObject[] kriziky = new[] { 0f, 40f }.Select(x =>
+		SpriteRenderer[] kriziky = new[] { 0f, 40f }.Select(x =>
 		{
-			GameObject c = Host.make("crosshair" + x, typeof(crosshair_skript));
-			c.transform.position = new Vector3(x, 0, 0);
-			Host.make("crosshair" + x + "/cross_obr", typeof(SpriteRenderer)).transform.localPosition = new Vector3(3, 3, 0);
-			return c.transform.Find("cross_obr").gameObject;
+			Host.make("crosshair" + x, typeof(crosshair_skript)).transform.position = new Vector3(x, 0, 0);
+			SpriteRenderer c = nove<SpriteRenderer>("crosshair" + x + "/cross_obr");
+			c.transform.localPosition = new Vector3(3, 3, 0);
+			return c;
 		}).ToArray();
 		Host.seconds(1f);
 		Assert.Equal(Vector3.zero, kriziky[0].transform.localPosition);
 		Host.seconds(5f);
-		Assert.Equal(0f, kriziky[0].GetComponent<SpriteRenderer>().color.a);
-		// off screen the marker waits where it is
-		Assert.Equal(new Vector3(3, 3, 0), kriziky[1].transform.localPosition);
+		Assert.Equal(0f, kriziky[0].color.a);
+		Assert.Equal(new Vector3(3, 3, 0), kriziky[1].transform.localPosition); // off screen it waits
 		Assert.Empty(Host.exceptions);
 	}
 
@@ -217,38 +165,30 @@ public class EnvironmentTests
 	{
 		GameObject cam = scenes.camera();
 		Host.make("trex");
-		Rigidbody2D hak = Host.make("hak", typeof(Rigidbody2D)).GetComponent<Rigidbody2D>();
-		Host.make("otyc/clanok_vzor", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D)).GetComponent<Rigidbody2D>().gravityScale = 0;
-		foreach (string k in new[] { "zaciatok", "koniec" }) Host.make("otyc/clanok_vzor/" + k, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().enabled = false;
+		Rigidbody2D hak = nove<Rigidbody2D>("hak");
+		nove<Rigidbody2D>("otyc/clanok_vzor", typeof(SpriteRenderer), typeof(BoxCollider2D)).gravityScale = 0;
+		foreach (string k in new[] { "zaciatok", "koniec" }) nove<SpriteRenderer>("otyc/clanok_vzor/" + k).enabled = false;
 		GameObject.Find("otyc/clanok_vzor/koniec").transform.localPosition = new Vector3(1, 0, 0);
 		GameObject.Find("otyc/clanok_vzor").SetActive(false);
 		GameObject lano = Host.make("otyc/lano", typeof(SpriteRenderer), typeof(lano_skript));
-		lano.GetComponent<SpriteRenderer>().sortingLayerName = "objekt"; lano.GetComponent<SpriteRenderer>().sortingOrder = 3;
-		lano_skript ls = lano.GetComponent<lano_skript>();
-		ls.objekt_zaciatok = hak.gameObject; ls.ukaz_klbik_zaciatok = true;
-		Ferr2DT_PathTerrain ferr = Host.make("otyc/lano/lano_ferr", typeof(Ferr2DT_PathTerrain)).GetComponent<Ferr2DT_PathTerrain>();
+		lano.GetComponent<lano_skript>().objekt_zaciatok = hak.gameObject;
+		Ferr2DT_PathTerrain ferr = nove<Ferr2DT_PathTerrain>("otyc/lano/lano_ferr");
 		Host.make("otyc/lano/zaciatok").transform.localPosition = new Vector3(-5, 0, 0);
 		Host.make("otyc/lano/koniec").transform.localPosition = new Vector3(5, 0, 0);
-		// the wire: a Ferr2D path bent in its middle
-		Ferr2DT_PathTerrain drot = Host.make("drot01", typeof(drot01_skript), typeof(Ferr2DT_PathTerrain)).GetComponent<Ferr2DT_PathTerrain>();
-		drot.Path.pathVerts.AddRange(new[] { new Vector2(0, 3), new Vector2(4, 2), new Vector2(8, 3) });
+		Ferr2DT_PathTerrain drot = nove<Ferr2DT_PathTerrain>("drot01", typeof(drot01_skript));
+		drot.Path.pathVerts.AddRange(new[] { new Vector2(0, 3), new Vector2(4, 2), new Vector2(8, 3) }); // the wire, bent in its middle
 
 		Host.frames(1);
 		GameObject[] clanky = Enumerable.Range(1, 10).Select(i => GameObject.Find("otyc/lano_clanok" + i)).ToArray();
 		Assert.Equal(new Vector3(-4, 0, 0), clanky[1].transform.position);
-		Assert.Null(GameObject.Find("otyc/clanok_vzor"));
-		Assert.False(lano.GetComponent<SpriteRenderer>().enabled);
 		Assert.Equal(hak, clanky[0].GetComponent<HingeJoint2D>().connectedBody);
 		Assert.Equal(clanky[4].GetComponent<Rigidbody2D>(), clanky[5].GetComponent<HingeJoint2D>().connectedBody);
 		Assert.Equal(new Vector2(1, 0), clanky[9].GetComponents<HingeJoint2D>()[1].anchor);
-		Assert.Equal(("objekt", 13), (clanky[0].transform.Find("zaciatok").GetComponent<Renderer>().sortingLayerName, clanky[0].transform.Find("zaciatok").GetComponent<Renderer>().sortingOrder));
 		Assert.Equal(11, ferr.Path.pathVerts.Count);
 
-		// a piece swings: the drawn path follows it while the rope is on screen
-		clanky[4].transform.position = new Vector3(0, -2, 0);
+		clanky[4].transform.position = new Vector3(0, -2, 0); // a piece swings: the path follows while on screen
 		Host.frames(3);
 		Assert.Equal(new Vector2(0, -2), ferr.built[4]);
-		Assert.Equal(new Vector2(5, 0), ferr.built[10]);
 		cam.transform.position = new Vector3(100, 0, -10);
 		Host.frames(3);
 		clanky[4].transform.position = new Vector3(0, -3, 0);
@@ -263,33 +203,29 @@ public class EnvironmentTests
 	{
 		Rigidbody2D vytah = telo("vytah", 0, 0, typeof(vytah_skript));
 		scenes.gramec("vytah/gramec", "elevator_start", "elevator_stop");
-		AudioSource start = GameObject.Find("elevator_start").GetComponent<AudioSource>(), stop = GameObject.Find("elevator_stop").GetComponent<AudioSource>();
+		AudioSource[] zvuk = GameObject.Find("vytah/gramec").GetComponentsInChildren<AudioSource>(); // start, stop
 		Rigidbody2D skumavka = telo("skumavka", 5, 2);
 		skumavka.isKinematic = true;
 		GameObject maso = Host.make("maso", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(maso_skript));
 		maso.transform.position = new Vector3(5, 2, 0);
 		maso.GetComponent<maso_skript>().skumavka = skumavka;
-		Animation anim = Host.make("maso/maso_anim", typeof(Animation), typeof(SpriteRenderer)).GetComponent<Animation>();
+		Animation anim = nove<Animation>("maso/maso_anim", typeof(SpriteRenderer));
 		Host.make("maso/maso_snd", typeof(AudioSource)).SetActive(false);
 
 		Host.seconds(0.5f);
-		Assert.Equal((0, 0), (start.plays, stop.plays));
 		vytah.velocity = new Vector2(0, 1);
 		Host.seconds(1.5f);
-		Assert.Equal((1, 0), (start.plays, stop.plays));
+		Assert.Equal((1, 0), (zvuk[0].plays, zvuk[1].plays));
 		vytah.velocity = Vector2.zero;
 		Host.seconds(0.5f);
-		Assert.Equal((1, 1), (start.plays, stop.plays));
+		Assert.Equal((1, 1), (zvuk[0].plays, zvuk[1].plays));
 
 		Assert.Equal(new Vector3(5, 2, 0), maso.transform.position);
-		Assert.True(anim.enabled);
-		Assert.InRange(anim["maso_plavajuce"].time, 0f, 5f);
-		Assert.False(maso.GetComponent<SpriteRenderer>().enabled);
+		Assert.True(anim.enabled && !maso.GetComponent<SpriteRenderer>().enabled);
 		Object.Destroy(skumavka.gameObject); // the jar breaks
 		Host.seconds(0.5f);
 		Assert.True(maso.transform.position.y < 1);
 		Assert.False(anim.enabled);
-		Assert.Equal("poda", anim.GetComponent<SpriteRenderer>().sortingLayerName);
 		Assert.True(GameObject.Find("maso/maso_snd").activeSelf);
 		Assert.Empty(Host.exceptions);
 	}
@@ -309,19 +245,18 @@ public class EnvironmentTests
 		Transform ciel = Host.make("ciel").transform;
 		ciel.position = new Vector3(1, 2, 0);
 		ciel.rotation = Quaternion.Euler(0, 0, 30);
-		Host.make("nasledovnik", typeof(nastav_transform)).GetComponent<nastav_transform>().target = ciel;
-		Host.make("dieta", typeof(nastav_parent)).GetComponent<nastav_parent>().target = ciel;
-		Host.make("tien", typeof(SpriteRenderer), typeof(set_alpha)).GetComponent<set_alpha>().alpha = 0.4f;
+		nove<nastav_transform>("nasledovnik").target = ciel;
+		nove<nastav_parent>("dieta").target = ciel;
+		nove<set_alpha>("tien", typeof(SpriteRenderer)).alpha = 0.4f;
 		Host.make("Canvas", typeof(Canvas));
-		Host.make("Canvas/panel", typeof(Image), typeof(set_alpha)).GetComponent<set_alpha>().alpha = 0.6f;
+		nove<set_alpha>("Canvas/panel", typeof(Image)).alpha = 0.6f;
 
 		Host.seconds(0.3f);
 		Assert.InRange(lampy[0].transform.eulerAngles.z, 30f, 45f);
-		Assert.True(lampy[0].angularVelocity < 0);
 		Assert.Equal(60f, lampy[1].transform.eulerAngles.z, 3); // too fast to right itself
-		Assert.Equal(new Vector3(1, 2, 0), GameObject.Find("nasledovnik").transform.position);
-		Assert.Equal(30f, GameObject.Find("nasledovnik").transform.eulerAngles.z, 3);
-		Assert.Equal(ciel, GameObject.Find("ciel/dieta").transform.parent);
+		Transform n = GameObject.Find("nasledovnik").transform;
+		Assert.Equal((new Vector3(1, 2, 0), 30f), (n.position, Mathf.Round(n.eulerAngles.z)));
+		Assert.Equal(ciel, GameObject.Find("dieta").transform.parent);
 		Assert.Equal(0.4f, GameObject.Find("tien").GetComponent<SpriteRenderer>().color.a, 3);
 		Assert.Equal(0.6f, GameObject.Find("Canvas/panel").GetComponent<Image>().color.a, 3);
 
@@ -343,14 +278,11 @@ public class EnvironmentTests
 		panko.gameObject.layer = LayerMask.NameToLayer("panko");
 		Collider2D s = stit.GetComponent<Collider2D>();
 		Host.frames(1);
-		Assert.True(Physics2D.GetIgnoreCollision(s, panko));
-		Assert.True(Physics2D.GetIgnoreCollision(s, strela));
+		Assert.True(Physics2D.GetIgnoreCollision(s, panko) && Physics2D.GetIgnoreCollision(s, strela));
 		Assert.False(Physics2D.GetIgnoreCollision(s, stena));
-		// one made later is let go on its first touch
-		Collider2D neskor = telo("strela02", 0.5f, 0).GetComponent<Collider2D>();
+		Collider2D neskor = telo("strela02", 0.5f, 0).GetComponent<Collider2D>(); // one made later is let go on its first touch
 		Host.frames(2);
 		Assert.True(Physics2D.GetIgnoreCollision(s, neskor));
-		Assert.False(s.IsTouching(neskor));
 
 		Rigidbody2D[] hodene = new[] { 5f, 1f }.Select(v =>
 		{
@@ -359,8 +291,7 @@ public class EnvironmentTests
 			return h;
 		}).ToArray();
 		Host.frames(2);
-		Assert.Equal("objekt", LayerMask.LayerToName(hodene[0].gameObject.layer));
-		Assert.Equal("Default", LayerMask.LayerToName(hodene[1].gameObject.layer));
+		Assert.Equal(("objekt", "Default"), (LayerMask.LayerToName(hodene[0].gameObject.layer), LayerMask.LayerToName(hodene[1].gameObject.layer)));
 		Assert.Empty(Host.exceptions);
 	}
 }

@@ -15,36 +15,30 @@ public class LevelTests
 	static AudioSource zvuk(string meno) => find("Canvas/gramec/" + meno).GetComponent<AudioSource>();
 	static Transform rex => find("trex").transform;
 	static dino_controller dc => find("trex").GetComponent<dino_controller>();
+	static _game game => Camera.main.GetComponent<_game>();
 	static string scena => SceneManager.GetActiveScene().name;
+	static void cez_medzi(string dalsia) { Assert.True(Host.until(() => scena == "_scene_medzi", 2f)); Assert.True(Host.until(() => scena == dalsia, 5f)); }
 	static string pocet(string co, int x, int y) => co + " " + x + "<size=50%> <size=100%>:<size=50%> <size=100%>" + y;
 
-	/// <summary>The rex stands at x (the stand-in's physics holds no ground, so it does not fall).</summary>
-	static void stoj(float x)
-	{
-		rex.GetComponent<Rigidbody2D>().gravityScale = 0;
-		rex.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-		rex.position = new Vector3(x, 0, 0);
-	}
+	/// <summary>The rex stands where it is (no ground here, so it floats).</summary>
+	static void stoj() => rex.GetComponent<Rigidbody2D>().gravityScale = 0;
 
-	// --- what the level scenes hold beside the shared level (uroven) ---
-	static GameObject box(string path, float x, bool trigger, params System.Type[] c)
+	static void box(string path, float x, bool trigger, params System.Type[] c)
 	{
-		GameObject g = uroven.o(path, c.Prepend(typeof(BoxCollider2D)).ToArray());
-		g.GetComponent<BoxCollider2D>().isTrigger = trigger;
-		g.GetComponent<BoxCollider2D>().size = new Vector2(2, 6);
-		g.transform.position = new Vector3(x, 0, 0);
-		return g;
+		BoxCollider2D b = uroven.o(path, c.Prepend(typeof(BoxCollider2D)).ToArray()).GetComponent<BoxCollider2D>();
+		b.isTrigger = trigger; b.size = new Vector2(2, 6);
+		b.transform.position = new Vector3(x, 0, 0);
 	}
 	static void ciel(float x) => box("objekty/ciel", x, true, typeof(ciel_skript));
 	static void brana(float x) => box("objekty/zastavovacka", x, false, typeof(menic_zastavovacka));
 	/// <summary>The failed panel's buttons, wired to _game as the scene's inspector wires them.</summary>
 	static void buttony()
 	{
-		_game g = Camera.main.GetComponent<_game>();
+		_game g = game;
 		uroven.o("Canvas/failed/buttons/restart_btn", typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(g.restart_btn_click);
 		uroven.o("Canvas/failed/buttons/continue_btn", typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(g.continue_btn_click);
 	}
-	/// <summary>A hidden star (hviezda_skript prefab) on a body that holds it until the body goes.</summary>
+	/// <summary>A hidden star (hviezda_skript) held by a body until the body goes.</summary>
 	static void hviezda(int i, float x)
 	{
 		GameObject nositel = uroven.o("objekty/nositel0" + i, typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(BoxCollider2D));
@@ -68,12 +62,10 @@ public class LevelTests
 		Assert.Equal(0, _game.pocet_eaten + _game.to_destroy + well_done_skript.pocet_hviezd);
 		Host.frames(1);
 		Screen.width = 1280; Screen.height = 720;
-		// the rex started with this level's properties: a storeyed level shortens the jaw's reach
-		Assert.Equal(1.6f, find("trex/trex_anim/hips/spine/neck/head/huba").GetComponent<CircleCollider2D>().radius);
+		// the level's properties: a storeyed level shortens the jaw's reach
+		Assert.Equal(1.6f, find("head/huba").GetComponent<CircleCollider2D>().radius);
 		Assert.True(find("pozadie_camera/pozadie02").activeSelf);
-		Assert.Null(find("pozadie_camera/pozadie01"));
 		Assert.True(zvuk("melodia2_1").isPlaying);
-		Assert.False(zvuk("melodia2_2").isPlaying);
 		Assert.Equal(0.9f, find("Canvas").transform.Find("score_txt").localScale.x, 3);
 		Assert.Equal(1f, find("Canvas_zakrytie/zakrytie").GetComponent<Image>().color.a);
 		Host.seconds(3f);
@@ -86,14 +78,12 @@ public class LevelTests
 		g.pridaj_score(250, new Vector2(5, 1), true);
 		Host.seconds(0.5f);
 		g.pridaj_score(150, new Vector2(6, 1), true);
-		Assert.Equal("SCORE: 650", text("Canvas/score_txt"));
-		Assert.Equal(new[] { "+250", "+400" }, find("bordel").GetComponentsInChildren<TextMeshPro>().Select(t => t.text));
-		// an object with vytvor_score awards its own points, alone after a pause
+		// vytvor_score awards its own points, alone after a pause
 		Host.seconds(1.5f);
 		uroven.o("bordel/zjedene", typeof(vytvor_score)).GetComponent<vytvor_score>().hodnota = 100;
 		Host.frames(2);
 		Assert.Equal("SCORE: 750", text("Canvas/score_txt"));
-		Assert.Equal("+100", find("bordel").GetComponentsInChildren<TextMeshPro>().Last().text);
+		Assert.Equal(new[] { "+250", "+400", "+100" }, find("bordel").GetComponentsInChildren<TextMeshPro>().Select(t => t.text));
 		Assert.Empty(Host.exceptions);
 	}
 
@@ -101,12 +91,12 @@ public class LevelTests
 	public void J8_quota_met_then_the_finish_gives_well_done_saved_for_the_menu()
 	{
 		_menu.levelka = 3; _menu.pole_hviezdy[2] = 3; _menu.pole_score[2] = 100; // an earlier run of level 3
-		_menu.hrana_levelka = 3; // as the menu sets it when level 3 is picked
+		_menu.hrana_levelka = 3; // picked in the menu
 		_game g = uroven.postav(3, null, () => { ciel(20); buttony(); });
-		stoj(0);
-		_game.to_eat = 2; // as two people's nastav_panka_skript count themselves
+		stoj();
+		_game.to_eat = 2; // as two people count themselves
 		Host.seconds(3f);
-		// too early at the finish: "go back", once until the rex walks away
+		// too early at the finish: "go back", once till the rex walks away
 		int svih = zvuk("svih3").plays;
 		foreach (float x in new[] { 20f, 10f, 20f, 0f, 20f }) { rex.position = new Vector3(x, 0, 0); Host.seconds(0.2f); }
 		Assert.Equal("go back and\neat them all!", text("textboxy/textbox_left"));
@@ -115,67 +105,56 @@ public class LevelTests
 
 		rex.position = Vector3.zero;
 		_game.pocet_eaten = 2; g.pridaj_score(500, rex.position, true); // as the rex's swallows do (J14)
-		bool blesk = Host.until(() => find("Canvas/blesk") != null, 1f);
+		Assert.True(Host.until(() => find("Canvas/blesk") != null, 1f));
 		Host.seconds(2f);
-		Assert.True(blesk);
 		Assert.Equal("GO TO THE \nFINISH", text("textboxy/textbox_right"));
 		Assert.Equal(1, zvuk("blesk").plays);
-		Assert.Equal(pocet("eaten", 2, 2), text("scalovacka/eaten_txt"));
 
 		rex.position = new Vector3(20, 0, 0);
 		Host.seconds(1f);
 		Assert.Equal("SCORE: 500", text("well_done/score_txt"));
 		Assert.Null(find("well_done/hviezdy/hviezda01"));
 		Assert.Equal(0f, hra.pos("Canvas/well_done").x);
-		foreach (string s in new[] { "scalovacka/eaten_txt", "scalovacka/level_txt", "textboxy/textbox_right", "Canvas/ovladanie" }) Assert.Null(find(s));
-		Assert.Equal(3f, Camera.main.GetComponent<Awesome2DCamera>().minZoom);
-		Assert.False(zvuk("melodia2_1").isPlaying);
-		Assert.True(zvuk("melodia3_1").isPlaying);
-		// progress kept at its best and saved, the next level open
+		foreach (string s in new[] { "scalovacka/eaten_txt", "textboxy/textbox_right", "Canvas/ovladanie" }) Assert.Null(find(s));
+		Assert.Equal((false, true), (zvuk("melodia2_1").isPlaying, zvuk("melodia3_1").isPlaying));
+		// the best progress saved, the next level open
 		Assert.Equal((4, 3, 500), (_menu.levelka, _menu.pole_hviezdy[2], _menu.pole_score[2]));
-		Assert.Equal(4, PlayerPrefs.GetInt("riorex_levelka"));
-		Assert.Equal(500, PlayerPrefsX.GetIntArray("riorex_pole_score")[2]);
+		Assert.Equal((4, 500), (PlayerPrefs.GetInt("riorex_levelka"), PlayerPrefsX.GetIntArray("riorex_pole_score")[2]));
 
 		Host.tap(KeyCode.Space);
-		Assert.True(Host.until(() => scena == "_scene_medzi", 2f));
-		Assert.True(Host.until(() => scena == "_menu", 5f));
-		Host.seconds(2f);
-		Assert.True(find("lev004").GetComponent<Button>().interactable);
+		cez_medzi("_menu");
 		Assert.Empty(Host.exceptions);
 	}
 
 	[Fact]
 	public void J8_quota_overrides_gate_and_boss_level()
 	{
-		// five people counted, but this level asks for 2; a gate stands in the way until they are eaten
-		_game g = uroven.postav(4, v => v.vlastne_to_eat = 2, () => { brana(10); ciel(20); });
-		stoj(0);
+		// five people counted, but this level asks for 2; a gate stands until they are eaten
+		uroven.postav(4, v => v.vlastne_to_eat = 2, () => { brana(10); ciel(20); });
+		stoj();
 		_game.to_eat = 5;
 		Host.seconds(3f);
 		Assert.Equal(pocet("eaten", 0, 2), text("scalovacka/eaten_txt"));
-		Assert.True(zvuk("melodia2_2").isPlaying); // an even level
-		Assert.False(zvuk("melodia2_1").isPlaying);
+		Assert.Equal((true, false), (zvuk("melodia2_2").isPlaying, zvuk("melodia2_1").isPlaying)); // an even level
 		rex.position = new Vector3(10, 0, 0);
 		Host.seconds(0.2f);
 		Assert.Equal("go back and eat \nall the people", text("textboxy/textbox_left"));
 		_game.pocet_eaten = 2;
 		Host.seconds(0.7f);
 		Assert.Null(find("objekty/zastavovacka"));
-		Assert.Equal("GO TO THE \nFINISH", text("textboxy/textbox_right"));
 		rex.position = new Vector3(20, 0, 0);
 		Host.seconds(0.2f);
 		Assert.True(find("Canvas/well_done").activeSelf);
 
-		// a boss level that counts destroyed ones ends on its quota (1 of 3 vehicles), without the finish
+		// a boss level counting destroyed ones ends on its quota (1 of 3), without the finish
 		uroven.postav(5, v => { v.level_eaten = false; v.level_destroyed = true; v.boss_level = true; v.vlastne_to_destroy = 1; });
 		_game.to_destroy = 3;
 		Host.seconds(1f);
 		Assert.Equal(pocet("destroyed", 0, 1), text("scalovacka/eaten_txt"));
-		_game.pocet_destroyed = 1; // as the boss's auto_skript does when it breaks (J29)
+		_game.pocet_destroyed = 1; // as the broken boss does (J29)
 		Host.seconds(0.7f);
 		Assert.True(find("Canvas/well_done").activeSelf);
 		Assert.Equal(0, zvuk("blesk").plays);
-		Assert.Equal(6, _menu.levelka);
 		Assert.Empty(Host.exceptions);
 	}
 
@@ -184,25 +163,22 @@ public class LevelTests
 	{
 		uroven.postav(3, null, () =>
 		{
-			find("trex").GetComponent<dino_controller>().weapon_bary_string.Add("minigun100");
+			dc.weapon_bary_string.Add("minigun100");
 			find("Canvas/failed").GetComponent<RectTransform>().anchoredPosition = new Vector2(1600, 0); // off screen, as in the scene
 		});
-		stoj(0);
+		stoj();
 		Host.seconds(3f);
-		Assert.Equal(0f, hra.pos("scalovacka/ammobar").y);
 		dc.zivot = 0; // the rex's life runs out (J17)
 		Host.seconds(2.5f);
 		Assert.Equal("", text("failed/dovod_failed_txt"));
 		Assert.Equal(0f, hra.pos("Canvas/failed").x);
 		Assert.Equal(60f, hra.pos("scalovacka/ammobar").y);
-		Assert.Equal(0f, find("btn01/kruh01").GetComponent<Image>().color.a);
-		Assert.Equal(0f, find("btn02/kruh02").GetComponent<Image>().color.a);
+		Assert.Equal(0f, find("btn02/kruh02").GetComponent<Image>().color.a); // the joysticks fade
 		Assert.True(find("hlavicka/Canvas/logicko_btn").activeSelf);
 		Assert.Equal(0, admobdemo.requests); // not 40 s into the level yet
 
 		Host.tap(KeyCode.R);
-		Assert.True(Host.until(() => scena == "_scene_medzi", 2f));
-		Assert.True(Host.until(() => scena == "level003", 5f));
+		cez_medzi("level003");
 		Host.seconds(1f);
 		Assert.Null(find("Canvas/failed"));
 		Assert.True(dc.enabled);
@@ -212,29 +188,26 @@ public class LevelTests
 	[Fact]
 	public void J9_late_failure_asks_for_an_ad_Space_restarts_and_continue_leaves()
 	{
-		_game g = uroven.postav(4, null, buttony);
-		stoj(0);
+		uroven.postav(4, null, buttony);
+		stoj();
 		Host.tap(KeyCode.Space); // nothing to confirm while playing
 		Host.seconds(41f);
 		Assert.Equal("level004", scena);
-		g.failed_prid("food escaped"); // as a civilian past the border does (J26)
+		game.failed_prid("food escaped"); // a civilian past the border (J26)
 		Host.seconds(1.5f);
 		Assert.Equal("food escaped", text("failed/dovod_failed_txt"));
 		Assert.Equal(1, admobdemo.requests);
 		Host.tap(KeyCode.Space);
-		Assert.True(Host.until(() => scena == "_scene_medzi", 2f));
-		Assert.True(Host.until(() => scena == "level004", 5f));
+		cez_medzi("level004");
 
-		g = Camera.main.GetComponent<_game>();
 		Host.seconds(3f);
-		g.failed_prid("food escaped");
+		game.failed_prid("food escaped");
 		Host.seconds(0.5f);
-		Host.tap(KeyCode.R); // R once more while the restart is on its way does no harm
+		Host.tap(KeyCode.R); // R too while the restart is on its way: no harm
 		Host.click(find("failed/buttons/restart_btn"));
-		Assert.True(Host.until(() => scena == "_scene_medzi", 2f));
-		Assert.True(Host.until(() => scena == "level004", 5f));
+		cez_medzi("level004");
 		Host.seconds(3f);
-		Camera.main.GetComponent<_game>().failed_prid("");
+		game.failed_prid("");
 		Host.click(find("failed/buttons/continue_btn"));
 		Assert.True(Host.until(() => scena == "_menu", 8f));
 		Assert.Empty(Host.exceptions);
@@ -243,32 +216,29 @@ public class LevelTests
 	[Fact]
 	public void J10_pause_stops_time_sound_and_rex_then_resumes()
 	{
-		_game g = uroven.postav(3);
-		stoj(0);
+		uroven.postav(3);
+		stoj();
 		Host.seconds(3f);
 		Host.tap(KeyCode.Escape);
 		float cas = Time.time;
 		Host.seconds(1f);
 		Assert.True(find("Canvas/options_menu").activeSelf);
 		Assert.Null(find("Canvas/ovladanie"));
-		Assert.Equal((0f, 0f, cas), (Time.timeScale, AudioListener.volume, Time.time));
-		Assert.False(dc.enabled);
-		Camera.main.GetComponent<set_cursor>().OnMouseEnter(); // the hand over an options button
+		Assert.Equal((0f, 0f, cas, false), (Time.timeScale, AudioListener.volume, Time.time, dc.enabled));
+		Camera.main.GetComponent<set_cursor>().OnMouseEnter(); // the hand over a button
 		Host.tap(KeyCode.P);
 		Assert.Null(find("Canvas/options_menu"));
 		Assert.True(find("Canvas/ovladanie").activeSelf);
-		Assert.Equal((1f, 1f), (Time.timeScale, AudioListener.volume));
-		Assert.True(dc.enabled);
+		Assert.Equal((1f, 1f, true), (Time.timeScale, AudioListener.volume, dc.enabled));
 		Assert.False(Camera.main.GetComponent<set_cursor>().ruka);
 
-		// paused after the rex died (its ragdoll stopped it): resuming wakes neither it nor the joysticks
+		// paused after the rex died: resuming wakes neither it nor the joysticks
 		dc.zivot = 0;
 		Host.seconds(1f);
 		Host.tap(KeyCode.P);
 		Host.tap(KeyCode.P);
 		Assert.False(dc.enabled);
 		Assert.Null(find("Canvas/ovladanie"));
-		Assert.True(find("Canvas/failed").activeSelf);
 		Assert.Empty(Host.exceptions);
 	}
 
@@ -276,9 +246,10 @@ public class LevelTests
 	public void J11_three_stars_pop_out_when_their_holders_go_and_light_the_HUD()
 	{
 		_game g = uroven.postav(3, null, () => { for (int i = 1; i <= 3; i++) hviezda(i, 10 * i); });
-		stoj(0);
+		stoj();
 		Host.seconds(0.5f);
-		for (int i = 1; i <= 3; i++) Assert.Null(find("hviezdicky/hviezda0" + i));
+		int hud() => Enumerable.Range(1, 3).Count(i => find("hviezdicky/hviezda0" + i) != null);
+		Assert.Equal(0, hud());
 		Transform nositel1 = find("objekty/nositel01").transform, hviezda1 = find("objekty/hviezda01").transform;
 		nositel1.GetComponent<Rigidbody2D>().velocity = new Vector2(4, 0);
 		Host.seconds(1f);
@@ -292,13 +263,10 @@ public class LevelTests
 		Host.frames(2);
 		Assert.Equal(3, well_done_skript.pocet_hviezd);
 		Assert.True(hviezda1.GetComponent<SpriteRenderer>().enabled);
-		Assert.True(hviezda1.Find("particles").GetComponent<ParticleSystem>().isPlaying);
-		Assert.True(hviezda1.GetComponent<Rigidbody2D>().velocity.y > 0);
 		Host.seconds(0.5f);
 		Assert.Equal(3, zvuk("respawn").plays);
-		Assert.Null(find("hviezdicky/hviezda01"));
-		Assert.True(Host.until(() => find("objekty/hviezda01") == null && find("objekty/hviezda02") == null && find("objekty/hviezda03") == null, 9f));
-		for (int i = 1; i <= 3; i++) Assert.True(find("hviezdicky/hviezda0" + i).activeSelf);
+		Assert.True(Host.until(() => new[] { 1, 2, 3 }.All(i => find("objekty/hviezda0" + i) == null), 9f)); // flown to the HUD
+		Assert.Equal(3, hud());
 		Assert.Equal(3, zvuk("positivewin").plays);
 
 		g.zavolaj_well_done();

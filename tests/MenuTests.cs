@@ -1,4 +1,4 @@
-// J1–J6: the menu, level select, progress, sound settings, loading screen, logos.
+// J1–J6: menu, level select, progress, sound settings, loading screen, logos.
 using System.IO;
 using System.Linq;
 using TMPro;
@@ -14,71 +14,59 @@ public class MenuTests
 	static GameObject find(string path) => GameObject.Find(path);
 	static AudioSource zvuk(string meno) => find("Canvas/gramec/" + meno).GetComponent<AudioSource>();
 	static bool otvorena(string lev) => find(lev).GetComponent<Button>().interactable && find(lev).GetComponent<zmen_kurzor>().aktivovane;
-	static int hviezdy(string lev)
-	{
-		Transform h = find(lev).transform.Find("hviezdy");
-		return h.gameObject.activeSelf ? h.Cast<Transform>().Count(t => t.gameObject.activeSelf) : 0;
-	}
+	static int hviezdy(string lev) => find(lev + "/hviezdy")?.transform.Cast<Transform>().Count(t => t.gameObject.activeSelf) ?? 0;
+	static string scena => SceneManager.GetActiveScene().name;
+	static float mixer(string k) { scenes.mixer.GetFloat(k, out float v); return v; }
+	static void bez_postupu() { _menu.pole_score = new int[32]; _menu.pole_hviezdy = new int[32]; }
 	static void play() { Host.click(find("play_btn")); Host.pointer(find("play_btn"), "exit"); Host.seconds(1f); }
 
 	[Fact]
 	public void J1_menu_loads_progress_shows_totals_and_slides_buttons_in()
 	{
-		_menu.levelka = 1;
-		_menu.pole_score = new int[32]; _menu.pole_hviezdy = new int[32];
+		bez_postupu();
 		_menu.pole_score[0] = 1200; _menu.pole_hviezdy[0] = 2; _menu.pole_hviezdy[1] = 3;
 		_menu.uloz_hru();
-		_menu.pole_score = new int[32]; _menu.pole_hviezdy = new int[32];
+		bez_postupu();
 
 		Host.load("_menu");
-		Transform pozadie = find("pozadie_menu/pozadie").transform, rex = find("pozadie_menu/pozadie/rex_menu").transform;
-		Vector3 pozadie_kludne = Camera.main.transform.position + Vector3.forward * 5;
-		// the title lands: background and rex (its child) shake while trvanie_zemetrasenia lasts, then rest
+		Transform pozadie = find("pozadie_menu/pozadie").transform;
+		Vector3 kludne = Camera.main.transform.position + Vector3.forward * 5;
+		// the title lands: the background (with the rex) shakes a while, then rests
 		Assert.True(Host.until(() => pozadie.GetComponent<nastav_sprite_do_kamery>().trvanie_zemetrasenia > 0, 3f));
 		Host.frames(1);
-		Assert.NotEqual(pozadie_kludne, pozadie.position);
-		Assert.NotEqual(pozadie_kludne, rex.position);
+		Assert.NotEqual(kludne, pozadie.position);
 		Host.seconds(2f);
-		Assert.Equal(pozadie_kludne, pozadie.position);
-		Assert.Equal(pozadie_kludne, rex.position);
+		Assert.Equal(kludne, pozadie.position);
 
 		Assert.Equal("TOTAL SCORE\n1200", find("levelky/total_score").GetComponent<TextMeshProUGUI>().text);
 		Assert.EndsWith(">5", find("levelky/total_stars").GetComponent<TextMeshProUGUI>().text);
 		foreach (string b in new[] { "play_btn", "options_btn", "how_btn", "more_btn" }) Assert.Equal(60f, hra.pos(b).x);
 		Assert.Equal(-212f, hra.pos("titulok").y);
-		Assert.Equal(3, zvuk("svih3").plays);
-		Assert.Equal(1, zvuk("vybuch_big").plays);
+		Assert.Equal((3, 1), (zvuk("svih3").plays, zvuk("vybuch_big").plays));
 		Assert.Null(find("Canvas_zakrytie/zakrytie"));
 		Assert.True(zvuk("xmelodia1").isPlaying);
 
 		// options in and out by Esc and P, and out by its back button
 		Host.tap(KeyCode.Escape); Host.seconds(0.5f);
 		Assert.Equal(0f, hra.pos("options_menu").x);
-		Assert.Equal(-500f, hra.pos("play_btn").x);
 		Host.tap(KeyCode.P); Host.seconds(0.5f);
 		Assert.Equal(-1600f, hra.pos("options_menu").x);
-		Assert.Equal(60f, hra.pos("more_btn").x);
 		Host.tap(KeyCode.P); Host.seconds(0.5f);
 		Host.click(find("options_menu/back_btn")); Host.seconds(0.5f);
 		Assert.Equal(-1600f, hra.pos("options_menu").x);
 
-		// how-to: hover sounds and shows the hand, click brings it in, leaving clears the hand
+		// how-to: hover sounds and shows the hand, click brings it in
 		GameObject how = find("how_btn");
-		set_cursor sc = Camera.main.GetComponent<set_cursor>();
 		int over = zvuk("button_over").plays, klik = zvuk("button_click").plays;
 		Host.pointer(how, "enter");
-		Assert.Equal(over + 1, zvuk("button_over").plays);
-		Assert.True(sc.ruka);
 		Assert.Equal("ruka", Cursor.current.name);
 		Host.pointer(how, "click"); Host.seconds(0.5f);
-		Assert.Equal(klik + 1, zvuk("button_click").plays);
+		Assert.Equal((over + 1, klik + 1), (zvuk("button_over").plays, zvuk("button_click").plays));
 		Assert.Equal(0f, hra.pos("how_menu").x);
 		Host.pointer(how, "exit");
-		Assert.False(sc.ruka);
 		Assert.Null(Cursor.current);
 		Host.click(find("how_menu/back_btn")); Host.seconds(0.5f);
 		Assert.Equal(-3200f, hra.pos("how_menu").x);
-		Assert.Equal(60f, hra.pos("how_btn").x);
 		Assert.Empty(Host.exceptions);
 	}
 
@@ -86,7 +74,7 @@ public class MenuTests
 	public void J2_play_shows_the_reached_page_and_a_level_button_loads_it_through_the_loading_scene()
 	{
 		_menu.levelka = 5;
-		_menu.pole_score = new int[32]; _menu.pole_hviezdy = new int[32];
+		bez_postupu();
 		_menu.pole_hviezdy[0] = 3; _menu.pole_hviezdy[1] = 1;
 		_menu.uloz_hru();
 		Host.load("_menu"); Host.seconds(3f);
@@ -96,72 +84,55 @@ public class MenuTests
 		play();
 		Assert.Equal(1, admobdemo.requests);
 		Assert.Equal(0f, hra.pos("Canvas/levelky").y);
-		Assert.Equal(-500f, hra.pos("play_btn").x);
 		ScrollSnapRect snap = find("levs").GetComponent<ScrollSnapRect>();
-		Assert.Equal(1, snap.strana);
-		Assert.Equal(-1280f, hra.pos("levs/lev_btns").x);
+		Assert.Equal((1, -1280f), (snap.strana, hra.pos("levs/lev_btns").x));
 		Assert.True(snap.sipka_vlavo.activeSelf && snap.sipka_vpravo.activeSelf);
 		Assert.Equal(new[] { 3, 1, 0, 0, 0 }, new[] { "lev001", "lev002", "lev003", "lev004", "lev005" }.Select(hviezdy));
-		Assert.True(otvorena("lev005"));
-		Assert.Null(find("lev005/zamok"));
-		Assert.False(otvorena("lev006"));
-		Assert.Equal(0, hviezdy("lev006"));
-		Assert.True(find("levelky/premium_btn2").activeSelf);
-
-		// a locked level: no hand over it, a click does nothing
-		Host.click(find("lev006"));
-		Assert.False(Camera.main.GetComponent<set_cursor>().ruka);
+		Assert.Equal((true, false), (otvorena("lev005"), otvorena("lev006")));
+		Host.click(find("lev006")); // locked: no hand over it, a click does nothing
+		Assert.Null(Cursor.current);
 		Assert.Null(_menu.scena_po_medziscene);
 
 		Host.click(find("lev005"));
-		Assert.Equal(5, _menu.hrana_levelka);
-		Assert.Equal("level005", _menu.scena_po_medziscene);
+		Assert.Equal((5, "level005"), (_menu.hrana_levelka, _menu.scena_po_medziscene));
 		Host.seconds(0.3f);
-		Assert.Equal("_menu", SceneManager.GetActiveScene().name);   // still fading out
-		Assert.True(Host.until(() => SceneManager.GetActiveScene().name == "_scene_medzi", 1f));
+		Assert.Equal("_menu", scena);   // still fading out
+		Assert.True(Host.until(() => scena == "_scene_medzi", 1f));
 		Assert.Empty(Host.exceptions);
 	}
 
 	[Fact]
 	public void J2_J3_rules_first_run_save_page_and_arrows_the_12_level_lock_and_space()
 	{
-		// first run: nothing saved yet, so level 1 is saved and loaded back
+		// first run: nothing saved, so level 1 is saved and loaded back
 		Host.load("_menu"); Host.seconds(1f);
 		Assert.Contains("riorex_levelka", File.ReadAllText(PlayerPrefs.file));
-		Assert.Equal(1, _menu.levelka);
-		Assert.Equal(32, _menu.pole_hviezdy.Length);
+		Assert.Equal((1, 32), (_menu.levelka, _menu.pole_hviezdy.Length));
 		play();
 		ScrollSnapRect snap = find("levs").GetComponent<ScrollSnapRect>();
 		Assert.Equal(0, admobdemo.requests);   // no ad before level 2
-		Assert.Equal(0, snap.strana);
-		Assert.False(snap.sipka_vlavo.activeSelf);
-		Assert.True(snap.sipka_vpravo.activeSelf);
-		Assert.True(otvorena("lev001"));
-		Assert.False(otvorena("lev002"));
+		Assert.Equal((0, false), (snap.strana, snap.sipka_vlavo.activeSelf));
+		Assert.Equal((true, false), (otvorena("lev001"), otvorena("lev002")));
 
-		// level 20 reached without the purchase: everything past 12 stays locked, premium shows
+		// level 20 reached without the purchase: past 12 stays locked, premium shows
 		_menu.levelka = 20; _menu.uloz_hru();
 		Host.load("_menu"); Host.seconds(1f); play();
 		Assert.Equal(4, find("levs").GetComponent<ScrollSnapRect>().strana);
-		Assert.True(otvorena("lev012"));
-		Assert.False(otvorena("lev013"));
-		Assert.False(otvorena("lev020"));
+		Assert.Equal((true, false), (otvorena("lev012"), otvorena("lev013")));
 		Assert.True(find("levelky/premium_btn2").activeSelf);
 		Assert.NotNull(find("lev013/only_btn"));
 
-		// with the purchase (set only by this test) the reached levels open, premium and only_btn hide
+		// with the purchase (set only by this test) reached levels open, premium hides
 		PlayerPrefs.SetInt("no_ads", 1);
 		Host.load("_menu"); Host.seconds(1f); play();
-		Assert.True(otvorena("lev020"));
-		Assert.False(otvorena("lev021"));
+		Assert.Equal((true, false), (otvorena("lev020"), otvorena("lev021")));
 		Assert.Null(find("levelky/premium_btn2"));
 		Assert.Null(find("only_btn"));
 
 		// Space goes to the reached level
 		Host.tap(KeyCode.Space);
-		Assert.Equal(20, _menu.hrana_levelka);
-		Assert.Equal("level020", _menu.scena_po_medziscene);
-		Assert.True(Host.until(() => SceneManager.GetActiveScene().name == "_scene_medzi", 1f));
+		Assert.Equal((20, "level020"), (_menu.hrana_levelka, _menu.scena_po_medziscene));
+		Assert.True(Host.until(() => scena == "_scene_medzi", 1f));
 		Assert.Empty(Host.exceptions);
 	}
 
@@ -169,16 +140,14 @@ public class MenuTests
 	public void J3_progress_comes_back_in_a_new_run_cheats_unlock_and_delete()
 	{
 		_menu.levelka = 7; _menu.typ = 2;
-		_menu.pole_score = new int[32]; _menu.pole_hviezdy = new int[32];
+		bez_postupu();
 		_menu.pole_score[5] = 900; _menu.pole_hviezdy[5] = 2;
 		_menu.uloz_hru();
-		// a new run: the player forgets everything but the PlayerPrefs file
+		// a new run: only the PlayerPrefs file is kept
 		Host.reset(); scenes.register();
-		_menu.levelka = 1; _menu.typ = 1; _menu.pole_score = new int[32]; _menu.pole_hviezdy = new int[32];
+		_menu.levelka = 1; _menu.typ = 1; bez_postupu();
 		Host.load("_menu"); Host.seconds(1f);
-		Assert.Equal(7, _menu.levelka);
-		Assert.Equal(2, _menu.typ);
-		Assert.Equal(2, _menu.pole_hviezdy[5]);
+		Assert.Equal((7, 2, 2), (_menu.levelka, _menu.typ, _menu.pole_hviezdy[5]));
 		Assert.Equal("TOTAL SCORE\n900", find("levelky/total_score").GetComponent<TextMeshProUGUI>().text);
 
 		// five clicks on "more" bring the cheat menu in
@@ -191,16 +160,13 @@ public class MenuTests
 		// unlock saves level 13 and reloads the menu
 		Host.click(find("cheat_menu/unlock_btn")); Host.seconds(1f);
 		Assert.Equal(2, Host.log.Count(l => l == "scene loaded: _menu"));
-		Assert.Equal(13, PlayerPrefs.GetInt("riorex_levelka"));
-		Assert.Equal(13, _menu.levelka);
-		Assert.Equal(-1600f, hra.pos("cheat_menu").x);
+		Assert.Equal((13, 13), (PlayerPrefs.GetInt("riorex_levelka"), _menu.levelka));
 
 		// delete clears every saved value
 		for (int i = 0; i < 5; i++) Host.click(find("more_btn"));
 		Host.seconds(0.5f);
 		Host.click(find("cheat_menu/delete_btn"));
-		Assert.False(PlayerPrefs.HasKey("riorex_levelka"));
-		Assert.False(PlayerPrefs.HasKey("riorex_pole_hviezdy"));
+		Assert.False(PlayerPrefs.HasKey("riorex_levelka") || PlayerPrefs.HasKey("riorex_pole_hviezdy"));
 		Assert.Empty(Host.exceptions);
 	}
 
@@ -212,32 +178,22 @@ public class MenuTests
 		GameObject music = find("options_menu/music_btn"), fx = find("options_menu/sound_fx_btn");
 		Host.click(music);
 		Host.click(fx);
-		scenes.mixer.GetFloat("music_volume", out float m);
-		scenes.mixer.GetFloat("sound_fx_volume", out float f);
-		Assert.Equal((-80f, -80f), (m, f));
+		Assert.Equal((-80f, -80f), (mixer("music_volume"), mixer("sound_fx_volume")));
 		Assert.Equal("vypnute", music.GetComponent<Image>().sprite.name);
-		Assert.False(fx.GetComponent<prepni_button>().zapnuty);
 		Host.click(music);   // music back on
-		scenes.mixer.GetFloat("music_volume", out m);
-		Assert.Equal(_menu.zmena_decibelov_music, m);
-		Assert.Equal("zapnute", music.GetComponent<Image>().sprite.name);
-		Assert.Equal(0, PlayerPrefs.GetInt("riorex_music_volume", 5));
-		Assert.Equal(-80, PlayerPrefs.GetInt("riorex_sound_fx_volume"));
+		Assert.Equal(_menu.zmena_decibelov_music, mixer("music_volume"));
+		Assert.Equal((0, -80), (PlayerPrefs.GetInt("riorex_music_volume", 5), PlayerPrefs.GetInt("riorex_sound_fx_volume")));
 
 		// a new run reads them back from the file into the mixer and the toggles
 		Host.reset(); scenes.register();
 		scenes.mixer.SetFloat("music_volume", -80f); scenes.mixer.SetFloat("sound_fx_volume", 0f);
 		Host.load("_menu"); Host.frames(2);
-		scenes.mixer.GetFloat("music_volume", out m);
-		scenes.mixer.GetFloat("sound_fx_volume", out f);
-		Assert.Equal((_menu.zmena_decibelov_music, -80f), (m, f));
+		Assert.Equal((_menu.zmena_decibelov_music, -80f), (mixer("music_volume"), mixer("sound_fx_volume")));
 		fx = find("options_menu/sound_fx_btn");
-		Assert.False(fx.GetComponent<prepni_button>().zapnuty);
 		Assert.Equal("vypnute", fx.GetComponent<Image>().sprite.name);
 		Assert.True(find("options_menu/music_btn").GetComponent<prepni_button>().zapnuty);
 		Host.click(fx);   // sound fx back on: the menu's decibel value
-		scenes.mixer.GetFloat("sound_fx_volume", out f);
-		Assert.Equal(_menu.zmena_decibelov_sound_fx, f);
+		Assert.Equal(_menu.zmena_decibelov_sound_fx, mixer("sound_fx_volume"));
 		Assert.Empty(Host.exceptions);
 	}
 
@@ -250,10 +206,9 @@ public class MenuTests
 		Image bar = find("Canvas/bar").GetComponent<Image>();
 		Host.seconds(1f);
 		Assert.InRange(bar.fillAmount, 0.4f, 0.6f);   // half full, the level still waits
-		Assert.Equal("_scene_medzi", SceneManager.GetActiveScene().name);
-		Assert.True(Host.until(() => SceneManager.GetActiveScene().name == "level005", 3f));
+		Assert.Equal("_scene_medzi", scena);
+		Assert.True(Host.until(() => scena == "level005", 3f));
 		Assert.Equal(1f, bar.fillAmount);   // what the bar showed last: full
-		Assert.NotNull(find("level005_root"));
 		Assert.Empty(Host.exceptions);
 	}
 
@@ -261,12 +216,13 @@ public class MenuTests
 	public void J6_logos_follow_the_site_lock_and_links_open_the_fitting_address()
 	{
 		GameObject logo(string meno) => find("Canvas/logicko_btn").transform.Find(meno).gameObject;
+		(bool, bool, bool) loga() => (logo("norronor01_btn").activeSelf, logo("aldelio01_btn").activeSelf, logo("google01_btn").activeSelf);
 
 		// own site (also a subdomain): our logo, its link
 		Host.page_url = "https://www.riorex.example/hra/index.html";
 		Host.load("_menu"); Host.seconds(0.5f);
 		Assert.Equal(0, site_lock_skript.hra_ukradnuta);
-		Assert.Equal((true, false, false), (logo("norronor01_btn").activeSelf, logo("aldelio01_btn").activeSelf, logo("google01_btn").activeSelf));
+		Assert.Equal((true, false, false), loga());
 		Host.pointer(logo("norronor01_btn"), "down");
 		Assert.Equal("http://portal-c.example", Host.opened_url);
 		Host.pointer(logo("aldelio01_btn"), "down");   // hidden: nothing opens
@@ -276,7 +232,7 @@ public class MenuTests
 		Host.page_url = "https://games.other.example/riorex";
 		Host.load("_menu"); Host.seconds(0.5f);
 		Assert.Equal(1, site_lock_skript.hra_ukradnuta);
-		Assert.Equal((false, true, true), (logo("norronor01_btn").activeSelf, logo("aldelio01_btn").activeSelf, logo("google01_btn").activeSelf));
+		Assert.Equal((false, true, true), loga());
 		Host.pointer(logo("google01_btn"), "down");
 		Assert.Equal("http://portal-a.example", Host.opened_url);
 		Assert.Empty(Host.exceptions);

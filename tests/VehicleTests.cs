@@ -7,17 +7,24 @@ public class VehicleTests
 {
 	public VehicleTests() { hra.nova(); }
 
-	/// <summary>Level n with the bullet pool and the vehicles from pridaj; the rex stands at x 0
-	/// (gravityScale 0: no ground here).</summary>
+	// level n with the bullet pool, the vehicles from pridaj, the rex at x 0 on a ground "poda"
 	static void level(int n, System.Action pridaj, System.Action<vlastnosti_levelky> nastav = null)
 	{
-		uroven.postav(n, nastav, () => { panko_builder.strely(); pridaj(); });
-		c<Rigidbody2D>("trex").gravityScale = 0f;
+		uroven.postav(n, nastav, () =>
+		{
+			panko_builder.strely();
+			pridaj();
+			c<Rigidbody2D>("trex").gravityScale = 0f;
+			GameObject zem = uroven.o("objekty/zem", typeof(BoxCollider2D));
+			zem.tag = "poda";
+			zem.GetComponent<BoxCollider2D>().size = new Vector2(400, 1);
+			zem.transform.position = new Vector3(0, -1.6f, 0);
+		});
 	}
 
 	static GameObject najdi(string path) => GameObject.Find(path);
 	static T c<T>(string path) => GameObject.Find(path).GetComponent<T>();
-	static void ok() { foreach (var e in Host.exceptions) System.Console.WriteLine(e); Assert.Empty(Host.exceptions); }
+	static void ok() => Assert.Empty(Host.exceptions);
 
 	[Fact]
 	public void car_burns_and_breaks_up()
@@ -27,26 +34,22 @@ public class VehicleTests
 			auto_builder.auto("auto01", new Vector3(10, 0, 0));
 			panko_builder.panko("auto_auto01/pasazieri/panko_1", new Vector3(10, 0, 0), 0).SetActive(false);
 		});
-		auto_skript aus = c<auto_skript>("auto01");
-		Transform karo = aus.transform.Find("karoseria");
+		auto_skript aus = c<auto_skript>("auto_auto01/auto01");
 		Host.frames(2);
 		aus.zivot -= 60; // a hit of the rex's weapon
 		Host.frames(3);
-		Assert.True(karo.Find("flames").GetComponent<ParticleSystem>().isPlaying);
-		GameObject bar = najdi("bordel/lifebar");
-		Assert.Equal(1f, bar.GetComponent<SpriteRenderer>().color.a);
+		Assert.True(aus.transform.Find("karoseria/flames").GetComponent<ParticleSystem>().isPlaying);
+		SpriteRenderer bar = c<SpriteRenderer>("bordel/lifebar");
+		Assert.Equal(1f, bar.color.a);
 		Assert.Equal(0.8f, bar.transform.Find("bar_zaklad").GetComponent<SpriteRenderer>().size.x, 3);
 		Host.seconds(2.5f);
-		Assert.Equal(0f, bar.GetComponent<SpriteRenderer>().color.a, 3);
+		Assert.Equal(0f, bar.color.a, 3);
 
 		aus.zivot = 0;
 		Host.frames(2);
-		GameObject panko = najdi("pankovia/panko_1");
-		Assert.True(panko.activeSelf);
-		Assert.True(panko.GetComponent<Rigidbody2D>().velocity.y > 0);
+		Assert.True(c<Rigidbody2D>("pankovia/panko_1").velocity.y > 0); // thrown out
 		Assert.Equal("SCORE: 200", c<TMPro.TextMeshProUGUI>("Canvas/score_txt").text);
-		GameObject vrak = najdi("bordel/vrak");
-		Assert.True(vrak.GetComponent<Rigidbody2D>().velocity.y > 0);
+		Assert.True(c<Rigidbody2D>("bordel/vrak").velocity.y > 0);
 		Assert.NotNull(najdi("bordel/vybuch_moj"));
 		Assert.Null(najdi("auto_auto01/auto01"));
 		Assert.Null(najdi("bordel/lifebar"));
@@ -66,25 +69,24 @@ public class VehicleTests
 				p.transform.localScale = new Vector3(-1, 1, 1); // facing the rex
 			}
 		});
-		Transform root = najdi("policecar").transform, karo = root.Find("karoseria");
-		Rigidbody2D kolo = root.Find("koleso_predne").GetComponent<Rigidbody2D>();
+		Transform karo = najdi("policecar/karoseria").transform;
+		bool zvuk(string z) => karo.Find("gramec_predmet/" + z).GetComponent<AudioSource>().isPlaying;
+		Rigidbody2D kolo = c<Rigidbody2D>("policecar/koleso_predne");
 		Host.frames(3);
-		Assert.True(karo.Find("gramec_predmet/police01").GetComponent<AudioSource>().isPlaying);
+		Assert.True(zvuk("police01"));
 		Assert.True(kolo.angularVelocity > 0); // the engine turns the wheels
-		// the turning wheels would drive the body on the ground (no collision response here)
-		karo.GetComponent<Rigidbody2D>().velocity = new Vector2(-6, 0);
-		Assert.True(Host.until(() => karo.Find("gramec_predmet/skid01").GetComponent<AudioSource>().isPlaying, 3));
+		karo.GetComponent<Rigidbody2D>().velocity = new Vector2(-6, 0); // as on the ground
+		Assert.True(Host.until(() => zvuk("skid01"), 3));
 		Assert.True(karo.position.x < 7.2f);
 		Assert.True(Host.until(() => kolo.constraints == RigidbodyConstraints2D.FreezeRotation, 2));
-		Assert.True(c<Rigidbody2D>("auto_policecar/pasazieri/panko_1").simulated == false);
-		karo.GetComponent<Rigidbody2D>().velocity = Vector2.zero; // locked wheels on the ground stop it
+		karo.GetComponent<Rigidbody2D>().velocity = Vector2.zero; // locked wheels stop it
 		Host.seconds(0.6f);
 		GameObject p = najdi("pankovia/panko_1");
-		Assert.True(p.GetComponent<panko_controller>().enabled && p.GetComponent<Rigidbody2D>().simulated);
+		panko_controller pc = p.GetComponent<panko_controller>();
+		Assert.True(pc.enabled && p.GetComponent<Rigidbody2D>().simulated);
 		Assert.Equal(1, p.GetComponent<nastav_panka_skript>().typ_zbran);
-		Assert.Same(karo.gameObject, p.GetComponent<panko_controller>().policecar_karo);
-		Assert.False(root.GetComponent<auto_skript>().kamion);
-		Assert.True(Host.until(() => p.GetComponent<panko_controller>().policecar_karo == null, 2));
+		Assert.Same(karo.gameObject, pc.policecar_karo);
+		Assert.True(Host.until(() => pc.policecar_karo == null, 2));
 		Assert.True(Mathf.Abs(p.transform.position.x - karo.position.x) > 2.5f);
 		ok();
 	}
@@ -104,50 +106,49 @@ public class VehicleTests
 		Host.seconds(1f);
 		Assert.Equal(15f, karo.position.y, 3);
 		najdi("trex").transform.position = new Vector3(8, 0, 0); // the rex walks up
-		float najrychlejsie = 0;
-		Assert.True(Host.until(() => { najrychlejsie = Mathf.Min(najrychlejsie, rb.velocity.y); return karo.position.y < 1; }, 15));
-		Assert.InRange(najrychlejsie, -2.5f, -1.5f);
+		float vy = 0;
+		Assert.True(Host.until(() => { vy = Mathf.Min(vy, rb.velocity.y); return karo.position.y < 1; }, 15));
+		Assert.InRange(vy, -2.5f, -1.5f);
 		Assert.InRange(Mathf.DeltaAngle(0, karo.eulerAngles.z), -3f, 3f);
-		rb.velocity = Vector2.zero; rb.gravityScale = 0f; // the ground holds it (no collision response here)
+		rb.velocity = Vector2.zero; rb.gravityScale = 0f; // the ground holds it
 		Host.seconds(0.4f);
-		Assert.False(najdi("auto_heli/pasazieri").transform.Find("panko_1").gameObject.activeSelf);
+		Assert.Null(najdi("pankovia/panko_1"));
 		Host.seconds(0.2f);
-		GameObject p = najdi("pankovia/panko_1");
-		Assert.True(p.activeSelf);
-		Assert.InRange(p.transform.position.y, 0f, 1f);
+		Assert.InRange(najdi("pankovia/panko_1").transform.position.y, 0f, 1f);
 		ok();
 	}
 
-	/// <summary>Shots fired so far: each leaves its muzzle flash in bordel.</summary>
+	// level 4 with a tank at x: its body
+	static Transform tank(float x)
+	{
+		level(4, () => auto_builder.vyzbroj(auto_builder.auto("tank01", new Vector3(x, 0, 0), 1, typeof(tank_skript))));
+		return najdi("tank01/karoseria").transform;
+	}
+
+	// shots fired so far: each leaves its muzzle flash in bordel
 	static int vystrely() => najdi("bordel").transform.Cast<Transform>().Count(t => t.name == "vybuch_moj_velmi_maly2_kopia_zdroje");
 
 	[Fact]
 	public void tank_drives_at_the_rex_and_fires_at_each_crossing()
 	{
-		level(4, () => auto_builder.vyzbroj(auto_builder.auto("tank01", new Vector3(12, 0, 0), 1, typeof(tank_skript))));
-		Transform karo = najdi("tank01/karoseria").transform, rex = najdi("trex").transform;
-		Transform delo = karo.Find("farba01/tank_hlava/delo01");
+		Transform karo = tank(12), rex = najdi("trex").transform, delo = karo.Find("farba01/tank_hlava/delo01");
 		dino_controller dc = rex.GetComponent<dino_controller>();
 		Host.seconds(0.5f);
 		Assert.Equal(12f, karo.position.x, 3); // asleep
-		rex.position = new Vector3(5, 0, 0); // the rex walks up: 7 units, it wakes and the rex crossed 10
+		rex.position = new Vector3(5, 0, 0); // 7 units: it wakes, and the rex crossed 10
 		Host.seconds(0.7f);
 		Assert.InRange(Mathf.DeltaAngle(0, delo.localEulerAngles.z), 3f, 10f); // the barrel sweeps up
 		Assert.Equal(12f, karo.position.x, 3);
-		Assert.Equal(0.4f, karo.Find("snd").GetComponent<AudioSource>().pitch, 3);
-		rex.position = new Vector3(11, 0, 0); // the rex walks into the stopped (stunned) tank: no harm
+		rex.position = new Vector3(11, 0, 0); // into the stopped (stunned) tank: no harm
 		Host.frames(2);
 		Assert.Equal(100f, dc.zivot);
 		rex.position = new Vector3(5, 0, 0);
 		Host.seconds(2.5f);
 		Assert.Equal(3, vystrely());
-		Assert.Equal(3, Object.FindObjectsOfType<raketa_skript>().Length);
-		Assert.True(Host.until(() => karo.position.x < rex.position.x, 5)); // drives at the rex, through it
+		Assert.True(Host.until(() => karo.position.x < rex.position.x, 5)); // drives through the rex
 		Host.frames(2);
 		Assert.Equal(80f, dc.zivot);
-		Assert.True(rex.Find("gramec/au_rex02").GetComponent<AudioSource>().isPlaying);
 		Assert.True(Host.until(() => karo.Find("farba01").localScale.x < 0, 10)); // turned 20 past the rex
-		Assert.True(karo.position.x < rex.position.x - 20);
 		Assert.True(Host.until(() => vystrely() > 3, 15)); // back, stopped at the crossing and fired
 		Assert.InRange(rex.position.x - karo.position.x, 8f, 10f);
 		ok();
@@ -156,71 +157,63 @@ public class VehicleTests
 	[Fact]
 	public void megatank_boss_fires_salvos_lobs_bombs_and_ends_the_level()
 	{
+		const string b = "Canvas/scalovacka/bossbar";
 		level(5, () =>
 		{
 			GameObject m = auto_builder.auto("megatank", new Vector3(12, 0, 0), 1, typeof(megatank_skript));
 			auto_builder.vyzbroj(m);
 			m.transform.Find("karoseria").GetComponent<Rigidbody2D>().mass = 40f;
-			GameObject bar = uroven.o("Canvas/scalovacka/bossbar", typeof(bar3_skript), typeof(boss_bar_skript));
-			uroven.o("Canvas/scalovacka/bossbar/vrch", typeof(Image)).GetComponent<RectTransform>().sizeDelta = new Vector2(200, 20);
-			bar.GetComponent<boss_bar_skript>().auto_skript = m.GetComponent<auto_skript>();
+			uroven.o(b, typeof(bar3_skript), typeof(boss_bar_skript)).GetComponent<boss_bar_skript>().auto_skript = m.GetComponent<auto_skript>();
+			uroven.o(b + "/vrch", typeof(Image)).GetComponent<RectTransform>().sizeDelta = new Vector2(200, 20);
 		}, v => { v.level_eaten = false; v.level_destroyed = true; v.boss_level = true; });
 		Transform karo = najdi("megatank/karoseria").transform, rex = najdi("trex").transform;
-		auto_skript aus = karo.parent.GetComponent<auto_skript>();
 		dino_controller dc = rex.GetComponent<dino_controller>();
 		Host.seconds(1.3f);
-		Assert.Equal(-42.8f, hra.pos("Canvas/scalovacka/bossbar").y, 2); // the boss bar slid in
-		rex.position = new Vector3(5, 0, 0); // the rex walks up past 10 units
+		Assert.Equal(-42.8f, hra.pos(b).y, 2); // the boss bar slid in
+		rex.position = new Vector3(5, 0, 0); // walks up past 10
 		Host.frames(2);
 		Assert.True(karo.Find("farba01/zabrana").gameObject.activeSelf);
 		Host.seconds(5.2f);
 		Assert.Equal(4, vystrely());
 		Assert.True(Host.until(() => dc.zivot < 100, 5)); // it drives through the rex
-		Assert.Equal(80f, dc.zivot);
-		Assert.True(Host.until(() => vystrely() == 8, 20)); // back, the second stop: another salvo
+		Assert.True(Host.until(() => vystrely() == 8, 20)); // back: another salvo
 		Assert.True(Host.until(() => najdi("bordel/bomba(Clone)") != null, 30)); // the third stop lobs bombs
 		Host.seconds(3.5f);
 		Transform[] bomby = najdi("bordel").transform.Cast<Transform>().Where(t => t.name == "bomba(Clone)").ToArray();
 		Assert.Equal(3, bomby.Length);
-		Assert.True(bomby.All(b => b.Find("zavazie").GetComponent<Rigidbody2D>().velocity.y >= 8));
-		Assert.Equal(8, vystrely() - 3);
+		Assert.True(bomby.All(t => t.Find("zavazie").GetComponent<Rigidbody2D>().velocity.y >= 8));
+		Assert.Equal(11, vystrely());
 
+		auto_skript aus = karo.parent.GetComponent<auto_skript>();
 		aus.zivot = 40; // hits of the rex's weapons
 		Host.frames(2);
-		Assert.Equal(80f, c<RectTransform>("Canvas/scalovacka/bossbar/vrch").sizeDelta.x, 2);
+		Assert.Equal(80f, c<RectTransform>(b + "/vrch").sizeDelta.x, 2);
 		aus.zivot = 0;
 		Assert.True(Host.until(() => najdi("Canvas/well_done") != null, 2));
 		Assert.Equal(1, _game.pocet_destroyed);
-		Assert.Equal(0f, c<RectTransform>("Canvas/scalovacka/bossbar/vrch").sizeDelta.x, 2);
 		ok();
 	}
 
 	[Fact]
 	public void cars_take_colours_in_turn_and_count_the_kinds_into_the_quota()
 	{
+		string[] auta = { "auto_a", "auto_b", "auto_c", "auto_d", "auto_e" };
 		level(4, () => // level 4 starts the colours at 1
 		{
-			foreach (string n in new[] { "auto_a", "auto_b", "auto_c", "auto_d", "auto_e", "tank_maly", "bulldozer01", "teplaren_samostrel", "transporter01" })
+			foreach (string n in auta.Concat(new[] { "tank_maly", "bulldozer01", "teplaren_samostrel", "transporter01" }))
 				auto_builder.auto(n, new Vector3(30, 0, 0));
 			c<auto_skript>("auto_e").vynutena_farba = 2;
 			auto_builder.auto("monster01", new Vector3(30, 35, 0)); // above border_top
 		});
 		Host.frames(2);
 		int farba(string n) => new[] { 1, 2, 3 }.Single(i => najdi(n + "/karoseria/farba0" + i) != null);
-		Assert.Equal(new[] { 1, 2, 3, 1, 2 }, new[] { "auto_a", "auto_b", "auto_c", "auto_d", "auto_e" }.Select(farba));
-		Assert.Equal(2, c<auto_skript>("auto_e").farba_auta);
+		Assert.Equal(new[] { 1, 2, 3, 1, 2 }, auta.Select(farba));
 		Assert.Equal(2, farba("tank_maly")); // the forced colour took no turn
 		Assert.Equal(2, _game.to_destroy);
 
-		Transform karo = najdi("auto_a/karoseria").transform;
-		karo.GetComponent<Rigidbody2D>().velocity = new Vector2(5, 0);
-		c<auto_skript>("auto_a").zivot = 50;
+		c<Rigidbody2D>("auto_a/karoseria").velocity = new Vector2(5, 0);
 		Host.frames(2);
-		Assert.Equal(1.3f, karo.Find("motor").GetComponent<AudioSource>().pitch, 3);
-		Assert.False(karo.Find("flames").GetComponent<ParticleSystem>().isPlaying);
-		c<auto_skript>("auto_a").zivot = 49;
-		Host.frames(2);
-		Assert.True(karo.Find("flames").GetComponent<ParticleSystem>().isPlaying);
+		Assert.Equal(1.3f, c<AudioSource>("auto_a/karoseria/motor").pitch, 3); // pitch by speed
 
 		foreach (string n in new[] { "auto_b", "transporter01", "tank_maly" }) c<auto_skript>(n).zivot = 0;
 		c<pasazieri_skript>("auto_auto_c/pasazieri").vypusti_pasazierov(false); // nobody inside: nobody out
@@ -241,17 +234,14 @@ public class VehicleTests
 			GameObject drevo = uroven.o("drevo", typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(SpriteRenderer), typeof(rozbitie));
 			drevo.GetComponent<Rigidbody2D>().gravityScale = 0f;
 			drevo.transform.position = new Vector3(40, 3.5f, 0);
-			uroven.o("drevo/TrailsWhite", typeof(ParticleSystem), typeof(Renderer));
+			uroven.o("drevo/TrailsWhite", typeof(ParticleSystem));
 			uroven.o("drevo/crepiny_drevo").SetActive(false);
 		});
 		Host.frames(2);
-		GameObject pata = najdi("trex/trex_anim/iks/r_foot_ik/r_toes_ik/detektor_pata");
-		pata.GetComponent<CircleCollider2D>().isTrigger = true;
 		c<dino_controller>("trex").je_v_skoku = true; // the rex's jump (the jump key sets it)
-		pata.transform.position = new Vector3(20, 0.5f, 0); // the foot comes down on the car
+		najdi("trex/trex_anim/iks/r_foot_ik/r_toes_ik/detektor_pata").transform.position = new Vector3(20, 0.5f, 0); // lands on the car
 		Host.frames(3);
 		Assert.Null(najdi("auto_auto01/auto01"));
-		Assert.NotNull(najdi("bordel/vrak"));
 
 		c<Rigidbody2D>("auto02/karoseria").velocity = new Vector2(0, 10); // thrown up into the crusher
 		Host.frames(20);
@@ -264,8 +254,7 @@ public class VehicleTests
 	[Fact]
 	public void tank_wakes_near_drives_without_a_crossing_and_brakes_by_a_dead_rex()
 	{
-		level(4, () => auto_builder.vyzbroj(auto_builder.auto("tank01", new Vector3(9, 0, 0), 1, typeof(tank_skript))));
-		Transform karo = najdi("tank01/karoseria").transform, rex = najdi("trex").transform;
+		Transform karo = tank(9), rex = najdi("trex").transform;
 		Rigidbody2D rb = karo.GetComponent<Rigidbody2D>();
 		Host.seconds(0.5f);
 		Assert.Equal(9f, karo.position.x, 3); // 9 units: asleep

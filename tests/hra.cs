@@ -14,6 +14,7 @@ public static class hra
 		Host.reset();
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "riorex_test_" + Guid.NewGuid().ToString("N") + ".txt"));
 		UnityEngine.Random.InitState(7);
+		_moje.seedko = 0;
 		_menu.ukaz_hned_levelky = false;
 		_menu.levelka = 1;
 		_menu.scena_po_medziscene = null;

@@ -118,20 +118,42 @@ public static class uroven
 		o(hlava + "/jaw/jaw2");
 		GameObject huba = o(hlava + "/huba", typeof(CircleCollider2D), typeof(dotyk_huba));
 		huba.GetComponent<CircleCollider2D>().isTrigger = true;
-		o(hlava + "/panko_zradlo", typeof(Animator));
+		telo(hlava + "/panko_zradlo", typeof(Animator), typeof(nastav_panka_skript));
 		o(hlava + "/hjaw/oko").SetActive(false);
-		o(hlava + "/predmet_zradlo");
+		foreach (string z in new[] { "sud_plechovy", "ammobox_minigun", "maso_na_zozratie" }) // what the jaw can hold
+			o(hlava + "/predmet_zradlo/" + z, typeof(UnityEngine.Rendering.SortingGroup), typeof(SpriteRenderer));
+		o(hlava + "/predmet_zradlo/ammobox_minigun/particles");
+		o(hlava + "/predmet_zradlo/auto01", typeof(UnityEngine.Rendering.SortingGroup), typeof(auto_skript)).GetComponent<auto_skript>().enabled = false;
+		o(hlava + "/predmet_zradlo/auto01/karoseria/farba01", typeof(SpriteRenderer));
+		GameObject vrak = o(hlava + "/predmet_zradlo/auto01/karoseria/vrak", typeof(BoxCollider2D), typeof(Rigidbody2D));
+		vrak.GetComponent<Rigidbody2D>().simulated = vrak.GetComponent<Collider2D>().enabled = false;
+		o(hlava + "/predmet_zradlo/raketa0", typeof(UnityEngine.Rendering.SortingGroup), typeof(raketa_skript)).GetComponent<raketa_skript>().enabled = false;
+		o("zdroje/vybuch_moj_maly").SetActive(false);
+		foreach (string k in new[] { "hjaw", "jaw2" }) o("trex/trex_coll/" + k, typeof(BoxCollider2D));
 		o(hlava + "/mieritko");
-		o(hlava + "/maska_zradlo");
+		o(hlava + "/maska_zradlo", typeof(SpriteRenderer));
 		foreach (string p in new[] { "iskra", "iskra_silna", "smoke_v_hube" }) o(hlava + "/" + p, typeof(ParticleSystem));
+		o("zdroje/crepiny_auto_maly_pocet").SetActive(false); // debris the bite leaves
 		o("trex/trex_anim/bod_o");
 		o("trex/trex_anim/head_ik/jaw1_ik").transform.parent.gameObject.AddComponent<Anima2D.IkCCD2D>();
 		o("trex/trex_anim/controls/control_hips");
-		o("trex/trex_anim/iks/r_foot_ik/r_toes_ik/detektor_pata", typeof(CircleCollider2D), typeof(dotyk_pata));
-		o("trex/detektor_pad", typeof(BoxCollider2D), typeof(dotyk_skript)).GetComponent<dotyk_skript>().tagy = new[] { "poda" };
+		o("trex/trex_anim/iks/r_foot_ik/r_toes_ik/detektor_pata", typeof(CircleCollider2D), typeof(dotyk_pata)).GetComponent<CircleCollider2D>().isTrigger = true;
+		GameObject pad = o("trex/detektor_pad", typeof(BoxCollider2D), typeof(dotyk_skript));
+		pad.GetComponent<dotyk_skript>().tagy = new[] { "poda" };
+		pad.transform.localPosition = new Vector3(0, -1.5f, 0); // at the feet
 		o("trex/detektor_walker", typeof(BoxCollider2D), typeof(dotyk_walker));
-		o("trex/trex_ragdoll", typeof(trex_ragdoll_skript)).SetActive(false);
+		GameObject ragdoll = o("trex/trex_ragdoll", typeof(trex_ragdoll_skript));
+		foreach (string k in new[] { "hips", "r_foot" }) // bones that hand their place to the rig's bones
+		{
+			GameObject kost = o("trex/trex_ragdoll/" + k + "_ragdoll", typeof(Rigidbody2D), typeof(HingeJoint2D), typeof(odovzdaj_transform));
+			kost.GetComponent<odovzdaj_transform>().target = o(k == "hips" ? "trex/trex_anim/hips" : "trex/trex_anim/iks/r_foot_ik").transform;
+		}
+		ragdoll.SetActive(false);
+		anim.AddComponent<animacne_eventy_rex>();
 		t.AddComponent<dino_controller>();
 		anim.transform.parent = t.transform;
 	}
+
+	/// <summary>A person's body as nastav_panka_skript finds it (type 01, weapon 01).</summary>
+	public static GameObject telo(string path, params Type[] c) => panko_builder.telo(path, 1, new[] { new[] { 1, 0, 0, 0, 0, 0 } }, c);
 }

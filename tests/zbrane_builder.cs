@@ -1,31 +1,27 @@
-// Test helper: a level (uroven.postav) with the rex's weapons as the level scenes hold them: minigun,
-// lasergun, rocketgun on the hips, the flamethrower in the head, the bullet pool "strely" with its
-// bullet and rockets, the flame-hint on the fire bar; and the smallest targets the bullets look up.
+// Test helper: a level (uroven.postav) with the rex's weapons as the level scenes hold them (minigun,
+// lasergun, rocketgun on the hips, firegun in the head), the bullet pool "strely" and the smallest targets.
 using System;
 using UnityEngine;
 using UnityEngine.Rendering;
 
 public static class zbrane
 {
-	static readonly Type[] par = { typeof(ParticleSystem), typeof(ParticleSystemRenderer) };
 	static GameObject o(string path, params Type[] c) => Host.make(path, c);
 	const string hips = "trex/trex_anim/hips/";
 	public const string hlava = hips + "spine/neck/head";
 
-	/// <summary>Loads level n with weapon_bary_string set as the inspector does; the rex stands still
-	/// (no ground contact here) and aims at the crosshair right of it.</summary>
+	/// <summary>Level n with weapon_bary_string set as the inspector does; the rex floats still, aiming right.</summary>
 	public static dino_controller postav(int n, params string[] weapon_bary)
 	{
 		uroven.postav(n, null, () =>
 		{
 			GameObject t = GameObject.Find("trex");
 			t.GetComponent<Rigidbody2D>().gravityScale = 0;
-			foreach (string z in new[] { "minigun_start", "minigun_loop", "minigun_stop", "strela_laser01", "vystrel08", "nitro_loop" })
+			foreach (string z in new[] { "minigun_start", "minigun_loop", "strela_laser01", "nitro_loop" })
 				o("trex/gramec/" + z, typeof(AudioSource)).GetComponent<AudioSource>().clip = new AudioClip { name = z };
 			t.GetComponent<dino_controller>().weapon_bary_string = new System.Collections.Generic.List<string>(weapon_bary);
 			GameObject.Find("kukatko").transform.position = new Vector3(10, 1, 0);
-			foreach (string c in new[] { "hjaw", "jaw2" })
-				o("trex/trex_coll/" + c, typeof(BoxCollider2D)).layer = LayerMask.NameToLayer("trex_coll");
+			foreach (string c in new[] { "hjaw", "jaw2" }) o("trex/trex_coll/" + c).layer = LayerMask.NameToLayer("trex_coll");
 			o("Canvas/scalovacka/firebar/info", typeof(RectTransform), typeof(firebar_info_skript));
 			o(hlava + "/firegun", typeof(firegun_skript));
 			zbran("minigun", typeof(minigun_skript), typeof(Animator));
@@ -35,41 +31,36 @@ public static class zbrane
 			zbran("rocketgun", typeof(rocketgun_skript));
 			o(hips + "rocketgun/hlaven", typeof(Animator));
 			o(hips + "rocketgun/hlaven/muzzle", typeof(SpriteRenderer));
-			o(hips + "rocketgun/hlaven/buch", par);
+			o(hips + "rocketgun/hlaven/buch", typeof(ParticleSystem));
 			o(hips + "rocketgun/hlaven/hlaven2/raketa_anim", typeof(SpriteRenderer));
 			strely();
 		});
+		huba("huba_zatvorena"); // the head controller's first state
 		return GameObject.Find("trex").GetComponent<dino_controller>();
 	}
 
 	static void zbran(string meno, params Type[] skripty)
 	{
-		GameObject z = o(hips + meno, skripty);
-		z.AddComponent<Rigidbody2D>().simulated = false;
-		z.AddComponent<SpriteRenderer>();
-		GameObject h = o(hips + meno + "/hlaven", typeof(Rigidbody2D), typeof(SpriteRenderer));
-		h.GetComponent<Rigidbody2D>().simulated = false;
-		h.transform.localPosition = new Vector3(1, 1, 0);
-		for (int i = 1; i <= 3; i++) o(hips + meno + "/hlaven/ustie" + i).transform.localPosition = new Vector3(1, 0.1f * i, 0);
+		o(hips + meno, skripty);
+		foreach (string c in new[] { "", "/hlaven" }) // they fall free only when dropped
+			o(hips + meno + c, typeof(Rigidbody2D), typeof(SpriteRenderer)).GetComponent<Rigidbody2D>().simulated = false;
+		for (int i = 1; i <= 3; i++) o(hips + meno + "/hlaven/ustie" + i);
 	}
 
-	/// <summary>The pool holder with its bullet (a sub-bullet a type: 1 enemy, 11 minigun, 12 laser, 13 flame)
-	/// and the rocket patterns raketa01 (the rex's) and raketa02 (enemies').</summary>
+	/// <summary>The pool: its bullet (sub-bullets 1 enemy, 11 minigun, 12 laser, 13 flame), rockets raketa01 (rex's), raketa02.</summary>
 	static void strely()
 	{
 		o("strely", typeof(vytvor_strely_skript));
 		GameObject s = o("strely/strela", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(strela_skript));
 		s.GetComponent<Rigidbody2D>().gravityScale = 0;
 		s.GetComponent<BoxCollider2D>().isTrigger = true;
-		s.GetComponent<BoxCollider2D>().size = new Vector2(0.3f, 0.3f);
 		scenes.gramec("strely/strela/gramec", "metal01", "metal02", "metal03", "hit_zem");
-		foreach (string p in new[] { "prach_sud", "iskra", "iskra/ziara", "blood" }) o("strely/strela/" + p, par);
+		foreach (string p in new[] { "prach_sud", "iskra", "iskra/ziara", "blood", "strela13/Fire" }) o("strely/strela/" + p, typeof(ParticleSystem));
 		foreach (int typ in new[] { 1, 11, 12, 13 })
 		{
 			var v = o("strely/strela/strela" + typ, typeof(SpriteRenderer), typeof(TrailRenderer), typeof(vlastnosti_strely_skript)).GetComponent<vlastnosti_strely_skript>();
 			v.typ_strely = typ; v.rychlost_strely = typ == 13 ? 12 : 30; v.sila_strely = typ == 13 ? 2 : 10;
 		}
-		o("strely/strela/strela13/Fire", par);
 		foreach (string r in new[] { "raketa01", "raketa02" })
 		{
 			GameObject k = o("strely/" + r, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(SortingGroup), typeof(vlastnosti_strely_skript), typeof(raketa_skript));
@@ -79,27 +70,23 @@ public static class zbrane
 			var d = o("strely/" + r + "/detektor_raketa", typeof(CircleCollider2D), typeof(detektor_raketa)).GetComponent<CircleCollider2D>();
 			d.isTrigger = true; d.radius = 6;
 			o("strely/" + r + "/vybuch_moj").SetActive(false);
-			o("strely/" + r + "/chvost", par);
+			o("strely/" + r + "/chvost", typeof(ParticleSystem));
 			o("strely/" + r + "/nitro_snd", typeof(AudioSource));
 			k.SetActive(false);
 		}
 	}
 
-	/// <summary>An ammo box at the mouth (inactive till the test shows it) and its look in the mouth.</summary>
+	/// <summary>An ammo box at the mouth, inactive till shown (its look in the mouth is uroven's).</summary>
 	public static GameObject ammobox(string zbran, int naboje)
 	{
 		GameObject b = o("objekty/ammobox_" + zbran, typeof(BoxCollider2D), typeof(ammobox_skript));
 		b.GetComponent<ammobox_skript>().pocet_nabojov = naboje;
 		b.transform.position = new Vector3(0.5f, 0, 0);
 		b.SetActive(false);
-		o(hlava + "/predmet_zradlo/ammobox_" + zbran + "/particles", typeof(SpriteRenderer));
-		o(hlava + "/predmet_zradlo/ammobox_" + zbran, typeof(SortingGroup));
-		o(hlava + "/maska_zradlo", typeof(SpriteRenderer));
 		return b;
 	}
 
-	/// <summary>The smallest person a bullet looks up: "panko…" with its life (panko_controller and
-	/// nastav_panka_skript, not run: the person's own behaviour is issue 7's), bones and flames.</summary>
+	/// <summary>The smallest person a bullet looks up (its scripts not run: issue 7's), with bones and flames.</summary>
 	public static panko_controller panko(Vector3 kde)
 	{
 		GameObject p = o("pankovia/panko01", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(nastav_panka_skript), typeof(panko_controller));
@@ -108,14 +95,13 @@ public static class zbrane
 		p.transform.position = kde;
 		o("pankovia/panko01/bones");
 		panko_controller pc = p.GetComponent<panko_controller>();
-		pc.enabled = false;
-		p.GetComponent<nastav_panka_skript>().enabled = false;
+		pc.enabled = p.GetComponent<nastav_panka_skript>().enabled = false;
 		pc.flames = o("pankovia/panko01/flames", typeof(ParticleSystem), typeof(flames_skript));
 		pc.flames.GetComponent<flames_skript>().target1 = p.transform;
 		return pc;
 	}
 
-	/// <summary>The smallest car: "auto01" with its life (auto_skript, not run) and body "karoseria".</summary>
+	/// <summary>The smallest car: auto_skript (not run) and its body "karoseria".</summary>
 	public static auto_skript auto(Vector3 kde)
 	{
 		GameObject a = o("objekty/auto01", typeof(auto_skript));

@@ -12,7 +12,7 @@ public class zoradovac_pankov : MonoBehaviour
 	public void nastav_vzdialenosti(GameObject panko)
 	{
 		pankovia.RemoveAll(p => p == null);
-		Transform rex = GameObject.Find("trex").transform;
+		Transform rex = GameObject.Find("trex").transform.Find("trex_anim/hips/spine/neck/head/mieritko"); //panko_controller meria vzdialenost od mieritka
 		float vzd = panko.transform.position.x - rex.position.x;
 
 		//poradie = kolko ozbrojenych pankov na tej istej strane stoji blizsie k rexovi
