@@ -104,7 +104,7 @@ public class EnemyTests
 		RectTransform panel = null;
 		level(() =>
 		{
-			nepriatel.strely();
+			panko_builder.strely();
 			panel = nepriatel.infopanel("infopanel_transporter");
 			nepriatel.vozidlo("transporter", 9, 0, typeof(transporter_skript), typeof(transporter_detektor));
 			nepriatel.hlaven(nepriatel.cesta("transporter") + "/karoseria/farba01").transform.localEulerAngles = new Vector3(0, 0, 180); // looks where it drives
@@ -130,7 +130,7 @@ public class EnemyTests
 	{
 		level(() =>
 		{
-			nepriatel.strely();
+			panko_builder.strely();
 			nepriatel.lietadlo("bombarder", 12, 8, typeof(bombarder_skript));
 			nepriatel.bomba("objekty/bombarder/karoseria/bomba", typeof(bomba_skript));
 			nepriatel.lietadlo("bombarder2", -14, 8, typeof(bombarder2_skript));
@@ -189,7 +189,7 @@ public class EnemyTests
 		string m = "objekty/drevorubac/ruka/motorovka";
 		level(() =>
 		{
-			nepriatel.strely();
+			panko_builder.strely();
 			nepriatel.lietadlo("dron", -8, 0, typeof(dron_skript));
 			delo = Host.make("objekty/delo", typeof(delo01_skript));
 			delo.transform.position = new Vector3(6, 3, 0);
@@ -239,7 +239,7 @@ public class EnemyTests
 		GameObject zeriavnik = null;
 		level(() =>
 		{
-			nepriatel.strely();
+			panko_builder.strely();
 			Host.make("objekty/hranica_plnej_rychlosti_tahaca").transform.position = new Vector3(60, 0, 0);
 			nepriatel.vozidlo("tahac", 25, 0, typeof(tahac_skript));
 			nepriatel.vozidlo("lanovka", 8, 10, typeof(lanovka_skript));

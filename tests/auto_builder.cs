@@ -36,7 +36,7 @@ public static class auto_builder
 		return root;
 	}
 
-	/// <summary>A tank's guns, bombs, touch detector, rockets, muzzle flash. Call after panko_builder.strely().</summary>
+	/// <summary>A tank's guns, bombs, touch detector, rockets, muzzle flash. Call after panko_builder.strely() (raketa01 is its rocket).</summary>
 	public static void vyzbroj(GameObject root)
 	{
 		string k = root.transform.parent.name + "/" + root.name + "/karoseria/farba01/";
@@ -62,9 +62,6 @@ public static class auto_builder
 		det.isTrigger = true;
 		det.size = new Vector2(4, 2);
 		det.gameObject.AddComponent(root.GetComponent<megatank_skript>() != null ? typeof(megatank_detektor) : typeof(tank_detektor));
-		Transform strely = GameObject.Find("strely").transform;
-		if (strely.Find("raketa01") == null)
-			Object.Instantiate(strely.Find("raketa02").gameObject, strely).name = "raketa01";
 		o("zdroje/vybuch_moj_velmi_maly2").SetActive(false);
 	}
 }

@@ -67,14 +67,6 @@ public static class nepriatel
 		return r;
 	}
 
-	// panko_builder's shots with the enemy rocket raketa01
-	public static void strely()
-	{
-		panko_builder.strely();
-		Transform strely = GameObject.Find("strely").transform;
-		UnityEngine.Object.Instantiate(strely.Find("raketa02").gameObject, strely).name = "raketa01";
-	}
-
 	public static void zdroj(string meno) => o("zdroje/" + meno).SetActive(false);
 
 	// a muzzle under a sprite (shots take its sorting)

@@ -104,28 +104,33 @@ public static class panko_builder
 		return root;
 	}
 
-	/// <summary>The bullet pool "strely": strela (types 1–3) and the enemy rocket raketa02.</summary>
-	public static void strely()
+	/// <summary>The bullet pool "strely": strela with a sub-bullet a type (13, the flame, is slow and weak; the others
+	/// fly at rychlost with sila), and the rocket patterns raketa01 (the rex's) and raketa02 (enemies').</summary>
+	public static void strely(float rychlost = 20f, float sila = 5f, params int[] typy)
 	{
+		o("strely", typeof(vytvor_strely_skript));
 		GameObject s = o("strely/strela", typeof(strela_skript), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer));
 		s.GetComponent<Rigidbody2D>().gravityScale = 0f;
 		s.GetComponent<BoxCollider2D>().isTrigger = true;
 		scenes.gramec("strely/strela/gramec", "hit_zem", "metal01", "metal02", "metal03");
 		foreach (string p in new[] { "prach_sud", "iskra", "iskra/ziara", "blood", "strela13/Fire" }) o("strely/strela/" + p, typeof(ParticleSystem));
-		for (int t = 1; t <= 3; t++)
+		foreach (int t in typy.Length > 0 ? typy : new[] { 1, 2, 3 })
 		{
-			vlastnosti_strely_skript v = o("strely/strela/strela0" + t, typeof(SpriteRenderer), typeof(TrailRenderer), typeof(vlastnosti_strely_skript)).GetComponent<vlastnosti_strely_skript>();
-			v.typ_strely = t; v.rychlost_strely = 20f; v.sila_strely = 5f;
+			vlastnosti_strely_skript v = o("strely/strela/strela" + t.ToString("00"), typeof(SpriteRenderer), typeof(TrailRenderer), typeof(vlastnosti_strely_skript)).GetComponent<vlastnosti_strely_skript>();
+			v.typ_strely = t; v.rychlost_strely = t == 13 ? 12 : rychlost; v.sila_strely = t == 13 ? 2 : sila;
 		}
-		GameObject r = o("strely/raketa02", typeof(raketa_skript), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(SortingGroup), typeof(vlastnosti_strely_skript));
-		r.GetComponent<Rigidbody2D>().gravityScale = 0f;
-		r.GetComponent<BoxCollider2D>().isTrigger = true;
-		r.GetComponent<vlastnosti_strely_skript>().rychlost_strely = 5f;
-		o("strely/raketa02/chvost", typeof(ParticleSystem), typeof(Renderer));
-		o("strely/raketa02/detektor_raketa", typeof(detektor_raketa), typeof(CircleCollider2D));
-		o("strely/raketa02/nitro_snd", typeof(AudioSource));
-		o("strely/raketa02/vybuch_moj").SetActive(false);
-		r.SetActive(false);
-		o("strely", typeof(vytvor_strely_skript));
+		foreach (string r in new[] { "raketa01", "raketa02" })
+		{
+			GameObject k = o("strely/" + r, typeof(raketa_skript), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(SortingGroup), typeof(vlastnosti_strely_skript));
+			k.GetComponent<Rigidbody2D>().gravityScale = 0f;
+			k.GetComponent<BoxCollider2D>().isTrigger = true;
+			k.GetComponent<vlastnosti_strely_skript>().rychlost_strely = 10f;
+			CircleCollider2D d = o("strely/" + r + "/detektor_raketa", typeof(detektor_raketa), typeof(CircleCollider2D)).GetComponent<CircleCollider2D>();
+			d.isTrigger = true; d.radius = 6f;
+			o("strely/" + r + "/chvost", typeof(ParticleSystem));
+			o("strely/" + r + "/nitro_snd", typeof(AudioSource));
+			o("strely/" + r + "/vybuch_moj").SetActive(false);
+			k.SetActive(false);
+		}
 	}
 }

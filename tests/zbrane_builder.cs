@@ -2,7 +2,6 @@
 // lasergun, rocketgun on the hips, firegun in the head), the bullet pool "strely" and the smallest targets.
 using System;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 public static class zbrane
 {
@@ -33,7 +32,7 @@ public static class zbrane
 			o(hips + "rocketgun/hlaven/muzzle", typeof(SpriteRenderer));
 			o(hips + "rocketgun/hlaven/buch", typeof(ParticleSystem));
 			o(hips + "rocketgun/hlaven/hlaven2/raketa_anim", typeof(SpriteRenderer));
-			strely();
+			panko_builder.strely(30, 10, 1, 11, 12, 13); // the enemy bullet and the minigun, laser and flame bullets
 		});
 		huba("huba_zatvorena"); // the head controller's first state
 		return GameObject.Find("trex").GetComponent<dino_controller>();
@@ -45,35 +44,6 @@ public static class zbrane
 		foreach (string c in new[] { "", "/hlaven" }) // they fall free only when dropped
 			o(hips + meno + c, typeof(Rigidbody2D), typeof(SpriteRenderer)).GetComponent<Rigidbody2D>().simulated = false;
 		for (int i = 1; i <= 3; i++) o(hips + meno + "/hlaven/ustie" + i);
-	}
-
-	/// <summary>The pool: its bullet (sub-bullets 1 enemy, 11 minigun, 12 laser, 13 flame), rockets raketa01 (rex's), raketa02.</summary>
-	static void strely()
-	{
-		o("strely", typeof(vytvor_strely_skript));
-		GameObject s = o("strely/strela", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(strela_skript));
-		s.GetComponent<Rigidbody2D>().gravityScale = 0;
-		s.GetComponent<BoxCollider2D>().isTrigger = true;
-		scenes.gramec("strely/strela/gramec", "metal01", "metal02", "metal03", "hit_zem");
-		foreach (string p in new[] { "prach_sud", "iskra", "iskra/ziara", "blood", "strela13/Fire" }) o("strely/strela/" + p, typeof(ParticleSystem));
-		foreach (int typ in new[] { 1, 11, 12, 13 })
-		{
-			var v = o("strely/strela/strela" + typ, typeof(SpriteRenderer), typeof(TrailRenderer), typeof(vlastnosti_strely_skript)).GetComponent<vlastnosti_strely_skript>();
-			v.typ_strely = typ; v.rychlost_strely = typ == 13 ? 12 : 30; v.sila_strely = typ == 13 ? 2 : 10;
-		}
-		foreach (string r in new[] { "raketa01", "raketa02" })
-		{
-			GameObject k = o("strely/" + r, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(SortingGroup), typeof(vlastnosti_strely_skript), typeof(raketa_skript));
-			k.GetComponent<Rigidbody2D>().gravityScale = 0;
-			k.GetComponent<BoxCollider2D>().isTrigger = true;
-			k.GetComponent<vlastnosti_strely_skript>().rychlost_strely = 10;
-			var d = o("strely/" + r + "/detektor_raketa", typeof(CircleCollider2D), typeof(detektor_raketa)).GetComponent<CircleCollider2D>();
-			d.isTrigger = true; d.radius = 6;
-			o("strely/" + r + "/vybuch_moj").SetActive(false);
-			o("strely/" + r + "/chvost", typeof(ParticleSystem));
-			o("strely/" + r + "/nitro_snd", typeof(AudioSource));
-			k.SetActive(false);
-		}
 	}
 
 	/// <summary>An ammo box at the mouth, inactive till shown (its look in the mouth is uroven's).</summary>
