@@ -118,7 +118,7 @@ public static class uroven
 		o(hlava + "/jaw/jaw2");
 		GameObject huba = o(hlava + "/huba", typeof(CircleCollider2D), typeof(dotyk_huba));
 		huba.GetComponent<CircleCollider2D>().isTrigger = true;
-		telo(hlava + "/panko_zradlo", typeof(Animator), typeof(nastav_panka_skript));
+		panko_builder.telo(hlava + "/panko_zradlo", 1, new[] { new[] { 1, 0, 0, 0, 0, 0 } }, typeof(Animator), typeof(nastav_panka_skript)); // the person in the jaw
 		o(hlava + "/hjaw/oko").SetActive(false);
 		foreach (string z in new[] { "sud_plechovy", "ammobox_minigun", "maso_na_zozratie" }) // what the jaw can hold
 			o(hlava + "/predmet_zradlo/" + z, typeof(UnityEngine.Rendering.SortingGroup), typeof(SpriteRenderer));
@@ -153,7 +153,4 @@ public static class uroven
 		t.AddComponent<dino_controller>();
 		anim.transform.parent = t.transform;
 	}
-
-	/// <summary>A person's body as nastav_panka_skript finds it (type 01, weapon 01).</summary>
-	public static GameObject telo(string path, params Type[] c) => panko_builder.telo(path, 1, new[] { new[] { 1, 0, 0, 0, 0, 0 } }, c);
 }
