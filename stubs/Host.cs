@@ -21,7 +21,6 @@ public static class Host
 	/// <summary>Exceptions the game's scripts threw (the loop logs them and goes on, as Unity does).</summary>
 	public static readonly List<Exception> exceptions = new List<Exception>();
 	public static bool echo;
-	public static bool rethrow;
 	/// <summary>The page address the game is served from (Application.absoluteURL).</summary>
 	public static string page_url;
 	/// <summary>Seconds one frame lasts.</summary>
@@ -118,7 +117,6 @@ public static class Host
 	public static void release(KeyCode k) => Input.set_key(k, false);
 	/// <summary>Presses a key for one frame.</summary>
 	public static void tap(KeyCode k) { press(k); frames(1); release(k); frames(1); }
-	public static void mouse(Vector2 screen) => Input.mousePosition = screen;
 	public static void touch(int finger, Vector2 screen, TouchPhase phase) => Input.set_touch(finger, screen, phase);
 	/// <summary>Where a world point is on the screen of the main camera.</summary>
 	public static Vector2 screen_of(Vector3 world) => Camera.main.WorldToScreenPoint(world);

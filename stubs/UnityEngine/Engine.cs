@@ -52,7 +52,6 @@ namespace UnityEngine
 			{
 				Debug.LogException(ex.InnerException);
 				Host.exception(ex.InnerException);
-				if (Host.rethrow) throw ex.InnerException;
 			}
 			return true;
 		}

@@ -28,7 +28,6 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static readonly List<Touch> touch_list = new List<Touch>();
-		public static Vector3 mousePosition;
 		public static bool multiTouchEnabled = true;
 
 		internal static void set_key(KeyCode k, bool pressed)
@@ -55,7 +54,7 @@ namespace UnityEngine
 				touch_list[i] = t;
 			}
 		}
-		internal static void reset() { held.Clear(); down.Clear(); up.Clear(); touch_list.Clear(); mousePosition = Vector3.zero; }
+		internal static void reset() { held.Clear(); down.Clear(); up.Clear(); touch_list.Clear(); }
 
 		public static bool GetKey(KeyCode k) => held.Contains(k);
 		public static bool GetKeyDown(KeyCode k) => down.Contains(k);
