@@ -166,27 +166,20 @@ namespace UnityEngine
 		public static GameObject Find(string path)
 		{
 			string[] parts = path.TrimStart('/').Split('/');
-			bool from_root = path.StartsWith("/") || parts.Length > 1;
-			foreach (GameObject g in Engine.all_objects())
+			GameObject from(Func<Transform, bool> start)
 			{
-				if (g.name != parts[0] || !g.activeInHierarchy) continue;
-				if (from_root && !(g.transform.parent is null)) continue;
-				Transform t = g.transform;
-				for (int i = 1; i < parts.Length && t != null; i++) t = t.Find(parts[i]);
-				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-			}
-			if (parts.Length > 1 && !path.StartsWith("/"))
-			{
-				// a relative path may also start below the top level
 				foreach (GameObject g in Engine.all_objects())
 				{
-					if (g.name != parts[0] || !g.activeInHierarchy || g.transform.parent is null) continue;
+					if (g.name != parts[0] || !g.activeInHierarchy || !start(g.transform)) continue;
 					Transform t = g.transform;
 					for (int i = 1; i < parts.Length && t != null; i++) t = t.Find(parts[i]);
 					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 				}
+				return null;
 			}
-			return null;
+			if (parts.Length == 1 && !path.StartsWith("/")) return from(t => true);
+			// a path starts at the top level; one that does not start with "/" may also start below it
+			return from(t => t.parent is null) ?? (path.StartsWith("/") ? null : from(t => !(t.parent is null)));
 		}
 		public static GameObject FindWithTag(string t) => FindGameObjectWithTag(t);
 		public static GameObject FindGameObjectWithTag(string t) => Engine.all_objects().FirstOrDefault(g => g.tag == t && g.activeInHierarchy);
