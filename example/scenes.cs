@@ -47,10 +47,11 @@ public static class scenes
 		return r;
 	}
 
-	static void button(string path, float x, float y, Action on_click)
+	static RectTransform button(string path, float x, float y, Action on_click)
 	{
 		RectTransform r = ui(path, x, y, typeof(Image), typeof(Button), typeof(moj_btn_skript));
 		r.GetComponent<Button>().onClick.AddListener(() => on_click());
+		return r;
 	}
 
 	public static void menu()
@@ -107,8 +108,8 @@ public static class scenes
 		ui("Canvas/levelky/premium_btn2", 0, 0, typeof(Image));
 		ScrollSnapRect snap = ui("Canvas/levelky/levs", 0, 0, typeof(ScrollSnapRect)).GetComponent<ScrollSnapRect>();
 		snap.obsah = ui("Canvas/levelky/levs/lev_btns");
-		snap.sipka_vlavo = ui("Canvas/levelky/levs/sipka_vlavo").gameObject;
-		snap.sipka_vpravo = ui("Canvas/levelky/levs/sipka_vpravo").gameObject;
+		snap.sipka_vlavo = button("Canvas/levelky/levs/sipka_vlavo", 0, 0, () => snap.posun(-1)).gameObject;
+		snap.sipka_vpravo = button("Canvas/levelky/levs/sipka_vpravo", 0, 0, () => snap.posun(1)).gameObject;
 		for (int n = 1; n <= 32; n++)
 		{
 			string strana = "Canvas/levelky/levs/lev_btns/strana" + (n - 1) / 4;

@@ -93,8 +93,10 @@ public class MenuTests
 		Assert.Null(Cursor.current);
 		Assert.Null(_menu.scena_po_medziscene);
 
-		Host.click(find("lev005"));
-		Assert.Equal((5, "level005"), (_menu.hrana_levelka, _menu.scena_po_medziscene));
+		Host.click(find("sipka_vlavo"));   // the page before: levels 1-4
+		Assert.Equal((0, 0f, false, true), (snap.strana, hra.pos("levs/lev_btns").x, snap.sipka_vlavo.activeSelf, snap.sipka_vpravo.activeSelf));
+		Host.click(find("lev002"));
+		Assert.Equal((2, "level002"), (_menu.hrana_levelka, _menu.scena_po_medziscene));
 		Host.seconds(0.3f);
 		Assert.Equal("_menu", scena);   // still fading out
 		Assert.True(Host.until(() => scena == "_scene_medzi", 1f));

@@ -25,4 +25,11 @@ public class ScrollSnapRect : MonoBehaviour
 		if (sipka_vlavo != null) sipka_vlavo.SetActive(strana > 0);
 		if (sipka_vpravo != null) sipka_vpravo.SetActive(strana < pocet_stran() - 1);
 	}
+
+	//klik na sipku: -1 vlavo, 1 vpravo
+	public void posun(int o)
+	{
+		SetPage(strana + o);
+		nastav_sipky();
+	}
 }
