@@ -110,16 +110,19 @@ public class LevelTests
 		Assert.Equal("GO TO THE \nFINISH", text("textboxy/textbox_right"));
 		Assert.Equal(1, zvuk("blesk").plays);
 
+		// the last person still in the jaw, as the bite leaves it (J14)
+		(dc.panko_v_papuli = uroven.o("objekty/panko01", typeof(panko_controller))).SetActive(false);
+		find("trex/trex_anim/hips/spine/neck/head").GetComponent<Animator>().Play("huba_panko");
 		rex.position = new Vector3(20, 0, 0);
 		Host.seconds(1f);
-		Assert.Equal("SCORE: 500", text("well_done/score_txt"));
+		Assert.Equal("SCORE: 750", text("well_done/score_txt")); // swallowed at the finish: +250
 		Assert.Null(find("well_done/hviezdy/hviezda01"));
 		Assert.Equal(0f, hra.pos("Canvas/well_done").x);
 		foreach (string s in new[] { "scalovacka/eaten_txt", "textboxy/textbox_right", "Canvas/ovladanie" }) Assert.Null(find(s));
 		Assert.Equal((false, true), (zvuk("melodia2_1").isPlaying, zvuk("melodia3_1").isPlaying));
 		// the best progress saved, the next level open
-		Assert.Equal((4, 3, 500), (_menu.levelka, _menu.pole_hviezdy[2], _menu.pole_score[2]));
-		Assert.Equal((4, 500), (PlayerPrefs.GetInt("riorex_levelka"), PlayerPrefsX.GetIntArray("riorex_pole_score")[2]));
+		Assert.Equal((4, 3, 750), (_menu.levelka, _menu.pole_hviezdy[2], _menu.pole_score[2]));
+		Assert.Equal((4, 750), (PlayerPrefs.GetInt("riorex_levelka"), PlayerPrefsX.GetIntArray("riorex_pole_score")[2]));
 
 		Host.tap(KeyCode.Space);
 		cez_medzi("_menu");
@@ -146,8 +149,8 @@ public class LevelTests
 		Host.seconds(0.2f);
 		Assert.True(find("Canvas/well_done").activeSelf);
 
-		// a boss level counting destroyed ones ends on its quota (1 of 3), without the finish
-		uroven.postav(5, v => { v.level_eaten = false; v.level_destroyed = true; v.boss_level = true; v.vlastne_to_destroy = 1; });
+		// the last level, a boss level counting destroyed ones, ends on its quota (1 of 3), without the finish
+		uroven.postav(32, v => { v.level_eaten = false; v.level_destroyed = true; v.boss_level = true; v.vlastne_to_destroy = 1; });
 		_game.to_destroy = 3;
 		Host.seconds(1f);
 		Assert.Equal(pocet("destroyed", 0, 1), text("scalovacka/eaten_txt"));
@@ -155,6 +158,7 @@ public class LevelTests
 		Host.seconds(0.7f);
 		Assert.True(find("Canvas/well_done").activeSelf);
 		Assert.Equal(0, zvuk("blesk").plays);
+		Assert.Equal(32, _menu.levelka); // no level after it to open
 		Assert.Empty(Host.exceptions);
 	}
 
@@ -270,6 +274,7 @@ public class LevelTests
 		Assert.Equal(3, zvuk("positivewin").plays);
 
 		g.zavolaj_well_done();
+		Host.frames(1); // saved once the finish's call is over (J8)
 		Assert.True(find("well_done/hviezdy/hviezda03").activeSelf);
 		Assert.Equal(3, _menu.pole_hviezdy[2]);
 		Assert.Empty(Host.exceptions);
