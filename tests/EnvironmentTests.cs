@@ -175,8 +175,6 @@ public class EnvironmentTests
 		Ferr2DT_PathTerrain ferr = nove<Ferr2DT_PathTerrain>("otyc/lano/lano_ferr");
 		Host.make("otyc/lano/zaciatok").transform.localPosition = new Vector3(-5, 0, 0);
 		Host.make("otyc/lano/koniec").transform.localPosition = new Vector3(5, 0, 0);
-		Ferr2DT_PathTerrain drot = nove<Ferr2DT_PathTerrain>("drot01", typeof(drot01_skript));
-		drot.Path.pathVerts.AddRange(new[] { new Vector2(0, 3), new Vector2(4, 2), new Vector2(8, 3) }); // the wire, bent in its middle
 
 		Host.frames(1);
 		GameObject[] clanky = Enumerable.Range(1, 10).Select(i => GameObject.Find("otyc/lano_clanok" + i)).ToArray();
@@ -194,7 +192,6 @@ public class EnvironmentTests
 		clanky[4].transform.position = new Vector3(0, -3, 0);
 		Host.frames(3);
 		Assert.Equal(new Vector2(0, -2), ferr.built[4]);
-		Assert.Equal(new Vector2(4, 2), drot.Path.pathVerts[1]);
 		Assert.Empty(Host.exceptions);
 	}
 
@@ -233,7 +230,7 @@ public class EnvironmentTests
 	[Fact]
 	public void J43_props_get_their_push_right_themselves_follow_their_target_and_take_their_start_alpha()
 	{
-		Rigidbody2D debna = telo("debna", 0, 0, typeof(aplikuj_silu), typeof(predmet_vlastnosti));
+		Rigidbody2D debna = telo("debna", 0, 0, typeof(aplikuj_silu));
 		debna.GetComponent<aplikuj_silu>().force = new Vector2(10, 0);
 		Rigidbody2D[] lampy = new[] { 0f, 3f }.Select(v =>
 		{

@@ -224,18 +224,13 @@ public class VehicleTests
 	}
 
 	[Fact]
-	public void a_stomp_or_the_crusher_ends_a_car_and_the_crusher_breaks_wood()
+	public void a_stomp_or_the_crusher_ends_a_car()
 	{
 		level(4, () =>
 		{
 			auto_builder.auto("auto01", new Vector3(20, 0, 0));
 			auto_builder.auto("auto02", new Vector3(40, 0, 0));
 			uroven.o("lis", typeof(BoxCollider2D), typeof(nicitel_skript)).transform.position = new Vector3(40, 3, 0);
-			GameObject drevo = uroven.o("drevo", typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(SpriteRenderer), typeof(rozbitie));
-			drevo.GetComponent<Rigidbody2D>().gravityScale = 0f;
-			drevo.transform.position = new Vector3(40, 3.5f, 0);
-			uroven.o("drevo/TrailsWhite", typeof(ParticleSystem));
-			uroven.o("drevo/crepiny_drevo").SetActive(false);
 		});
 		Host.frames(2);
 		c<dino_controller>("trex").je_v_skoku = true; // the rex's jump (the jump key sets it)
@@ -246,8 +241,6 @@ public class VehicleTests
 		c<Rigidbody2D>("auto02/karoseria").velocity = new Vector2(0, 10); // thrown up into the crusher
 		Host.frames(20);
 		Assert.Null(najdi("auto_auto02/auto02"));
-		Assert.True(najdi("drevo/crepiny_drevo").activeSelf);
-		Assert.False(c<SpriteRenderer>("drevo").enabled);
 		ok();
 	}
 

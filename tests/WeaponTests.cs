@@ -92,7 +92,9 @@ public class WeaponTests
 		Assert.Equal((1, 1), (dc.pocet_rakiet, ikony()));
 		klik();
 		Assert.Equal(1, dc.pocet_rakiet); // at most one a second
-		Assert.True(Host.until(() => panko.zivot == 0, 3)); // it turns up to the person
+		float uhol = raketa.transform.eulerAngles.z;
+		Assert.True(Host.until(() => panko.zivot == 0, 3));
+		Assert.True(raketa.transform.eulerAngles.z > uhol + 2); // it turned up to the person before the hit
 		Assert.True(raketa.transform.Find("vybuch_moj").gameObject.activeSelf);
 		bez_chyb();
 	}

@@ -125,8 +125,8 @@ public static class panko_builder
 			k.GetComponent<Rigidbody2D>().gravityScale = 0f;
 			k.GetComponent<BoxCollider2D>().isTrigger = true;
 			k.GetComponent<vlastnosti_strely_skript>().rychlost_strely = 10f;
-			CircleCollider2D d = o("strely/" + r + "/detektor_raketa", typeof(detektor_raketa), typeof(CircleCollider2D)).GetComponent<CircleCollider2D>();
-			d.isTrigger = true; d.radius = 6f;
+			CircleCollider2D d = o("strely/" + r + "/detektor_raketa", typeof(detektor_raketa), typeof(Rigidbody2D), typeof(CircleCollider2D)).GetComponent<CircleCollider2D>();
+			d.isTrigger = true; d.radius = 6f; d.attachedRigidbody.isKinematic = true;
 			o("strely/" + r + "/chvost", typeof(ParticleSystem));
 			o("strely/" + r + "/nitro_snd", typeof(AudioSource));
 			o("strely/" + r + "/vybuch_moj").SetActive(false);

@@ -20,7 +20,7 @@ public static class zbrane
 				o("trex/gramec/" + z, typeof(AudioSource)).GetComponent<AudioSource>().clip = new AudioClip { name = z };
 			t.GetComponent<dino_controller>().weapon_bary_string = new System.Collections.Generic.List<string>(weapon_bary);
 			GameObject.Find("kukatko").transform.position = new Vector3(10, 1, 0);
-			foreach (string c in new[] { "hjaw", "jaw2" }) o("trex/trex_coll/" + c).layer = LayerMask.NameToLayer("trex_coll");
+			nepriatel.trex_coll();
 			o("Canvas/scalovacka/firebar/info", typeof(RectTransform), typeof(firebar_info_skript));
 			o(hlava + "/firegun", typeof(firegun_skript));
 			zbran("minigun", typeof(minigun_skript), typeof(Animator));
