@@ -31,7 +31,17 @@ public static class Host
 		log.Add(s);
 		if (echo) Console.WriteLine(s);
 	}
-	internal static void exception(Exception e) => exceptions.Add(e);
+	/// <summary>Runs a script's code; what it throws is logged and recorded, and the player goes on, as Unity does.</summary>
+	internal static void run(Action a)
+	{
+		try { a(); }
+		catch (Exception e)
+		{
+			e = e is TargetInvocationException t ? t.InnerException : e;
+			Debug.LogException(e);
+			exceptions.Add(e);
+		}
+	}
 
 	[ModuleInitializer]
 	internal static void init()

@@ -110,7 +110,7 @@ public static class LeanTween
 	internal static void update()
 	{
 		foreach (LTDescr d in tweens.ToArray())
-			if (d.update(d.ignore_time_scale ? Time.unscaledDeltaTime : Time.deltaTime)) tweens.Remove(d);
+			Host.run(() => { if (d.update(d.ignore_time_scale ? Time.unscaledDeltaTime : Time.deltaTime)) tweens.Remove(d); });
 	}
 	internal static void reset() => tweens.Clear();
 

@@ -1,6 +1,7 @@
 // The rules the engine stand-in must keep for the game's scripts.
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class zaznam : MonoBehaviour
@@ -92,6 +93,34 @@ public class EngineTests
 		Host.seconds(0.7f);
 		Assert.True(zavolane);
 		Assert.Equal(0f, s.color.a);
+	}
+
+	[Fact]
+	public void An_exception_in_a_tween_callback_is_logged_and_the_level_plays_on()
+	{
+		uroven.postav(3);
+		Host.seconds(0.2f);
+		Host.tap(KeyCode.R); // before the fade-in has made _game's ao: the restart tween's callback throws
+		Host.seconds(3f);
+		Assert.IsType<System.NullReferenceException>(Assert.Single(Host.exceptions));
+		Assert.Contains(Host.log, l => l.StartsWith("exception: System.NullReferenceException"));
+		Assert.Equal("level003", SceneManager.GetActiveScene().name);
+		Host.tap(KeyCode.R);
+		Assert.True(Host.until(() => SceneManager.GetActiveScene().name == "_scene_medzi", 2f));
+		Assert.True(Host.until(() => SceneManager.GetActiveScene().name == "level003", 5f));
+	}
+
+	[Fact]
+	public void Prefabs_outlive_a_scene_load_and_Resources_Load_gives_the_one_asset_of_a_path()
+	{
+		Host.resource("krvavnicka01", Host.asset("krvavnicka01", typeof(SpriteRenderer), typeof(krvavnicka_skript)));
+		Host.scene("s", () => { });
+		Host.load("s");
+		SpriteRenderer a = Host.make("a", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>(), b = Host.make("b", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+		_moje.krvavnicka(a.transform); _moje.krvavnicka(b.transform); // blood decals: their script gives the body the "surface" material
+		Host.frames(1);
+		Assert.Same(a.material, b.material);
+		Assert.Equal(3002, a.material.renderQueue);
 	}
 
 	[Fact]

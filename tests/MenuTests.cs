@@ -168,6 +168,8 @@ public class MenuTests
 		Host.click(find("cheat_menu/delete_btn"));
 		Assert.False(PlayerPrefs.HasKey("riorex_levelka") || PlayerPrefs.HasKey("riorex_pole_hviezdy"));
 		Assert.Empty(Host.exceptions);
+		find("Canvas/menu").GetComponent<_menu>().exituj(); Host.reset(); // quitting saves the delete: a new run finds nothing
+		Assert.False(PlayerPrefs.HasKey("riorex_levelka"));
 	}
 
 	[Fact]

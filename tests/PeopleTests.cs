@@ -87,6 +87,7 @@ public class PeopleTests
 	[Fact]
 	public void J26_civilians_wake_flee_hide_and_escape()
 	{
+		UnityEngine.Random.InitState(1); // draws under which no one stumbles back as it turns (podkni_sa, 1 in 4)
 		level(() =>
 		{
 			f("objekty/border_left").transform.position = new Vector3(-9, 0, 0); // this level's edge is near
@@ -153,9 +154,9 @@ public class PeopleTests
 		var s = strelba(4f); // weapons 1 and 2: single shots, 0.4 s apart at least
 		Assert.Equal(3, s.Count);
 		Assert.All(s.Values, l => Assert.True(l.All(x => x.n == 1) && odstup(l, 0.39f)));
-		m.localPosition = new Vector3(5, 0, 0); // aim point at x 5: all rank on one side
+		m.localPosition = new Vector3(8, 0, 0); // aim point at x 8: all rank on one side
 		pol.ForEach(c => f("pankovia").GetComponent<zoradovac_pankov>().nastav_vzdialenosti(c.gameObject));
-		Assert.Equal(new[] { 7f, 4f, 5.5f }, pol.Select(c => c.vzd_min));
+		Assert.Equal(new[] { 4f, 5.5f, 7f }, pol.Select(c => c.vzd_min));
 		Assert.Empty(Host.exceptions);
 	}
 

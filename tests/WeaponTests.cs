@@ -141,10 +141,9 @@ public class WeaponTests
 		dino_controller dc = zbrane.postav(1, "firegun 200");
 		panko_controller panko = zbrane.panko(new Vector3(4, 0, 0));
 		Host.seconds(1f);
-		Host.press(KeyCode.Mouse0);
+		zbrane.btn2(TouchPhase.Began); // the touch is mouse button 0 too
 		Host.seconds(0.5f);
 		Assert.Equal(200, dc.pocet_striel_firegun); // the jaw is shut: no flames
-		zbrane.btn2(TouchPhase.Began);
 		zbrane.huba("huba_otvorena"); // otvor_hubu: the controller opens the jaw
 		Host.seconds(1f);
 		Assert.InRange(dc.pocet_striel_firegun, 175, 185);

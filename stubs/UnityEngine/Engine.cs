@@ -43,16 +43,7 @@ namespace UnityEngine
 			MethodInfo m = (has_arg ? method(b.GetType(), name, 1) : null) ?? method(b.GetType(), name, 0) ?? method(b.GetType(), name, 1);
 			if (m == null) return false;
 			object[] args = m.GetParameters().Length == 0 ? null : new[] { arg };
-			try
-			{
-				object r = m.Invoke(b, args);
-				if (r is System.Collections.IEnumerator e) b.StartCoroutine(e);
-			}
-			catch (TargetInvocationException ex)
-			{
-				Debug.LogException(ex.InnerException);
-				Host.exception(ex.InnerException);
-			}
+			Host.run(() => { if (m.Invoke(b, args) is System.Collections.IEnumerator e) b.StartCoroutine(e); });
 			return true;
 		}
 
@@ -187,7 +178,7 @@ namespace UnityEngine
 				foreach (Coroutine c in b.coroutines.ToArray())
 				{
 					if (b.destroyed || !b.gameObject.activeInHierarchy) break;
-					c.step();
+					Host.run(c.step);
 					if (c.done) b.coroutines.Remove(c);
 				}
 			}
@@ -206,7 +197,7 @@ namespace UnityEngine
 		internal static void clear_scene()
 		{
 			foreach (GameObject g in objects.ToArray())
-				if (g.transform.parent_tr is null && !g.keep_on_load && !g.destroyed) destroy_now(g);
+				if (g.transform.parent_tr is null && !g.keep_on_load && !g.asset && !g.destroyed) destroy_now(g);
 			doomed.Clear();
 		}
 
@@ -268,7 +259,7 @@ namespace UnityEngine
 		public static int targetFrameRate = -1;
 		public static bool runInBackground;
 		public static bool quit_asked { get; private set; }
-		public static void Quit() { quit_asked = true; Debug.Log("Application.Quit"); }
+		public static void Quit() { quit_asked = true; Debug.Log("Application.Quit"); PlayerPrefs.Save(); }
 		public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
 	}
 

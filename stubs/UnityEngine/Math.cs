@@ -268,7 +268,12 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random(1);
-		public static void InitState(int seed) { rng = new System.Random(seed); }
+		public static void InitState(int seed)
+		{
+			ulong z = (ulong)seed + 0x9E3779B97F4A7C15UL; // a splitmix64 step first: nearby seeds give unrelated draws
+			z = (z ^ (z >> 30)) * 0xBF58476D1CE4E5B9UL; z = (z ^ (z >> 27)) * 0x94D049BB133111EBUL;
+			rng = new System.Random((int)(z ^ (z >> 31)));
+		}
 		/// <summary>A float in [min, max].</summary>
 		public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
 		/// <summary>An int in [min, max).</summary>

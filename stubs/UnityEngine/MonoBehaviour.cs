@@ -20,7 +20,7 @@ namespace UnityEngine
 		{
 			var c = new Coroutine(this, routine);
 			coroutines.Add(c);
-			c.step();
+			Host.run(c.step);
 			return c;
 		}
 		public Coroutine StartCoroutine(string method) => StartCoroutine((IEnumerator)Engine.method(GetType(), method, 0).Invoke(this, null));

@@ -38,6 +38,7 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, string> values;
+		static PlayerPrefs() => AppDomain.CurrentDomain.ProcessExit += (s, e) => Save(); // as Unity saves when the player quits
 		/// <summary>The file that holds the prefs: PLAYERPREFS_FILE, else playerprefs.txt in the temp folder.</summary>
 		public static string file => Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? Path.Combine(Path.GetTempPath(), "riorex_playerprefs.txt");
 
@@ -88,7 +89,7 @@ namespace UnityEngine
 				return g;
 			}
 			Object blank = type == typeof(Object) ? null : (Object)Activator.CreateInstance(type);
-			if (blank != null) blank.name = path.Split('/').Last();
+			if (blank != null) { blank.name = path.Split('/').Last(); registered.TryAdd(path, blank); } // one asset per path
 			return blank;
 		}
 		public static void UnloadUnusedAssets() { }

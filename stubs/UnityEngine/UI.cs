@@ -156,7 +156,7 @@ namespace UnityEngine.EventSystems
 				T[] handlers = t.gameObject.GetComponents<T>();
 				bool any = false;
 				foreach (T h in handlers)
-					if (!(h is Behaviour b) || b.isActiveAndEnabled) { run(h, data); any = true; }
+					if (!(h is Behaviour b) || b.isActiveAndEnabled) { Host.run(() => run(h, data)); any = true; }
 				if (any) return t.gameObject;
 			}
 			return null;
