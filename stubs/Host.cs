@@ -131,22 +131,21 @@ public static class Host
 	/// <summary>Where a world point is on the screen of the main camera.</summary>
 	public static Vector2 screen_of(Vector3 world) => Camera.main.WorldToScreenPoint(world);
 
-	/// <summary>Sends a pointer event (enter, exit, down, up, click) to an object, as the UI's event system does.</summary>
+	/// <summary>Sends a pointer event (enter, exit, down, click) to an object, as the UI's event system does.</summary>
 	public static void pointer(GameObject g, string what)
 	{
-		var e = new PointerEventData { pointerEnter = g, pointerPress = g };
+		var e = new PointerEventData();
 		switch (what)
 		{
 			case "enter": ExecuteEvents.ExecuteHierarchy<IPointerEnterHandler>(g, e, (h, d) => h.OnPointerEnter(d)); break;
 			case "exit": ExecuteEvents.ExecuteHierarchy<IPointerExitHandler>(g, e, (h, d) => h.OnPointerExit(d)); break;
 			case "down": ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(g, e, (h, d) => h.OnPointerDown(d)); break;
-			case "up": ExecuteEvents.ExecuteHierarchy<IPointerUpHandler>(g, e, (h, d) => h.OnPointerUp(d)); break;
 			case "click": ExecuteEvents.ExecuteHierarchy<IPointerClickHandler>(g, e, (h, d) => h.OnPointerClick(d)); break;
 			default: throw new ArgumentException(what);
 		}
 	}
-	/// <summary>A click as the player makes it: enter, down, up, click.</summary>
-	public static void click(GameObject g) { pointer(g, "enter"); pointer(g, "down"); pointer(g, "up"); pointer(g, "click"); }
+	/// <summary>A click as the player makes it: enter, down, click.</summary>
+	public static void click(GameObject g) { pointer(g, "enter"); pointer(g, "down"); pointer(g, "click"); }
 
 	// --- the loop ---
 	public static void frames(int n)

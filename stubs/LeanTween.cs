@@ -9,9 +9,7 @@ using UnityEngine.UI;
 
 public enum LeanTweenType
 {
-	notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic,
-	easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInCirc, easeOutCirc,
-	easeInBack, easeOutBack, easeOutElastic, easeOutBounce, punch
+	linear, easeInQuad, easeOutSine, easeOutExpo, easeOutCirc, easeOutElastic
 }
 
 public class LTDescr
@@ -20,7 +18,7 @@ public class LTDescr
 	public int id { get; } = ++next_id;
 	internal GameObject target;
 	internal float time, delay, passed;
-	internal bool started, done, ignore_time_scale, destroy_on_complete;
+	internal bool started, done, destroy_on_complete;
 	internal LeanTweenType ease = LeanTweenType.linear;
 	internal Action start;
 	internal Action<float> apply;
@@ -34,21 +32,15 @@ public class LTDescr
 
 	public LTDescr setDelay(float d) { delay = d; return this; }
 	public LTDescr setEase(LeanTweenType e) { ease = e; return this; }
-	public LTDescr setEaseLinear() => setEase(LeanTweenType.linear);
-	public LTDescr setEaseInQuad() => setEase(LeanTweenType.easeInQuad);
-	public LTDescr setEaseOutQuad() => setEase(LeanTweenType.easeOutQuad);
 	public LTDescr setEaseOutSine() => setEase(LeanTweenType.easeOutSine);
 	public LTDescr setEaseOutExpo() => setEase(LeanTweenType.easeOutExpo);
 	public LTDescr setEaseOutElastic() => setEase(LeanTweenType.easeOutElastic);
-	public LTDescr setEaseOutBack() => setEase(LeanTweenType.easeOutBack);
 	public LTDescr setOnComplete(Action a) { on_complete = a; return this; }
 	public LTDescr setOnComplete(Action<object> a, object value) { on_complete_param = a; on_complete_value = value; return this; }
 	public LTDescr setOnUpdate(Action<float> a) { on_float = a; return this; }
 	public LTDescr setOnUpdate(Action<Vector2> a) { on_vector2 = a; return this; }
 	public LTDescr setOnUpdate(Action<Vector3> a) { on_vector3 = a; return this; }
 	public LTDescr setOnUpdate(Action<Color> a) { on_color = a; return this; }
-	public LTDescr setIgnoreTimeScale(bool b) { ignore_time_scale = b; return this; }
-	public LTDescr setUseEstimatedTime(bool b) => setIgnoreTimeScale(b);
 	public LTDescr setDestroyOnComplete(bool b) { destroy_on_complete = b; return this; }
 
 	internal static float eased(LeanTweenType e, float t)
@@ -56,29 +48,10 @@ public class LTDescr
 		switch (e)
 		{
 			case LeanTweenType.easeInQuad: return t * t;
-			case LeanTweenType.easeOutQuad: return t * (2 - t);
-			case LeanTweenType.easeInOutQuad: return t < 0.5f ? 2 * t * t : -1 + (4 - 2 * t) * t;
-			case LeanTweenType.easeInCubic: return t * t * t;
-			case LeanTweenType.easeOutCubic: { float u = t - 1; return u * u * u + 1; }
-			case LeanTweenType.easeInOutCubic: return t < 0.5f ? 4 * t * t * t : (t - 1) * (2 * t - 2) * (2 * t - 2) + 1;
-			case LeanTweenType.easeInSine: return 1 - Mathf.Cos(t * Mathf.PI / 2);
 			case LeanTweenType.easeOutSine: return Mathf.Sin(t * Mathf.PI / 2);
-			case LeanTweenType.easeInOutSine: return -(Mathf.Cos(Mathf.PI * t) - 1) / 2;
-			case LeanTweenType.easeInExpo: return t == 0 ? 0 : Mathf.Pow(2, 10 * (t - 1));
 			case LeanTweenType.easeOutExpo: return t == 1 ? 1 : 1 - Mathf.Pow(2, -10 * t);
-			case LeanTweenType.easeInCirc: return 1 - Mathf.Sqrt(1 - t * t);
 			case LeanTweenType.easeOutCirc: return Mathf.Sqrt(1 - (t - 1) * (t - 1));
-			case LeanTweenType.easeInBack: return t * t * (2.70158f * t - 1.70158f);
-			case LeanTweenType.easeOutBack: { float u = t - 1; return 1 + u * u * (2.70158f * u + 1.70158f); }
 			case LeanTweenType.easeOutElastic: return t == 0 || t == 1 ? t : Mathf.Pow(2, -10 * t) * Mathf.Sin((t * 10 - 0.75f) * (2 * Mathf.PI / 3)) + 1;
-			case LeanTweenType.easeOutBounce:
-			{
-				if (t < 1 / 2.75f) return 7.5625f * t * t;
-				if (t < 2 / 2.75f) { t -= 1.5f / 2.75f; return 7.5625f * t * t + 0.75f; }
-				if (t < 2.5f / 2.75f) { t -= 2.25f / 2.75f; return 7.5625f * t * t + 0.9375f; }
-				t -= 2.625f / 2.75f; return 7.5625f * t * t + 0.984375f;
-			}
-			case LeanTweenType.punch: return Mathf.Sin(t * Mathf.PI) * (1 - t);
 			default: return t;
 		}
 	}
@@ -110,7 +83,7 @@ public static class LeanTween
 	internal static void update()
 	{
 		foreach (LTDescr d in tweens.ToArray())
-			Host.run(() => { if (d.update(d.ignore_time_scale ? Time.unscaledDeltaTime : Time.deltaTime)) tweens.Remove(d); });
+			Host.run(() => { if (d.update(Time.deltaTime)) tweens.Remove(d); });
 	}
 	internal static void reset() => tweens.Clear();
 
@@ -124,11 +97,7 @@ public static class LeanTween
 	static Vector3 lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
 	static Color lerp(Color a, Color b, float t) => new Color(lerp(a.r, b.r, t), lerp(a.g, b.g, t), lerp(a.b, b.b, t), lerp(a.a, b.a, t));
 
-	public static int tweensRunning => tweens.Count;
-	public static bool isTweening(GameObject g) => tweens.Any(d => d.target == g && !d.done);
-	public static bool isTweening(int id) => tweens.Any(d => d.id == id && !d.done);
 	public static void cancel(GameObject g) { foreach (LTDescr d in tweens.Where(d => d.target == g).ToArray()) { d.done = true; tweens.Remove(d); } }
-	public static void cancel(GameObject g, int id) => cancel(id);
 	public static void cancel(RectTransform r) => cancel(r.gameObject);
 	public static void cancel(int id) { foreach (LTDescr d in tweens.Where(d => d.id == id).ToArray()) { d.done = true; tweens.Remove(d); } }
 	public static void cancelAll() { foreach (LTDescr d in tweens) d.done = true; tweens.Clear(); }
@@ -172,17 +141,14 @@ public static class LeanTween
 	public static LTDescr moveX(RectTransform r, float to, float time) => tween_vector(r.gameObject, time, () => r.anchoredPosition3D, v => r.anchoredPosition3D = v, f => new Vector3(to, f.y, f.z));
 	public static LTDescr moveY(RectTransform r, float to, float time) => tween_vector(r.gameObject, time, () => r.anchoredPosition3D, v => r.anchoredPosition3D = v, f => new Vector3(f.x, to, f.z));
 	public static LTDescr moveLocal(GameObject g, Vector3 to, float time) => tween_vector(g, time, () => g.transform.localPosition, v => g.transform.localPosition = v, f => to);
-	public static LTDescr moveLocalX(GameObject g, float to, float time) => tween_vector(g, time, () => g.transform.localPosition, v => g.transform.localPosition = v, f => new Vector3(to, f.y, f.z));
 	public static LTDescr moveLocalY(GameObject g, float to, float time) => tween_vector(g, time, () => g.transform.localPosition, v => g.transform.localPosition = v, f => new Vector3(f.x, to, f.z));
 
 	// --- scale and rotation ---
 	public static LTDescr scale(GameObject g, Vector3 to, float time) => tween_vector(g, time, () => g.transform.localScale, v => g.transform.localScale = v, f => to);
 	public static LTDescr scale(RectTransform r, Vector3 to, float time) => scale(r.gameObject, to, time);
 	public static LTDescr scaleX(GameObject g, float to, float time) => tween_vector(g, time, () => g.transform.localScale, v => g.transform.localScale = v, f => new Vector3(to, f.y, f.z));
-	public static LTDescr scaleY(GameObject g, float to, float time) => tween_vector(g, time, () => g.transform.localScale, v => g.transform.localScale = v, f => new Vector3(f.x, to, f.z));
 	public static LTDescr rotateX(GameObject g, float to, float time) => tween_vector(g, time, () => g.transform.localEulerAngles, v => g.transform.localEulerAngles = v, f => new Vector3(to, f.y, f.z));
 	public static LTDescr rotateZ(GameObject g, float to, float time) => tween_vector(g, time, () => g.transform.localEulerAngles, v => g.transform.localEulerAngles = v, f => new Vector3(f.x, f.y, to));
-	public static LTDescr rotate(GameObject g, Vector3 to, float time) => tween_vector(g, time, () => g.transform.localEulerAngles, v => g.transform.localEulerAngles = v, f => to);
 
 	// --- colour and alpha ---
 	/// <summary>The colours a colour or alpha tween drives: the object's sprite, else every renderer

@@ -10,13 +10,10 @@ namespace Anima2D
 		public string sortingLayerName = "Default";
 		public int sortingOrder;
 	}
-	public class Bone2D : Behaviour { public float length = 1f; }
 	public class IkCCD2D : Behaviour
 	{
 		public float weight = 1f, damping = 0.8f;
-		public int iterations = 10;
 		public Transform target;
 	}
 	public class IkGroup : Behaviour { }
-	public class IkLimb2D : Behaviour { public float weight = 1f; public bool flip; }
 }

@@ -1,16 +1,13 @@
-// Stand-in for TextMesh Pro: texts that keep their string, colour and size; nothing is drawn.
+// Stand-in for TextMesh Pro: texts that keep their string and colour; nothing is drawn.
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace TMPro
 {
-	public class TMP_Text : MaskableGraphic
+	public class TMP_Text : Graphic
 	{
 		public string text = "";
-		public float fontSize = 36f;
 		public float alpha { get => color.a; set => color.a = value; }
-		public Color faceColor { get => color; set => color = value; }
-		public void SetText(string t) => text = t;
 	}
 	/// <summary>A text on a canvas.</summary>
 	public class TextMeshProUGUI : TMP_Text { }

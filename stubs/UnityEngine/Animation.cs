@@ -14,13 +14,10 @@ namespace UnityEngine
 		public bool IsTag(string tag) => false;
 	}
 
-	public class RuntimeAnimatorController : Object { }
 
 	public class Animator : Behaviour
 	{
 		public float speed = 1f;
-		public bool applyRootMotion;
-		public RuntimeAnimatorController runtimeAnimatorController;
 		/// <summary>Length in seconds of states the host knows (an animation clip's length); others last 1 s.</summary>
 		public Dictionary<string, float> state_lengths = new Dictionary<string, float>();
 		internal string state = "";
@@ -34,7 +31,6 @@ namespace UnityEngine
 			state = state_name;
 			state_time = normalized_time * length_of(state_name);
 		}
-		public void CrossFade(string state_name, float t, int layer = -1) => Play(state_name, layer);
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
 		{
 			float l = length_of(state);
@@ -45,14 +41,10 @@ namespace UnityEngine
 		public static int StringToHash(string s) => s.GetHashCode();
 
 		public void SetTrigger(string n) => triggers.Add(n);
-		public void ResetTrigger(string n) => triggers.Remove(n);
 		public void SetBool(string n, bool v) => parameters[n] = v;
 		public void SetFloat(string n, float v) => parameters[n] = v;
-		public void SetInteger(string n, int v) => parameters[n] = v;
 		public bool GetBool(string n) => parameters.TryGetValue(n, out object v) && (bool)v;
 		public float GetFloat(string n) => parameters.TryGetValue(n, out object v) ? (float)v : 0f;
-		public int GetInteger(string n) => parameters.TryGetValue(n, out object v) ? (int)v : 0;
-		public void Rebind() { state = ""; state_time = 0; parameters.Clear(); triggers.Clear(); }
 
 		internal static void advance_all()
 		{
@@ -69,7 +61,6 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public bool isPlaying { get; private set; }
 		[System.NonSerialized] readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationState this[string n] => states.TryGetValue(n, out AnimationState s) ? s : states[n] = new AnimationState { name = n };

@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public float length = 1f;
-		public static AudioClip Create(string n, int samples, int channels, int frequency, bool stream) => new AudioClip { name = n, length = (float)samples / frequency };
 	}
 
 	public class AudioSource : Behaviour
@@ -16,7 +15,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f, time;
 		public bool loop, mute, playOnAwake = true;
-		public AudioMixerGroup outputAudioMixerGroup;
 		bool playing;
 		/// <summary>One-shots still sounding, with the time left.</summary>
 		[System.NonSerialized] public readonly List<(AudioClip clip, float left)> one_shots = new List<(AudioClip, float)>();
@@ -25,10 +23,7 @@ namespace UnityEngine
 
 		public bool isPlaying => playing || one_shots.Count > 0;
 		public void Play() { playing = true; time = 0; plays++; }
-		public void PlayDelayed(float d) => Play();
 		public void Stop() { playing = false; time = 0; one_shots.Clear(); }
-		public void Pause() => playing = false;
-		public void UnPause() => playing = true;
 		public void PlayOneShot(AudioClip c, float v = 1f) { if (c != null) { one_shots.Add((c, c.length)); plays++; } }
 
 		internal static void advance_all()
@@ -60,13 +55,11 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
-	public class AudioMixerGroup : Object { public AudioMixer audioMixer; }
 
 	public class AudioMixer : Object
 	{
 		readonly Dictionary<string, float> values = new Dictionary<string, float>();
 		public bool SetFloat(string n, float v) { values[n] = v; return true; }
 		public bool GetFloat(string n, out float v) => values.TryGetValue(n, out v);
-		public bool ClearFloat(string n) => values.Remove(n);
 	}
 }

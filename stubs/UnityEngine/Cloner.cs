@@ -1,6 +1,6 @@
-// Stand-in for Object.Instantiate: copies the whole hierarchy with every component; serialized fields
-// (public or [SerializeField]) of the game's scripts and all fields of the engine's components are
-// copied, and references into the original hierarchy point into the copy.
+// Stand-in for Object.Instantiate: copies the whole hierarchy with every component; the public fields
+// of the game's scripts and all fields of the engine's components are copied, and references into the
+// original hierarchy point into the copy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,7 +16,7 @@ namespace UnityEngine
 
 		internal static Object clone(Object original, Transform parent, bool place, Vector3 position, Quaternion rotation)
 		{
-			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
+			if (original == null) throw new ArgumentException("Instantiate was given no object to copy");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
 			if (src == null)
 			{
@@ -73,7 +73,7 @@ namespace UnityEngine
 					if (typeof(Delegate).IsAssignableFrom(i.FieldType) || i.IsDefined(typeof(NonSerializedAttribute))) continue;
 					if (x == typeof(Transform) && (i.Name == "parent_tr" || i.Name == "children")) continue;
 					bool engine_field = x.Assembly == typeof(Object).Assembly;
-					if (engine_field || i.IsPublic || i.IsDefined(typeof(SerializeField))) list.Add(i);
+					if (engine_field || i.IsPublic) list.Add(i);
 				}
 			return fields_of[t] = list.ToArray();
 		}

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player's loop: the registry of live objects, the messages (Awake, OnEnable,
-// Start, FixedUpdate, physics, Update, coroutines, Invoke, LateUpdate), Destroy at the end of the frame
+// Start, FixedUpdate, physics, Update, coroutines, LateUpdate), Destroy at the end of the frame
 // and scene changes. Tests and the example drive it through Host.
 using System;
 using System.Collections.Generic;
@@ -11,8 +11,6 @@ namespace UnityEngine
 {
 	internal static class Engine
 	{
-		internal class Invocation { public string method; public float at, repeat; }
-
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<(Object o, float at)> doomed = new List<(Object, float)>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
@@ -169,12 +167,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in behaviours())
 			{
 				if (b.destroyed || !b.gameObject.activeInHierarchy) continue;
-				foreach (Invocation i in b.invokes.ToArray())
-				{
-					if (Time.time + 1e-5f < i.at || b.destroyed) continue;
-					if (i.repeat < 0) b.invokes.Remove(i); else i.at += Math.Max(i.repeat, 1e-4f);
-					call(b, i.method);
-				}
 				foreach (Coroutine c in b.coroutines.ToArray())
 				{
 					if (b.destroyed || !b.gameObject.activeInHierarchy) break;
@@ -193,11 +185,11 @@ namespace UnityEngine
 			Input.end_frame();
 		}
 
-		/// <summary>Destroys every object but those kept with DontDestroyOnLoad.</summary>
+		/// <summary>Destroys every object of the scene.</summary>
 		internal static void clear_scene()
 		{
 			foreach (GameObject g in objects.ToArray())
-				if (g.transform.parent_tr is null && !g.keep_on_load && !g.asset && !g.destroyed) destroy_now(g);
+				if (g.transform.parent_tr is null && !g.asset && !g.destroyed) destroy_now(g);
 			doomed.Clear();
 		}
 
@@ -211,7 +203,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		static float scaled_time, fixed_time, real_time, delta, unscaled_delta;
+		static float scaled_time, fixed_time, delta;
 		static bool in_fixed;
 		internal static float level_start;
 		public static float timeScale = 1f;
@@ -221,33 +213,23 @@ namespace UnityEngine
 		public static float time => in_fixed ? fixed_time : scaled_time;
 		public static float deltaTime => in_fixed ? fixedDeltaTime * timeScale : delta;
 		public static float fixedTime => fixed_time;
-		public static float unscaledDeltaTime => unscaled_delta;
-		public static float unscaledTime => real_time;
-		public static float realtimeSinceStartup => real_time;
-		public static float smoothDeltaTime => delta;
 		public static float timeSinceLevelLoad => scaled_time - level_start;
 
 		internal static void begin_frame(float dt)
 		{
 			frameCount++;
-			unscaled_delta = dt; real_time += dt;
 			delta = Math.Min(dt, maximumDeltaTime) * timeScale;
 			scaled_time += delta;
 		}
 		internal static void begin_fixed() { fixed_time += fixedDeltaTime; in_fixed = true; }
 		internal static void end_fixed() { in_fixed = false; }
-		internal static void reset() { scaled_time = fixed_time = real_time = delta = unscaled_delta = level_start = 0; frameCount = 0; timeScale = 1; in_fixed = false; }
+		internal static void reset() { scaled_time = fixed_time = delta = level_start = 0; frameCount = 0; timeScale = 1; in_fixed = false; }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) => Host.write(message?.ToString());
-		public static void Log(object message, Object context) => Log(message);
-		public static void LogWarning(object message) => Host.write("warning: " + message);
-		public static void LogError(object message) => Host.write("error: " + message);
 		public static void LogException(Exception e) => Host.write("exception: " + e);
-		public static void DrawLine(Vector3 a, Vector3 b, Color c = default, float t = 0) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c = default, float t = 0) { }
 	}
 
 	public static class Application
@@ -255,27 +237,19 @@ namespace UnityEngine
 		/// <summary>The page address the game runs on; the host sets it (Host.page_url).</summary>
 		public static string absoluteURL => Host.page_url ?? "";
 		public static bool isPlaying => true;
-		public static bool isMobilePlatform => false;
-		public static int targetFrameRate = -1;
-		public static bool runInBackground;
-		public static bool quit_asked { get; private set; }
-		public static void Quit() { quit_asked = true; Debug.Log("Application.Quit"); PlayerPrefs.Save(); }
-		public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
+		public static void Quit() { Debug.Log("Application.Quit"); PlayerPrefs.Save(); }
 	}
 
 	public static class Screen
 	{
 		public static int width = 1280, height = 720;
-		public static bool fullScreen;
 	}
 
 	public enum CursorMode { Auto, ForceSoftware }
-	public enum CursorLockMode { None, Locked, Confined }
 	public static class Cursor
 	{
 		public static Texture2D current;
 		public static bool visible = true;
-		public static CursorLockMode lockState;
 		public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode mode) => current = texture;
 	}
 }

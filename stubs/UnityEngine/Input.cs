@@ -28,7 +28,6 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static readonly List<Touch> touch_list = new List<Touch>();
-		public static bool multiTouchEnabled = true;
 
 		internal static void set_key(KeyCode k, bool pressed)
 		{
@@ -58,20 +57,11 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode k) => held.Contains(k);
 		public static bool GetKeyDown(KeyCode k) => down.Contains(k);
-		public static bool GetKeyUp(KeyCode k) => up.Contains(k);
-		public static bool GetKey(string k) => GetKey(parse(k));
 		public static bool GetKeyDown(string k) => GetKeyDown(parse(k));
-		public static bool GetKeyUp(string k) => GetKeyUp(parse(k));
 		static KeyCode parse(string k) => k == "space" ? KeyCode.Space : k == "escape" ? KeyCode.Escape : System.Enum.TryParse(k, true, out KeyCode c) ? c : KeyCode.None;
 		/// <summary>The first touch stands for mouse button 0, as Unity's mouse simulation does.</summary>
 		static bool touch0(int b, params TouchPhase[] phases) => b == 0 && touch_list.Count > 0 && phases.Contains(touch_list[0].phase);
 		public static bool GetMouseButton(int b) => GetKey(KeyCode.Mouse0 + b) || touch0(b, TouchPhase.Began, TouchPhase.Moved, TouchPhase.Stationary);
-		public static bool GetMouseButtonDown(int b) => GetKeyDown(KeyCode.Mouse0 + b) || touch0(b, TouchPhase.Began);
-		public static bool GetMouseButtonUp(int b) => GetKeyUp(KeyCode.Mouse0 + b) || touch0(b, TouchPhase.Ended, TouchPhase.Canceled);
-		public static bool anyKey => held.Count > 0;
-		public static bool anyKeyDown => down.Count > 0;
 		public static Touch[] touches => touch_list.ToArray();
-		public static int touchCount => touch_list.Count;
-		public static Touch GetTouch(int i) => touch_list[i];
 	}
 }

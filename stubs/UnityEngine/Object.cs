@@ -16,7 +16,6 @@ namespace UnityEngine
 
 		public virtual string name { get => object_name; set => object_name = value; }
 		internal Object shallow_copy() { var o = (Object)MemberwiseClone(); o.id = ++next_id; o.destroyed = false; return o; }
-		public int GetInstanceID() => id;
 
 		static bool dead(Object o) => o is null || o.destroyed;
 		public static bool operator ==(Object a, Object b) => dead(a) ? dead(b) : !dead(b) && ReferenceEquals(a, b);
@@ -28,21 +27,10 @@ namespace UnityEngine
 
 		public static void Destroy(Object o) => Destroy(o, 0f);
 		public static void Destroy(Object o, float t) { if (!dead(o)) Engine.destroy_later(o, t); }
-		public static void DestroyImmediate(Object o) { if (!dead(o)) Engine.destroy_now(o); }
-		public static void DontDestroyOnLoad(Object o)
-		{
-			GameObject g = o as GameObject ?? (o as Component)?.gameObject;
-			if (g != null) g.transform.root.gameObject.keep_on_load = true;
-		}
 
-		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.clone(original, null, false, Vector3.zero, Quaternion.identity);
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.clone(original, parent, false, Vector3.zero, Quaternion.identity);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.clone(original, null, true, position, rotation);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.clone(original, parent, true, position, rotation);
-		public static Object Instantiate(Object original) => Cloner.clone(original, null, false, Vector3.zero, Quaternion.identity);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.clone(original, null, true, position, rotation);
 
-		public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			var list = new List<T>();
@@ -56,21 +44,16 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum HideFlags { None, HideAndDontSave = 61 }
-
 	public class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool active_self = true;
-		internal bool keep_on_load;
 		/// <summary>An asset (a prefab): outside the scene, never found or updated; Instantiate copies it in.</summary>
 		internal bool asset;
 		Transform tr;
 
 		public int layer;
 		public string tag = "Untagged";
-		public HideFlags hideFlags;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
@@ -103,8 +86,6 @@ namespace UnityEngine
 			if (activeInHierarchy != was) Engine.hierarchy_activation(this, !was);
 		}
 
-		public bool CompareTag(string t) => tag == t;
-
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type t)
 		{
@@ -122,8 +103,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-		public Component GetComponent(Type t) => components.FirstOrDefault(t.IsInstanceOfType);
-		public Component GetComponent(string type_name) => components.FirstOrDefault(c => c.GetType().Name == type_name);
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 		public T GetComponentInChildren<T>(bool include_inactive = false) => GetComponentsInChildren<T>(include_inactive).FirstOrDefault();
 		public T[] GetComponentsInChildren<T>(bool include_inactive = false)
@@ -147,20 +126,8 @@ namespace UnityEngine
 			}
 			return default;
 		}
-		public T[] GetComponentsInParent<T>(bool include_inactive = false)
-		{
-			var list = new List<T>();
-			for (Transform t = tr; t != null; t = t.parent) list.AddRange(t.gameObject.GetComponents<T>());
-			return list.ToArray();
-		}
 
-		public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-			=> Engine.send(this, method, value, value != null);
-		public void SendMessage(string method, SendMessageOptions options) => Engine.send(this, method, null, false);
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (Transform t in tr.GetComponentsInChildren<Transform>()) Engine.send(t.gameObject, method, value, value != null);
-		}
+		public void SendMessage(string method) => Engine.send(this, method, null, false);
 
 		/// <summary>Finds an active object by name, or by a path "a/b/c" from a root ("/a/b" too).</summary>
 		public static GameObject Find(string path)
@@ -181,9 +148,6 @@ namespace UnityEngine
 			// a path starts at the top level; one that does not start with "/" may also start below it
 			return from(t => t.parent is null) ?? (path.StartsWith("/") ? null : from(t => !(t.parent is null)));
 		}
-		public static GameObject FindWithTag(string t) => FindGameObjectWithTag(t);
-		public static GameObject FindGameObjectWithTag(string t) => Engine.all_objects().FirstOrDefault(g => g.tag == t && g.activeInHierarchy);
-		public static GameObject[] FindGameObjectsWithTag(string t) => Engine.all_objects().Where(g => g.tag == t && g.activeInHierarchy).ToArray();
 	}
 
 	public class Component : Object
@@ -193,18 +157,12 @@ namespace UnityEngine
 		public Transform transform => game_object?.transform;
 		public override string name { get => game_object?.name; set { if (game_object != null) game_object.name = value; } }
 		public string tag { get => game_object.tag; set => game_object.tag = value; }
-		public bool CompareTag(string t) => game_object.tag == t;
 		public T GetComponent<T>() => game_object.GetComponent<T>();
-		public Component GetComponent(Type t) => game_object.GetComponent(t);
-		public Component GetComponent(string t) => game_object.GetComponent(t);
 		public T[] GetComponents<T>() => game_object.GetComponents<T>();
 		public T GetComponentInChildren<T>(bool include_inactive = false) => game_object.GetComponentInChildren<T>(include_inactive);
 		public T[] GetComponentsInChildren<T>(bool include_inactive = false) => game_object.GetComponentsInChildren<T>(include_inactive);
 		public T GetComponentInParent<T>() => game_object.GetComponentInParent<T>();
-		public T[] GetComponentsInParent<T>(bool include_inactive = false) => game_object.GetComponentsInParent<T>(include_inactive);
-		public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => game_object.SendMessage(method, value, options);
-		public void SendMessage(string method, SendMessageOptions options) => game_object.SendMessage(method, options);
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => game_object.BroadcastMessage(method, value, options);
+		public void SendMessage(string method) => game_object.SendMessage(method);
 	}
 
 	public class Behaviour : Component

@@ -10,8 +10,6 @@ namespace UnityEngine
 {
 	public enum ForceMode2D { Force, Impulse }
 	public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-	public enum RigidbodyInterpolation2D { None, Interpolate, Extrapolate }
-	public enum CollisionDetectionMode2D { Discrete, Continuous }
 	[Flags]
 	public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeRotation = 4, FreezeAll = 7 }
 
@@ -23,8 +21,6 @@ namespace UnityEngine
 		public RigidbodyType2D bodyType;
 		public bool simulated = true;
 		public RigidbodyConstraints2D constraints;
-		public RigidbodyInterpolation2D interpolation;
-		public CollisionDetectionMode2D collisionDetectionMode;
 		public Vector2 centerOfMass;
 		internal Vector2 force;
 		internal float torque;
@@ -69,12 +65,6 @@ namespace UnityEngine
 			Vector2 r = at - worldCenterOfMass;
 			AddTorque(r.x * f.y - r.y * f.x, mode);
 		}
-		public void MovePosition(Vector2 p) => position = p;
-		public void MoveRotation(float angle) => rotation = angle;
-		public void Sleep() { }
-		public void WakeUp() { }
-		public bool IsSleeping() => false;
-		public bool IsAwake() => true;
 
 		internal void integrate(float dt)
 		{
@@ -95,15 +85,11 @@ namespace UnityEngine
 		}
 	}
 
-	public class PhysicsMaterial2D : Object { public float friction = 0.4f, bounciness; }
 
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;
 		public Vector2 offset;
-		public bool usedByEffector;
-		public float density = 1f;
-		public PhysicsMaterial2D sharedMaterial;
 		public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
 		/// <summary>Corners of the shape in world space (for circles, the box around it).</summary>
 		internal virtual Vector2[] world_points() => new[] { (Vector2)transform.TransformPoint(offset) };
@@ -116,14 +102,11 @@ namespace UnityEngine
 				return new Bounds(new Vector3((x0 + x1) / 2, (y0 + y1) / 2, transform.position.z), new Vector3(x1 - x0, y1 - y0, 0));
 			}
 		}
-		public bool OverlapPoint(Vector2 p) => Physics2D.contains(this, p);
-		public bool IsTouching(Collider2D other) => Physics2D.touching(this, other);
 	}
 
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = Vector2.one;
-		public float edgeRadius;
 		internal override Vector2[] world_points()
 		{
 			Vector2 h = size / 2;
@@ -150,17 +133,12 @@ namespace UnityEngine
 	public class PolygonCollider2D : Collider2D
 	{
 		public Vector2[] points = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0, 0.5f) };
-		public int pathCount => 1;
-		public Vector2[] GetPath(int i) => points;
-		public void SetPath(int i, Vector2[] p) => points = p;
 		internal override Vector2[] world_points() => points.Select(v => (Vector2)transform.TransformPoint(v + offset)).ToArray();
 	}
 
 	public class EdgeCollider2D : Collider2D
 	{
 		public Vector2[] points = { new Vector2(-0.5f, 0), new Vector2(0.5f, 0) };
-		public float edgeRadius;
-		public int pointCount => points.Length;
 		internal override Vector2[] world_points() => points.Select(v => (Vector2)transform.TransformPoint(v + offset)).ToArray();
 	}
 
@@ -169,7 +147,6 @@ namespace UnityEngine
 		public Vector2 point, normal, relativeVelocity;
 		public Collider2D collider, otherCollider;
 		public Rigidbody2D rigidbody, otherRigidbody;
-		public float separation;
 	}
 
 	/// <summary>A collision as seen from otherCollider (the receiver); collider is the one it touched.</summary>
@@ -182,26 +159,16 @@ namespace UnityEngine
 		public bool enabled = true;
 		public GameObject gameObject => collider.gameObject;
 		public Transform transform => collider.transform;
-		public int contactCount => contacts.Length;
-		public ContactPoint2D GetContact(int i) => contacts[i];
 	}
 
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point, normal, centroid;
-		public float distance, fraction;
-		public Transform transform => collider?.transform;
-		public Rigidbody2D rigidbody => collider?.attachedRigidbody;
+		public Vector2 point;
 		public static implicit operator bool(RaycastHit2D h) => h.collider != null;
 	}
 
-	public struct RaycastHit
-	{
-		public Vector3 point, normal;
-		public float distance;
-		public Transform transform;
-	}
+	public struct RaycastHit { }
 
 	public struct LayerMask
 	{
@@ -219,17 +186,12 @@ namespace UnityEngine
 			return names.Count - 1;
 		}
 		public static string LayerToName(int layer) => layer >= 0 && layer < names.Count ? names[layer] : "";
-		public static int GetMask(params string[] layers) => layers.Aggregate(0, (m, l) => m | 1 << NameToLayer(l));
 	}
 
 	public static class Physics2D
 	{
 		public static Vector2 gravity = new Vector2(0, -9.81f);
-		public static bool queriesHitTriggers = true;
-		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
 		static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
-		static readonly HashSet<int> ignored_layers = new HashSet<int>();
 		static Dictionary<(Collider2D, Collider2D), bool> touching_now = new Dictionary<(Collider2D, Collider2D), bool>();
 
 		static (int, int) key(int a, int b) => a < b ? (a, b) : (b, a);
@@ -239,14 +201,8 @@ namespace UnityEngine
 			if (ignore) ignored.Add(key(a.id, b.id)); else ignored.Remove(key(a.id, b.id));
 		}
 		public static bool GetIgnoreCollision(Collider2D a, Collider2D b) => ignored.Contains(key(a.id, b.id));
-		public static void IgnoreLayerCollision(int a, int b, bool ignore = true)
-		{
-			int k = Math.Min(a, b) * 32 + Math.Max(a, b);
-			if (ignore) ignored_layers.Add(k); else ignored_layers.Remove(k);
-		}
-		public static bool GetIgnoreLayerCollision(int a, int b) => ignored_layers.Contains(Math.Min(a, b) * 32 + Math.Max(a, b));
 
-		internal static void reset() { ignored.Clear(); ignored_layers.Clear(); touching_now.Clear(); gravity = new Vector2(0, -9.81f); }
+		internal static void reset() { ignored.Clear(); touching_now.Clear(); gravity = new Vector2(0, -9.81f); }
 
 		static IEnumerable<Collider2D> live_colliders() =>
 			Engine.all_objects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToArray();
@@ -274,8 +230,6 @@ namespace UnityEngine
 			return (p - q).magnitude <= c.world_radius;
 		}
 
-		internal static bool touching(Collider2D a, Collider2D b) => touching_now.ContainsKey((a, b)) || touching_now.ContainsKey((b, a));
-
 		/// <summary>Whether a pair takes part in contacts at all, and whether as a trigger pair.</summary>
 		static bool pair(Collider2D a, Collider2D b, out bool trigger)
 		{
@@ -284,7 +238,7 @@ namespace UnityEngine
 			if (ra == null && rb == null) return false;
 			if (ra != null && ra == rb) return false;
 			if ((ra != null && !ra.simulated) || (rb != null && !rb.simulated)) return false;
-			if (ignored.Contains(key(a.id, b.id)) || GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) return false;
+			if (ignored.Contains(key(a.id, b.id))) return false;
 			if (!trigger)
 			{
 				bool dyn_a = ra != null && ra.bodyType == RigidbodyType2D.Dynamic, dyn_b = rb != null && rb.bodyType == RigidbodyType2D.Dynamic;
@@ -360,8 +314,6 @@ namespace UnityEngine
 			return new Collision2D { collider = other, otherCollider = self, rigidbody = ro, otherRigidbody = rs, relativeVelocity = rel, contacts = new[] { cp } };
 		}
 
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => Raycast(origin, direction, Mathf.Infinity, DefaultRaycastLayers);
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) => Raycast(origin, direction, distance, DefaultRaycastLayers);
 		/// <summary>The nearest collider on the layers in the mask along the ray; a zero direction tests the point.</summary>
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
@@ -370,35 +322,31 @@ namespace UnityEngine
 			Vector2 dir = direction.normalized;
 			foreach (Collider2D c in live_colliders())
 			{
-				if ((layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && !queriesHitTriggers)) continue;
-				if (contains(c, origin)) { if (best_d > 0) { best_d = 0; best = hit(c, origin, -dir, 0, distance); } continue; }
+				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				if (contains(c, origin)) { if (best_d > 0) { best_d = 0; best = new RaycastHit2D { collider = c, point = origin }; } continue; }
 				if (dir == Vector2.zero) continue;
 				Bounds b = c.bounds;
-				float t0 = 0, t1 = distance; int axis = -1;
+				float t0 = 0, t1 = distance;
 				for (int k = 0; k < 2; k++)
 				{
 					float o = k == 0 ? origin.x : origin.y, v = k == 0 ? dir.x : dir.y, lo = k == 0 ? b.min.x : b.min.y, hi = k == 0 ? b.max.x : b.max.y;
 					if (Math.Abs(v) < 1e-8f) { if (o < lo || o > hi) { t0 = float.MaxValue; break; } continue; }
 					float ta = (lo - o) / v, tb = (hi - o) / v;
 					if (ta > tb) (ta, tb) = (tb, ta);
-					if (ta > t0) { t0 = ta; axis = k; }
+					t0 = Math.Max(t0, ta);
 					t1 = Math.Min(t1, tb);
 				}
 				if (t0 > t1 || t0 >= best_d) continue;
-				Vector2 n = axis == 0 ? new Vector2(-Mathf.Sign(dir.x), 0) : new Vector2(0, -Mathf.Sign(dir.y));
-				best_d = t0; best = hit(c, origin + dir * t0, n, t0, distance);
+				best_d = t0; best = new RaycastHit2D { collider = c, point = origin + dir * t0 };
 			}
 			return best;
 		}
-		static RaycastHit2D hit(Collider2D c, Vector2 p, Vector2 n, float d, float max) =>
-			new RaycastHit2D { collider = c, point = p, normal = n, distance = d, centroid = p, fraction = float.IsInfinity(max) ? 0 : d / max };
 	}
 
 	public class Joint2D : Behaviour
 	{
 		public Rigidbody2D connectedBody;
 		public bool enableCollision;
-		public float breakForce = Mathf.Infinity, breakTorque = Mathf.Infinity;
 		public Rigidbody2D attachedRigidbody => GetComponent<Rigidbody2D>();
 	}
 	public class AnchoredJoint2D : Joint2D
@@ -408,17 +356,14 @@ namespace UnityEngine
 	}
 	public struct JointAngleLimits2D { public float min, max; }
 	public struct JointMotor2D { public float motorSpeed, maxMotorTorque; }
-	public struct JointSuspension2D { public float dampingRatio, frequency, angle; }
 	public class HingeJoint2D : AnchoredJoint2D
 	{
 		public JointAngleLimits2D limits;
 		public bool useLimits, useMotor;
 		public JointMotor2D motor;
-		public float jointAngle => transform.eulerAngles.z - (connectedBody != null ? connectedBody.transform.eulerAngles.z : 0);
 	}
 	public class FixedJoint2D : AnchoredJoint2D
 	{
-		public float dampingRatio, frequency;
 		Rigidbody2D held;
 		Vector3 at;
 		/// <summary>Keeps the body where it was on the connected body when the joint took hold.</summary>
@@ -433,10 +378,6 @@ namespace UnityEngine
 	}
 	public class WheelJoint2D : AnchoredJoint2D
 	{
-		public JointSuspension2D suspension;
-		public bool useMotor;
 		public JointMotor2D motor;
 	}
-	public class DistanceJoint2D : AnchoredJoint2D { public float distance = 1f; public bool maxDistanceOnly; }
-	public class SpringJoint2D : AnchoredJoint2D { public float distance = 1f, dampingRatio, frequency; }
 }

@@ -13,10 +13,7 @@ namespace UnityEngine
 	{
 		public Rect rect = new Rect(0, 0, 100, 100);
 		public float pixelsPerUnit = 100f;
-		public Vector2 pivot = new Vector2(50, 50);
-		public Texture2D texture;
 		public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0));
-		public static Sprite Create(Texture2D t, Rect r, Vector2 pivot, float ppu = 100f) => new Sprite { texture = t, rect = r, pivot = pivot, pixelsPerUnit = ppu };
 	}
 
 	public class Shader : Object { public static Shader Find(string n) => new Shader { name = n }; }
@@ -29,13 +26,10 @@ namespace UnityEngine
 		public Material() { name = "Sprites-Default"; }
 		public Material(Material m) { name = m.name; color = m.color; shader = m.shader; renderQueue = m.renderQueue; }
 		public Material(Shader s) { shader = s; name = s?.name ?? ""; }
-		public void SetColor(string p, Color c) => color = c;
-		public Color GetColor(string p) => color;
 		public void SetFloat(string p, float v) { }
 	}
 
 	public enum SpriteMaskInteraction { None, VisibleInsideMask, VisibleOutsideMask }
-	public enum SpriteDrawMode { Simple, Sliced, Tiled }
 
 	public class Renderer : Component
 	{
@@ -43,8 +37,6 @@ namespace UnityEngine
 		public string sortingLayerName = "Default";
 		public int sortingOrder;
 		public Material material = new Material();
-		public Material sharedMaterial { get => material; set => material = value; }
-		public Material[] materials { get => new[] { material }; set => material = value.FirstOrDefault(); }
 		internal virtual Vector2 local_size => Vector2.one;
 		public virtual Bounds bounds
 		{
@@ -69,8 +61,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
-		public SpriteDrawMode drawMode;
 		public SpriteMaskInteraction maskInteraction;
 		Vector2 drawn_size;
 		bool sized;
@@ -91,36 +81,21 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		Vector3[] points = new Vector3[2];
-		public float startWidth = 1, endWidth = 1, widthMultiplier = 1;
-		public Color startColor = Color.white, endColor = Color.white;
-		public bool useWorldSpace = true, loop;
-		public int positionCount { get => points.Length; set => Array.Resize(ref points, value); }
 		public void SetPosition(int i, Vector3 p) => points[i] = p;
 		public Vector3 GetPosition(int i) => points[i];
-		public void SetPositions(Vector3[] p) => points = (Vector3[])p.Clone();
-		public int GetPositions(Vector3[] p) { Array.Copy(points, p, Math.Min(p.Length, points.Length)); return points.Length; }
 	}
 
 	public class TrailRenderer : Renderer
 	{
 		public float time = 5f, startWidth = 1, endWidth = 1;
-		public bool emitting = true;
-		public Color startColor = Color.white, endColor = Color.white;
 		public void Clear() { }
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
-		public Color backgroundColor = Color.black;
-		public float depth, nearClipPlane = 0.3f, farClipPlane = 1000f;
-		public CameraClearFlags clearFlags;
 		public float aspect => (float)Screen.width / Screen.height;
-		public int pixelWidth => Screen.width;
-		public int pixelHeight => Screen.height;
 
 		public static Camera main
 		{
@@ -150,7 +125,6 @@ namespace UnityEngine
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z));
 		public Vector3 WorldToScreenPoint(Vector3 w) { Vector3 v = WorldToViewportPoint(w); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
-		public Vector3 ScreenToViewportPoint(Vector3 s) => new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
 	}
 
 	public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
@@ -158,22 +132,15 @@ namespace UnityEngine
 	/// <summary>Particles are not simulated: the system keeps whether it plays, and what it emitted.</summary>
 	public class ParticleSystem : Component
 	{
-		public bool playOnAwake = true, loop;
-		public float duration = 1f;
 		internal bool playing;
 		internal float played;
 		public int emitted;
 		public bool isPlaying => playing;
-		public bool isStopped => !playing;
-		public bool isEmitting => playing;
-		public int particleCount => playing ? Math.Max(emitted, 1) : 0;
 		public void Play() => Play(true);
 		public void Play(bool with_children) { playing = true; played = Time.time; if (with_children) foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.Play(false); }
 		public void Stop() => Stop(true);
 		public void Stop(bool with_children, ParticleSystemStopBehavior how = ParticleSystemStopBehavior.StopEmitting) { playing = false; if (with_children) foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.Stop(false); }
-		public void Pause() => playing = false;
 		public void Clear() => emitted = 0;
-		public void Emit(int count) => emitted += count;
 	}
 }
 

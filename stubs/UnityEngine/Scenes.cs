@@ -17,7 +17,6 @@ namespace UnityEngine
 		public bool allowSceneActivation = true;
 		public float progress { get; internal set; }
 		public bool isDone { get; internal set; }
-		public int priority;
 		public event Action<AsyncOperation> completed;
 
 		/// <summary>Loading takes a few frames; the scene waits at 0.9 until activation is allowed.</summary>
@@ -63,7 +62,6 @@ namespace UnityEngine
 		public static float GetFloat(string k, float d = 0f) => all().TryGetValue(k, out string v) && v[0] == 'f' ? float.Parse(v.Substring(1), CultureInfo.InvariantCulture) : d;
 		public static string GetString(string k, string d = "") => all().TryGetValue(k, out string v) && v[0] == 's' ? v.Substring(1) : d;
 		public static bool HasKey(string k) => all().ContainsKey(k);
-		public static void DeleteKey(string k) => all().Remove(k);
 		public static void DeleteAll() => all().Clear();
 		public static void Save()
 		{
@@ -92,7 +90,6 @@ namespace UnityEngine
 			if (blank != null) { blank.name = path.Split('/').Last(); registered.TryAdd(path, blank); } // one asset per path
 			return blank;
 		}
-		public static void UnloadUnusedAssets() { }
 	}
 }
 
@@ -129,7 +126,7 @@ namespace UnityEngine.SceneManagement
 		{
 			if (!Host.builders.TryGetValue(name, out Action build))
 			{
-				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+				Debug.Log("error: no scene " + name + " is registered with the host");
 				return;
 			}
 			Engine.clear_scene();

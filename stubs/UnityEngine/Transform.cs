@@ -23,13 +23,7 @@ namespace UnityEngine
 		public int childCount => children.Count;
 		public Transform GetChild(int i) => children[i];
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-		public int GetSiblingIndex() => parent_tr is null ? 0 : parent_tr.children.IndexOf(this);
-		public void SetSiblingIndex(int i) { if (parent_tr is null) return; parent_tr.children.Remove(this); parent_tr.children.Insert(System.Math.Min(i, parent_tr.children.Count), this); }
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
-		public bool IsChildOf(Transform p) { for (Transform t = this; t is not null; t = t.parent_tr) if (t == p) return true; return false; }
 
-		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool world_position_stays)
 		{
 			if (p is not null && p.destroyed) p = null;
@@ -60,8 +54,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) => Find(path);
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null); }
 
 		public Vector3 position
 		{
@@ -87,25 +79,13 @@ namespace UnityEngine
 			return new Vector3(div(v.x, s.x), div(v.y, s.y), div(v.z, s.z));
 		}
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-		public Vector3 TransformVector(Vector3 d) => rotation * Vector3.Scale(lossyScale, d);
-		public void Translate(Vector3 d) => position += rotation * d;
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-		public void Rotate(Vector3 e) => localRotation = localRotation * Quaternion.Euler(e);
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-		public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
 	}
 
 	/// <summary>A UI rectangle: anchored position and size inside its parent.</summary>
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta = new Vector2(100, 100);
-		public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
 		public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
 		public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
-		public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
-		public Vector2 offsetMin { get => anchoredPosition - sizeDelta * pivot; set { } }
-		public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size) { if (axis == Axis.Horizontal) sizeDelta.x = size; else sizeDelta.y = size; }
-		public enum Axis { Horizontal, Vertical }
 	}
 }
