@@ -26,13 +26,13 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 		static readonly List<Touch> touch_list = new List<Touch>();
 
 		internal static void set_key(KeyCode k, bool pressed)
 		{
 			if (pressed && held.Add(k)) down.Add(k);
-			if (!pressed && held.Remove(k)) up.Add(k);
+			if (!pressed) held.Remove(k);
 		}
 		internal static void set_touch(int finger, Vector2 position, TouchPhase phase)
 		{
@@ -44,7 +44,7 @@ namespace UnityEngine
 		/// <summary>After a frame: keys pressed stay held, ended touches go, the others stand still.</summary>
 		internal static void end_frame()
 		{
-			down.Clear(); up.Clear();
+			down.Clear();
 			touch_list.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
 			for (int i = 0; i < touch_list.Count; i++)
 			{
@@ -53,15 +53,14 @@ namespace UnityEngine
 				touch_list[i] = t;
 			}
 		}
-		internal static void reset() { held.Clear(); down.Clear(); up.Clear(); touch_list.Clear(); }
+		internal static void reset() { held.Clear(); down.Clear(); touch_list.Clear(); }
 
 		public static bool GetKey(KeyCode k) => held.Contains(k);
 		public static bool GetKeyDown(KeyCode k) => down.Contains(k);
 		public static bool GetKeyDown(string k) => GetKeyDown(parse(k));
 		static KeyCode parse(string k) => k == "space" ? KeyCode.Space : k == "escape" ? KeyCode.Escape : System.Enum.TryParse(k, true, out KeyCode c) ? c : KeyCode.None;
-		/// <summary>The first touch stands for mouse button 0, as Unity's mouse simulation does.</summary>
-		static bool touch0(int b, params TouchPhase[] phases) => b == 0 && touch_list.Count > 0 && phases.Contains(touch_list[0].phase);
-		public static bool GetMouseButton(int b) => GetKey(KeyCode.Mouse0 + b) || touch0(b, TouchPhase.Began, TouchPhase.Moved, TouchPhase.Stationary);
+		/// <summary>The first touch also holds mouse button 0, as Unity's mouse simulation does.</summary>
+		public static bool GetMouseButton(int b) => GetKey(KeyCode.Mouse0 + b) || (b == 0 && touch_list.Count > 0 && touch_list[0].phase != TouchPhase.Ended && touch_list[0].phase != TouchPhase.Canceled);
 		public static Touch[] touches => touch_list.ToArray();
 	}
 }
