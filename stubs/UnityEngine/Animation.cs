@@ -14,7 +14,6 @@ namespace UnityEngine
 		public bool IsTag(string tag) => false;
 	}
 
-
 	public class Animator : Behaviour
 	{
 		public float speed = 1f;

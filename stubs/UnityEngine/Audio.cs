@@ -14,7 +14,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f, time;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop;
 		bool playing;
 		/// <summary>One-shots still sounding, with the time left.</summary>
 		[System.NonSerialized] public readonly List<(AudioClip clip, float left)> one_shots = new List<(AudioClip, float)>();
@@ -55,7 +55,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
-
 	public class AudioMixer : Object
 	{
 		readonly Dictionary<string, float> values = new Dictionary<string, float>();

@@ -84,7 +84,6 @@ namespace UnityEngine
 		public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
 	}
 
-
 	public struct Quaternion
 	{
 		public float x, y, z, w;
@@ -170,7 +169,6 @@ namespace UnityEngine
 		public override int GetHashCode() => HashCode.Combine(r, g, b, a);
 		public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
 	}
-
 
 	public struct Rect
 	{

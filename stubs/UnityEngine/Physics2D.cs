@@ -85,7 +85,6 @@ namespace UnityEngine
 		}
 	}
 
-
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;

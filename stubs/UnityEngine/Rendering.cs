@@ -76,7 +76,7 @@ namespace UnityEngine
 	/// <summary>The renderer each particle system has beside it (sorting of the particles).</summary>
 	public class ParticleSystemRenderer : Renderer { }
 
-	public class SpriteMask : Renderer { public Sprite sprite; public bool isCustomRangeActive; }
+	public class SpriteMask : Renderer { public Sprite sprite; }
 
 	public class LineRenderer : Renderer
 	{
@@ -85,12 +85,7 @@ namespace UnityEngine
 		public Vector3 GetPosition(int i) => points[i];
 	}
 
-	public class TrailRenderer : Renderer
-	{
-		public float time = 5f, startWidth = 1, endWidth = 1;
-		public void Clear() { }
-	}
-
+	public class TrailRenderer : Renderer { }
 
 	public class Camera : Behaviour
 	{
@@ -133,14 +128,11 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		internal bool playing;
-		internal float played;
-		public int emitted;
 		public bool isPlaying => playing;
 		public void Play() => Play(true);
-		public void Play(bool with_children) { playing = true; played = Time.time; if (with_children) foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.Play(false); }
+		public void Play(bool with_children) { playing = true; if (with_children) foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.Play(false); }
 		public void Stop() => Stop(true);
 		public void Stop(bool with_children, ParticleSystemStopBehavior how = ParticleSystemStopBehavior.StopEmitting) { playing = false; if (with_children) foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.Stop(false); }
-		public void Clear() => emitted = 0;
 	}
 }
 
