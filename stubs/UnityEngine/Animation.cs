@@ -9,9 +9,6 @@ namespace UnityEngine
 		internal string state;
 		public float normalizedTime, length, speed;
 		public bool IsName(string name) => state == name || (state != null && state.EndsWith("." + name));
-		public int shortNameHash => Animator.StringToHash(state ?? "");
-		public int fullPathHash => Animator.StringToHash("Base Layer." + state);
-		public bool IsTag(string tag) => false;
 	}
 
 	public class Animator : Behaviour
@@ -37,7 +34,6 @@ namespace UnityEngine
 		}
 		/// <summary>The state the animator is crossing to; without a controller there is none.</summary>
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) => default;
-		public static int StringToHash(string s) => s.GetHashCode();
 
 		public void SetTrigger(string n) => triggers.Add(n);
 		public void SetBool(string n, bool v) => parameters[n] = v;

@@ -176,7 +176,6 @@ namespace UnityEngine
 		public Rect(float x, float y, float w, float h) { this.x = x; this.y = y; width = w; height = h; }
 		public Vector2 center => new Vector2(x + width / 2, y + height / 2);
 		public Vector2 size => new Vector2(width, height);
-		public float xMin => x; public float yMin => y; public float xMax => x + width; public float yMax => y + height;
 		public bool Contains(Vector2 p) => p.x >= x && p.x <= x + width && p.y >= y && p.y <= y + height;
 	}
 

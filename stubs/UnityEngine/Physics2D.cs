@@ -350,16 +350,13 @@ namespace UnityEngine
 	}
 	public class AnchoredJoint2D : Joint2D
 	{
-		public Vector2 anchor, connectedAnchor;
-		public bool autoConfigureConnectedAnchor = true;
+		public Vector2 anchor;
 	}
 	public struct JointAngleLimits2D { public float min, max; }
-	public struct JointMotor2D { public float motorSpeed, maxMotorTorque; }
 	public class HingeJoint2D : AnchoredJoint2D
 	{
 		public JointAngleLimits2D limits;
-		public bool useLimits, useMotor;
-		public JointMotor2D motor;
+		public bool useLimits;
 	}
 	public class FixedJoint2D : AnchoredJoint2D
 	{
@@ -375,8 +372,5 @@ namespace UnityEngine
 			own.velocity = held.velocity;
 		}
 	}
-	public class WheelJoint2D : AnchoredJoint2D
-	{
-		public JointMotor2D motor;
-	}
+	public class WheelJoint2D : AnchoredJoint2D { }
 }
