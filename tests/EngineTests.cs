@@ -99,11 +99,10 @@ public class EngineTests
 	public void An_exception_in_a_tween_callback_is_logged_and_the_level_plays_on()
 	{
 		uroven.postav(3);
-		Host.seconds(0.2f);
-		Host.tap(KeyCode.R); // before the fade-in has made _game's ao: the restart tween's callback throws
+		LeanTween.delayedCall(0.1f, () => throw new System.InvalidOperationException());
 		Host.seconds(3f);
-		Assert.IsType<System.NullReferenceException>(Assert.Single(Host.exceptions));
-		Assert.Contains(Host.log, l => l.StartsWith("exception: System.NullReferenceException"));
+		Assert.IsType<System.InvalidOperationException>(Assert.Single(Host.exceptions));
+		Assert.Contains(Host.log, l => l.StartsWith("exception: System.InvalidOperationException"));
 		Assert.Equal("level003", SceneManager.GetActiveScene().name);
 		Host.tap(KeyCode.R);
 		Assert.True(Host.until(() => SceneManager.GetActiveScene().name == "_scene_medzi", 2f));

@@ -193,6 +193,9 @@ public class LevelTests
 	public void J9_late_failure_asks_for_an_ad_Space_restarts_and_continue_leaves()
 	{
 		uroven.postav(4, null, buttony);
+		Host.seconds(0.2f);
+		Host.tap(KeyCode.R); // R before the fade-in has started the preload of the next scene
+		cez_medzi("level004");
 		stoj();
 		Host.tap(KeyCode.Space); // nothing to confirm while playing
 		Host.seconds(41f);

@@ -46,7 +46,8 @@ public class VehicleTests
 		Assert.Equal(0f, bar.color.a, 3);
 
 		aus.zivot = 0;
-		Host.frames(2);
+		Host.frame_time = 0.06f; Host.frames(1); Host.frame_time = 0.02f; // a slow frame: three physics steps before the destroy
+		Host.frames(1);
 		Assert.True(c<Rigidbody2D>("pankovia/panko_1").velocity.y > 0); // thrown out
 		Assert.Equal("SCORE: 200", c<TMPro.TextMeshProUGUI>("Canvas/score_txt").text);
 		Assert.True(c<Rigidbody2D>("bordel/vrak").velocity.y > 0);

@@ -112,15 +112,19 @@ public class WeaponTests
 		Assert.Equal(3, ikony());
 
 		// the rex bites the ammo box and swallows it: +5 rounds
-		box.SetActive(true);
-		zbrane.btn2(TouchPhase.Began); zbrane.huba("huba_otvorena"); Host.frames(3); // otvor_hubu: the mouth opens
-		zbrane.btn2(TouchPhase.Ended); zbrane.huba("huba_zatvorena"); Host.frames(3); // and snaps shut
-		zbrane.huba("huba_predmet"); // goto_huba_predmet: the box in the mouth
-		Assert.False(box.activeSelf);
-		Host.seconds(0.4f);
-		klik();
-		zbrane.huba("huba_zatvorena"); // after goto_huba_zozratie_predmetu
-		Host.seconds(1f);
+		void zjedz(GameObject box)
+		{
+			box.SetActive(true);
+			zbrane.btn2(TouchPhase.Began); zbrane.huba("huba_otvorena"); Host.frames(3); // otvor_hubu: the mouth opens
+			zbrane.btn2(TouchPhase.Ended); zbrane.huba("huba_zatvorena"); Host.frames(3); // and snaps shut
+			zbrane.huba("huba_predmet"); // goto_huba_predmet: the box in the mouth
+			Assert.False(box.activeSelf);
+			Host.seconds(0.4f);
+			klik();
+			zbrane.huba("huba_zatvorena"); // after goto_huba_zozratie_predmetu
+			Host.seconds(1f);
+		}
+		zjedz(box);
 		Assert.Equal(new[] { "rocketgun 3", "minigun 15" }, dc.weapon_bary_string);
 
 		// firing empties the minigun, the bar follows; at 0 it drops off, the rocketgun takes over
@@ -134,6 +138,13 @@ public class WeaponTests
 		Assert.NotNull(GameObject.Find("bordel/minigun(Clone)"));
 		Assert.Equal((false, true), (na_bokoch("minigun"), na_bokoch("rocketgun")));
 		Assert.Equal(100, ammobar().y, 1); // the empty bar leaves
+
+		// a rocket fired, then a minigun box: the rockets left stay as they are
+		klik();
+		Assert.Equal(2, dc.pocet_rakiet);
+		zjedz(zbrane.ammobox("minigun", 5));
+		Assert.Equal(new[] { "rocketgun 2", "minigun 5" }, dc.weapon_bary_string);
+		Assert.Equal((2, 5), (dc.pocet_rakiet, dc.pocet_striel_minigun));
 		bez_chyb();
 	}
 
@@ -210,7 +221,9 @@ public class WeaponTests
 		Assert.True(hra_sa("iskra")); // sparks
 		strel(-2, -3.5f, 180, true);
 		Assert.True(hra_sa("prach_sud")); // dust on the ground
-		for (int i = 0; i < 3; i++) strel(-2, 2, 180, true);
+		strel(-2, 2, 180, true);
+		Assert.Equal(80, bedna.GetComponent<rozbitie>().zivot, 1); // 20 a bullet
+		for (int i = 0; i < 4; i++) strel(-2, 2, 180, true);
 		Assert.True(GameObject.Find("objekty/bedna_drevena/crepiny_drevo").activeSelf); // broken at 0
 		strel(3, 0, 180, false, 1);
 		Assert.Equal(90, dc.zivot, 1); // an enemy bullet hurts the rex

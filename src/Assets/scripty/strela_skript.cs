@@ -230,7 +230,6 @@ public class strela_skript : MonoBehaviour
         //
         if (moja_strela && v_pohybe && other.tag == "drevo")
         {
-            other.GetComponent<rozbitie>().zivot -= 20f;
 
 			if (typ_strely != 13) {
 				prach.transform.position = gameObject.transform.position;

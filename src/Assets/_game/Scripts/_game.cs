@@ -440,10 +440,15 @@ public class _game : MonoBehaviour
 	}
 	public void spusti_nacitanu_scenu()
 	{
+		LeanTween.cancel(zakrytie);
 		LeanTween.alpha(zakrytie, 0, 0);
 		zakrytie.gameObject.SetActive(true);
 		LeanTween.alpha(zakrytie, 1.0f, 0.5f).setOnComplete(() =>
 		{
+			if (ao == null)
+			{
+				ao = SceneManager.LoadSceneAsync("_scene_medzi");
+			}
 			ao.allowSceneActivation = true;
 		});
 
@@ -531,7 +536,7 @@ public class _game : MonoBehaviour
 			ukaz_blesk();
 		}
 
-		LeanTween.delayedCall(3.5f, () =>
+		LeanTween.delayedCall(box, 3.5f, () =>
 		{
 			_moje.tween_alpha_tmpro(box.gameObject, 0, 1);
 			LeanTween.alpha(sipka, 0f, 1f);

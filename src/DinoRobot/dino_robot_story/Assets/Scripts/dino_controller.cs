@@ -342,7 +342,7 @@ public class dino_controller : MonoBehaviour
         }
     }
     public void odpadni_zbran(string zbran) {
-        GameObject zbran_copy = new GameObject();
+        GameObject zbran_copy = null;
 
         if (zbran == "minigun") {
             zbran_copy = Instantiate(minigun, minigun.transform.position, minigun.transform.rotation) as GameObject;

@@ -179,6 +179,7 @@ public class auto_skript : MonoBehaviour
             vybuch_moj.transform.parent = bordel;
             vybuch_moj.SetActive(true);
             Destroy(gameObject);
+            enabled = false;
         }
         detekuj_rozpucenie();
     }
