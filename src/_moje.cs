@@ -31,11 +31,12 @@ public class _moje{
     public static void tween_alpha_tmpro(GameObject go, float to_alpha, float time ){
 
 		Color f;
-		Color t = new Color (1f, 1f, 1f, to_alpha);
+		Color t;
         //iba text
         if (go.GetComponent<TMPro.TextMeshProUGUI>() != null)
         {
             f = go.GetComponent<TMPro.TextMeshProUGUI>().color;
+            t = new Color(f.r, f.g, f.b, to_alpha);
             LeanTween.value(go, f, t, time).setOnUpdate((Color val) =>
             {
                 go.GetComponent<TMPro.TextMeshProUGUI>().color = val;
@@ -44,6 +45,7 @@ public class _moje{
         else
         {
             f = go.GetComponent<TMPro.TextMeshPro>().color;
+            t = new Color(f.r, f.g, f.b, to_alpha);
             LeanTween.value(go, f, t, time).setOnUpdate((Color val) =>
             {
                 go.GetComponent<TMPro.TextMeshPro>().color = val;

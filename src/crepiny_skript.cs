@@ -31,7 +31,7 @@ public class crepiny_skript : MonoBehaviour {
 
 		float rozpatie = (max_uhol - min_uhol) / pocet_crepin;
 
-		for (int i = 0; i <= pocet_crepin; i++) {
+		for (int i = 0; i < pocet_crepin; i++) {
 			float uhol = min_uhol + i  * rozpatie;
 
 			GameObject obj = GameObject.Instantiate (vzor, vzor.transform.position, vzor.transform.rotation);

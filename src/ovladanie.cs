@@ -104,7 +104,7 @@ public class _ovladanie : MonoBehaviour {
 				}
 			}
 
-			if (touchPhase ==  TouchPhase.Ended) {
+			if (touchPhase ==  TouchPhase.Ended || touchPhase == TouchPhase.Canceled) {
 				idcko01 = -999;
 				btn01_down = false;
 				btn01_released = true;
@@ -150,7 +150,7 @@ public class _ovladanie : MonoBehaviour {
 				stred02_nevid.position =  (Vector2)Camera.main.ScreenToWorldPoint(touchPosition);
 			}
 
-			if (touchPhase ==  TouchPhase.Ended) {
+			if (touchPhase ==  TouchPhase.Ended || touchPhase == TouchPhase.Canceled) {
 				idcko02 = -999;
 				btn02_down = false;
 				btn02_released = true;

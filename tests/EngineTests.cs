@@ -118,8 +118,8 @@ public class EngineTests
 		SpriteRenderer a = Host.make("a", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>(), b = Host.make("b", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
 		_moje.krvavnicka(a.transform); _moje.krvavnicka(b.transform); // blood decals: their script gives the body the "surface" material
 		Host.frames(1);
-		Assert.Same(a.material, b.material);
-		Assert.Equal(3002, a.material.renderQueue);
+		Assert.Same(Resources.Load("surface", typeof(Material)), Resources.Load("surface", typeof(Material)));
+		Assert.Equal((3001, 3001), (a.material.renderQueue, b.material.renderQueue)); // each on its own copy of it
 	}
 
 	[Fact]

@@ -42,7 +42,7 @@ public class EnvironmentTests
 		Assert.True(bedna.transform.Find("TrailsWhite").GetComponent<ParticleSystem>().isPlaying);
 		Assert.Equal("SCORE: 150", GameObject.Find("Canvas/score_txt").GetComponent<TextMeshProUGUI>().text);
 		Transform[] crepiny = v_bordeli("crepina(Clone)"); // copies of the shard flung in a fan
-		Assert.Equal(5, crepiny.Length);
+		Assert.Equal(4, crepiny.Length);
 		Assert.Contains(crepiny, c => c.GetComponent<Rigidbody2D>().velocity.x > 3);
 		Assert.Contains(crepiny, c => c.GetComponent<Rigidbody2D>().velocity.x < -3);
 		Assert.True(zvuci("bedna_drevena/crepiny_drevo/gramec"));

@@ -64,7 +64,7 @@ public class bombarder2_skript : MonoBehaviour {
 		}
 
 		kadencia -= Time.deltaTime;
-		if (kadencia < 0 && Mathf.Abs(vzd)<10 && rex.GetComponent<dino_controller>().zivot >= 0){
+		if (kadencia < 0 && Mathf.Abs(vzd)<10 && rex.GetComponent<dino_controller>().zivot > 0){
 			kadencia = kadencia_original;
 			vytvor_strely.vypusti_raketu(hlaven, 1, false, Vector2.zero, true);
 			_moje.vytvor_objekt("vybuch_moj_velmi_maly2", hlaven.transform.position, 0);

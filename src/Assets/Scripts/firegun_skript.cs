@@ -32,6 +32,12 @@ public class firegun_skript : MonoBehaviour
 
 		if (dino_controller.strielanie_zakazane() == true)
 		{
+			if (cas_ohna > 0)
+			{
+				ps.zastav("nitro_loop");
+			}
+			cas_vystrelu = 0;
+			cas_ohna = 0;
 			return;
 		}
 

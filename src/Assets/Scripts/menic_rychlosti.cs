@@ -40,12 +40,12 @@ public class menic_rychlosti : MonoBehaviour {
 	void vyhodnot_dotyk() {
 
 		if (pocet_dotykov > 0) {
-			if (pri_smere_doprava) {
+			if (pri_smere_doprava && max_rychlost_x != -1) {
 				if (rex_rb.velocity.x > max_rychlost_x * 1)
 					rex_rb.velocity = new Vector2 (max_rychlost_x, rex_rb.velocity.y);
 			}
 
-			if (pri_smere_dolava) {
+			if (pri_smere_dolava && max_rychlost_x != -1) {
 				if (rex_rb.velocity.x < max_rychlost_x * -1)
 					rex_rb.velocity = new Vector2 (max_rychlost_x * -1, rex_rb.velocity.y);
 			}

@@ -35,7 +35,9 @@ public class menic_zastavovacka : MonoBehaviour {
 
 		if (cekuj_eaten) {
 			if ((vlastne_eaten == 0 && _game.pocet_eaten == _game.to_eat) || (vlastne_eaten != 0 && _game.pocet_eaten == vlastne_eaten)) {
-				Destroy (gameObject);
+				if (!cekuj_destroyed) Destroy (gameObject);
+			} else {
+				return;
 			}
 		}
 

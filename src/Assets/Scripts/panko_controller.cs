@@ -257,6 +257,7 @@ public class panko_controller : MonoBehaviour
         kontroluj_zivot();
         urci_odpadnutie();
         if (aktivny == false) { return; }
+        nastav_padanie_ragdoll();
         if (odpadnuty == true) { return; }
 
 
@@ -270,7 +271,6 @@ public class panko_controller : MonoBehaviour
         nastav_polohu_clovek();
         urci_rychlost();
         nastav_padanie();
-        nastav_padanie_ragdoll();
 
         nastav_dvihanie_pusky();
 
@@ -742,7 +742,7 @@ public class panko_controller : MonoBehaviour
 
         for (int i = 0; i < pocet_brokov; i++)
         {
-            ustie.transform.rotation = Quaternion.Euler(vector0.x, vector0.y, uhol0 + (i * 6) - (pocet_brokov * 6 / 2));
+            ustie.transform.rotation = Quaternion.Euler(vector0.eulerAngles.x, vector0.eulerAngles.y, uhol0 + (i * 6) - ((pocet_brokov - 1) * 6 / 2));
             strely_skript.vypusti_strelu(ustie, 3, false, rb.velocity, 0.25f);
         }
 

@@ -38,7 +38,7 @@ public class tlakovka_skript : MonoBehaviour
 
 
         float distDivRadius = Vector2.Distance(exploPosition, rb.position);
-        float force = (radius - distDivRadius) / radius;
+        float force = Mathf.Max(0f, (radius - distDivRadius) / radius);
 
 
         force = force * sila;

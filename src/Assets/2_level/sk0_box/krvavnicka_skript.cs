@@ -4,7 +4,7 @@ public class krvavnicka_skript : MonoBehaviour
 {
 	void Start() 
 	{
-		Material surface = Resources.Load("surface", typeof(Material)) as Material;
+		Material surface = new Material(Resources.Load("surface", typeof(Material)) as Material);
 		surface.renderQueue = surface.renderQueue + 1;
 		transform.parent.GetComponent<SpriteRenderer>().material = surface;
 	}

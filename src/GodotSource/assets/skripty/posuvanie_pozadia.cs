@@ -22,7 +22,7 @@ public class posuvanie_pozadia : MonoBehaviour {
 	void Update () {
 		
 		float new_rex_x = rex.position.x;
-		Vector2 p = transform.position;	
+		Vector3 p = transform.position;	
 		
 		float odchylka = new_rex_x-original_rex_x;
 		

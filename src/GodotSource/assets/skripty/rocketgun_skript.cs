@@ -39,7 +39,7 @@ public class rocketgun_skript : MonoBehaviour {
 	
 	void Update () {		
 		
-		if (dino_controller.strielanie_zakazane()){ return; }
+		if (dino_controller.strielanie_zakazane()){ btn02_down_zaloha = _ovladanie.btn02_down; return; }
 		
 		if (dino_controller.nieco_pri_hube() && !strielanie && dino_controller.trvanie_otvorenia_huby<0.4f ){ return; }
 		

@@ -66,7 +66,7 @@ public class bombarder_skript : MonoBehaviour
 
         //bombardovanie
         kadencia -= Time.deltaTime;
-        if (kadencia < 0 && Mathf.Abs(vzd) < 10 && rex.GetComponent<dino_controller>().zivot >= 0)
+        if (kadencia < 0 && Mathf.Abs(vzd) < 10 && rex.GetComponent<dino_controller>().zivot > 0)
         {
             kadencia = kadencia_original;
             GameObject eins = Instantiate(bomba_vzor, bomba_vzor.transform.position, bomba_vzor.transform.rotation);
