@@ -154,7 +154,7 @@ public class LevelTests
 		_game.to_destroy = 3;
 		Host.seconds(1f);
 		Assert.Equal(pocet("destroyed", 0, 1), text("scalovacka/eaten_txt"));
-		_game.pocet_destroyed = 1; // as the broken boss does (J29)
+		_game.pocet_destroyed = 2; // the boss and one more broken between two checks (J29)
 		Host.seconds(0.7f);
 		Assert.True(find("Canvas/well_done").activeSelf);
 		Assert.Equal(0, zvuk("blesk").plays);

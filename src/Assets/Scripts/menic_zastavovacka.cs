@@ -34,7 +34,7 @@ public class menic_zastavovacka : MonoBehaviour {
 	void FixedUpdate () {
 
 		if (cekuj_eaten) {
-			if ((vlastne_eaten == 0 && _game.pocet_eaten == _game.to_eat) || (vlastne_eaten != 0 && _game.pocet_eaten == vlastne_eaten)) {
+			if ((vlastne_eaten == 0 && _game.pocet_eaten >= _game.to_eat) || (vlastne_eaten != 0 && _game.pocet_eaten >= vlastne_eaten)) {
 				if (!cekuj_destroyed) Destroy (gameObject);
 			} else {
 				return;
@@ -42,7 +42,7 @@ public class menic_zastavovacka : MonoBehaviour {
 		}
 
 		if (cekuj_destroyed) {
-			if ((vlastne_destroyed == 0 && _game.pocet_destroyed == _game.to_destroy) || (vlastne_destroyed != 0 && _game.pocet_destroyed == vlastne_destroyed)) {
+			if ((vlastne_destroyed == 0 && _game.pocet_destroyed >= _game.to_destroy) || (vlastne_destroyed != 0 && _game.pocet_destroyed >= vlastne_destroyed)) {
 				Destroy (gameObject);
 			}
 		}

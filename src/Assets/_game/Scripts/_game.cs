@@ -144,7 +144,7 @@ public class _game : MonoBehaviour
 		{
 			if (!level_destroyed)
 			{
-				if (pocet_eaten == to_eat)
+				if (pocet_eaten >= to_eat)
 				{
 					go_to_the_finish_ukazane = true;
 					print("go to pretoze pocet_eaten == to_eat");
@@ -153,7 +153,7 @@ public class _game : MonoBehaviour
 			}
 			if (level_destroyed)
 			{
-				if (pocet_destroyed == to_destroy)
+				if (pocet_destroyed >= to_destroy)
 				{
 					go_to_the_finish_ukazane = true;
 					if (!boss_level)
@@ -169,7 +169,7 @@ public class _game : MonoBehaviour
 				}
 			}
 
-			if (level_eaten && boss_level && pocet_eaten == to_eat)
+			if (level_eaten && boss_level && pocet_eaten >= to_eat)
 			{
 				print("zavolaj well_done pretoze boss_level== true && pocet_eaten == to_eat");
 				zavolaj_well_done();

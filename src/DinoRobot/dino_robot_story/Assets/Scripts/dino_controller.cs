@@ -803,20 +803,20 @@ public class dino_controller : MonoBehaviour
 
             if (skutocny_predmet_v_hube.name.IndexOf("minigun") > -1) {
                 vymaz_polozku_podla_substring("minigun");
-                weapon_bary_string.Add("minigun " + (pocet_striel_minigun + pridany_ammo));
+                weapon_bary_string.Add("minigun " + (pocet_striel_minigun += pridany_ammo));
             }
             if (skutocny_predmet_v_hube.name.IndexOf("lasergun") > -1) {
                 vymaz_polozku_podla_substring("lasergun");
-                weapon_bary_string.Add("lasergun " + (pocet_striel_lasergun + pridany_ammo));
+                weapon_bary_string.Add("lasergun " + (pocet_striel_lasergun += pridany_ammo));
             }
             if (skutocny_predmet_v_hube.name.IndexOf("firegun") > -1) {
                 vymaz_polozku_podla_substring("firegun");
-                weapon_bary_string.Add("firegun " + (pocet_striel_firegun + pridany_ammo));
+                weapon_bary_string.Add("firegun " + (pocet_striel_firegun += pridany_ammo));
             }
 
             if (skutocny_predmet_v_hube.name.IndexOf("rocketgun") > -1) {
                 vymaz_polozku_podla_substring("rocketgun");
-                weapon_bary_string.Add("rocketgun " + (pocet_rakiet + pridany_ammo));
+                weapon_bary_string.Add("rocketgun " + (pocet_rakiet += pridany_ammo));
             }
             LeanTween.delayedCall(0.75f, () => {
                 nastav_weapon_bary();
