@@ -135,7 +135,7 @@ public class minigun_skript : MonoBehaviour
 
 				strely_skript.vypusti_strelu(ustie.gameObject,11,true,trex_rb.velocity,1f);
 				dino_controller.pocet_striel_minigun--;
-				dino_controller.weapon_bary_string[dino_controller.weapon_bary_string.FindIndex(s => s.Contains("minigun"))] = "minigun " + dino_controller.pocet_striel_minigun;
+				dino_controller.zapis_pocet_striel("minigun", dino_controller.pocet_striel_minigun);
 				if(dino_controller.pocet_striel_minigun<=0)
 				{
 					ps.zahraj_shot_nanovo("minigun_stop");

@@ -92,7 +92,7 @@ public class firegun_skript : MonoBehaviour
 			strely_skript.vypusti_strelu(ustie.gameObject, 13, true, trex_rb.velocity, 1);
 
 			dino_controller.pocet_striel_firegun --;
-			dino_controller.weapon_bary_string[dino_controller.weapon_bary_string.FindIndex(s => s.Contains("firegun"))] = "firegun " + dino_controller.pocet_striel_firegun;
+			dino_controller.zapis_pocet_striel("firegun", dino_controller.pocet_striel_firegun);
 
 		}
 	}

@@ -118,7 +118,7 @@ public class lasergun_skript : MonoBehaviour
 			ps.zahraj_shot("strela_laser01");
 			strely_skript.vypusti_strelu(ustie.gameObject, 12, true, trex_rb.velocity, 1f);
 			dino_controller.pocet_striel_lasergun--;
-			dino_controller.weapon_bary_string[dino_controller.weapon_bary_string.FindIndex(s => s.Contains("lasergun"))] = "lasergun " + dino_controller.pocet_striel_lasergun;
+			dino_controller.zapis_pocet_striel("lasergun", dino_controller.pocet_striel_lasergun);
 
 			//gun oheň - zobraz a nechaj vyblednut
 			muzzle.GetComponent<SpriteRenderer>().enabled = true;

@@ -116,7 +116,7 @@ public class rocketgun_skript : MonoBehaviour {
 				ps.zahraj_shot("buch");
 				buch.GetComponent<ParticleSystem>().Play();	
 				dino_controller.pocet_rakiet = dino_controller.pocet_rakiet - 1;
-				dino_controller.weapon_bary_string[dino_controller.weapon_bary_string.FindIndex(s => s.Contains("rocketgun"))] = "rocketgun " + dino_controller.pocet_rakiet;
+				dino_controller.zapis_pocet_striel("rocketgun", dino_controller.pocet_rakiet);
 				rocketbar.GetComponent<pocetbar_skript>().pocet = dino_controller.pocet_rakiet;
 				rocketbar.GetComponent<pocetbar_skript>().nastav_polozky();
 				

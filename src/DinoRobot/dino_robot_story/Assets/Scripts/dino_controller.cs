@@ -456,6 +456,9 @@ public class dino_controller : MonoBehaviour
         int idx = weapon_bary_string.IndexOf(stringToCheck);        
         return idx;
     }
+    public void zapis_pocet_striel(string zbran, int pocet) {
+        weapon_bary_string[polozka_podla_substring(zbran)] = zbran + " " + pocet;
+    }
 
     void nastav_lifebar() {
 
