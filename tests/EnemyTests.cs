@@ -1,4 +1,4 @@
-// Issue 9: enemies J34–J40 run from their scripts on levels built in code (uroven + nepriatel).
+// Enemies run from their scripts on levels built in code (uroven + nepriatel).
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -13,7 +13,7 @@ public class EnemyTests
 	static void ok() => Assert.Empty(Host.exceptions);
 
 	[Fact]
-	public void J40_spawner()
+	public void spawner()
 	{
 		uroven.postav(3, null, () =>
 		{
@@ -57,7 +57,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void J34_bulldozer()
+	public void bulldozer()
 	{
 		RectTransform panel = null;
 		level(() =>
@@ -82,7 +82,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void J35_monster_truck()
+	public void monster_truck()
 	{
 		level(() =>
 		{
@@ -99,7 +99,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void J36_transporter()
+	public void transporter()
 	{
 		RectTransform panel = null;
 		level(() =>
@@ -126,7 +126,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void J37_bombers()
+	public void bombers()
 	{
 		level(() =>
 		{
@@ -183,7 +183,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void J38_drone_cannon_laser_chainsaw()
+	public void drone_cannon_laser_chainsaw()
 	{
 		GameObject delo = null, laser = null, pila = null;
 		string m = "objekty/drevorubac/ruka/motorovka";
@@ -234,7 +234,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void J39_escaping_vehicles()
+	public void escaping_vehicles()
 	{
 		GameObject zeriavnik = null;
 		level(() =>

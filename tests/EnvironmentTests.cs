@@ -1,4 +1,4 @@
-// J41–J43: breakables, debris, explosions, ropes and wires, lifts and props.
+// Breakables, debris, explosions, ropes and wires, lifts and props.
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -23,7 +23,7 @@ public class EnvironmentTests
 	static Transform[] v_bordeli(string meno) => GameObject.Find("bordel").transform.Cast<Transform>().Where(t => t.name == meno).ToArray();
 
 	[Fact]
-	public void J41_wooden_crate_falls_on_a_destroyer_breaks_into_splinters_scores_150_and_goes()
+	public void wooden_crate_falls_on_a_destroyer_breaks_into_splinters_scores_150_and_goes()
 	{
 		GameObject bedna = null;
 		uroven.postav(3, null, () =>
@@ -54,7 +54,7 @@ public class EnvironmentTests
 	}
 
 	[Fact]
-	public void J41_chain_explosion_lights_parts_in_turn_and_its_blast_pushes_and_hurts()
+	public void chain_explosion_lights_parts_in_turn_and_its_blast_pushes_and_hurts()
 	{
 		Host.resource("krvavnicka01", Host.asset("krvavnicka01", typeof(SpriteRenderer), typeof(krvavnicka_skript)));
 		Host.make("vybuch_postupny", typeof(vybuch_postupny_skript));
@@ -96,7 +96,7 @@ public class EnvironmentTests
 	}
 
 	[Fact]
-	public void J41_fast_hit_on_tagged_ground_makes_sparks_or_dust_and_a_sound_but_a_slow_one_does_not()
+	public void fast_hit_on_tagged_ground_makes_sparks_or_dust_and_a_sound_but_a_slow_one_does_not()
 	{
 		Host.make("bordel");
 		GameObject zem = Host.make("zem", typeof(BoxCollider2D));
@@ -127,7 +127,7 @@ public class EnvironmentTests
 	}
 
 	[Fact]
-	public void J41_decals_sit_above_their_sprite_objects_come_from_zdroje_and_the_crosshair_flies_in()
+	public void decals_sit_above_their_sprite_objects_come_from_zdroje_and_the_crosshair_flies_in()
 	{
 		scenes.camera();
 		Host.make("bordel");
@@ -161,7 +161,7 @@ public class EnvironmentTests
 	}
 
 	[Fact]
-	public void J42_rope_builds_its_linked_pieces_between_its_ends_and_draws_its_path_from_them_on_screen()
+	public void rope_builds_its_linked_pieces_between_its_ends_and_draws_its_path_from_them_on_screen()
 	{
 		GameObject cam = scenes.camera();
 		Host.make("trex");
@@ -196,7 +196,7 @@ public class EnvironmentTests
 	}
 
 	[Fact]
-	public void J43_lift_sounds_its_start_and_stop_and_meat_floats_in_its_jar_until_the_jar_breaks()
+	public void lift_sounds_its_start_and_stop_and_meat_floats_in_its_jar_until_the_jar_breaks()
 	{
 		Rigidbody2D vytah = telo("vytah", 0, 0, typeof(vytah_skript));
 		scenes.gramec("vytah/gramec", "elevator_start", "elevator_stop");
@@ -228,7 +228,7 @@ public class EnvironmentTests
 	}
 
 	[Fact]
-	public void J43_props_get_their_push_right_themselves_follow_their_target_and_take_their_start_alpha()
+	public void props_get_their_push_right_themselves_follow_their_target_and_take_their_start_alpha()
 	{
 		Rigidbody2D debna = telo("debna", 0, 0, typeof(aplikuj_silu));
 		debna.GetComponent<aplikuj_silu>().force = new Vector2(10, 0);
@@ -266,7 +266,7 @@ public class EnvironmentTests
 	}
 
 	[Fact]
-	public void J43_ignored_layers_and_names_do_not_collide_and_a_fast_prop_changes_layer()
+	public void ignored_layers_and_names_do_not_collide_and_a_fast_prop_changes_layer()
 	{
 		GameObject stit = telo("stit", 0, 0, typeof(ignoruj_koliziu)).gameObject;
 		stit.GetComponent<ignoruj_koliziu>().ignorovane_layers.Add("panko");

@@ -1,4 +1,4 @@
-// J7–J11: a level's flow — start and HUD, goal and well done, failed, pause, stars.
+// A level's flow — start and HUD, goal and well done, failed, pause, stars.
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -53,7 +53,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J7_level_starts_with_its_properties_HUD_music_and_score()
+	public void level_starts_with_its_properties_HUD_music_and_score()
 	{
 		_game.pocet_eaten = 4; _game.to_destroy = 9; well_done_skript.pocet_hviezd = 2; // left from the last level
 		Screen.width = 1600; Screen.height = 1000;
@@ -88,7 +88,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J8_quota_met_then_the_finish_gives_well_done_saved_for_the_menu()
+	public void quota_met_then_the_finish_gives_well_done_saved_for_the_menu()
 	{
 		_menu.levelka = 3; _menu.pole_hviezdy[2] = 3; _menu.pole_score[2] = 100; // an earlier run of level 3
 		_menu.hrana_levelka = 3; // picked in the menu
@@ -104,13 +104,13 @@ public class LevelTests
 		Assert.Null(find("Canvas/well_done"));
 
 		rex.position = Vector3.zero;
-		_game.pocet_eaten = 2; g.pridaj_score(500, rex.position, true); // as the rex's swallows do (J14)
+		_game.pocet_eaten = 2; g.pridaj_score(500, rex.position, true); // as the rex's swallows do
 		Assert.True(Host.until(() => find("Canvas/blesk") != null, 1f));
 		Host.seconds(2f);
 		Assert.Equal("GO TO THE \nFINISH", text("textboxy/textbox_right"));
 		Assert.Equal(1, zvuk("blesk").plays);
 
-		// the last person still in the jaw, as the bite leaves it (J14)
+		// the last person still in the jaw, as the bite leaves it
 		(dc.panko_v_papuli = uroven.o("objekty/panko01", typeof(panko_controller))).SetActive(false);
 		find("trex/trex_anim/hips/spine/neck/head").GetComponent<Animator>().Play("huba_panko");
 		rex.position = new Vector3(20, 0, 0);
@@ -130,7 +130,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J8_quota_overrides_gate_and_boss_level()
+	public void quota_overrides_gate_and_boss_level()
 	{
 		// five people counted, but this level asks for 2; a gate stands until they are eaten
 		uroven.postav(4, v => v.vlastne_to_eat = 2, () => { brana(10); ciel(20); });
@@ -154,7 +154,7 @@ public class LevelTests
 		_game.to_destroy = 3;
 		Host.seconds(1f);
 		Assert.Equal(pocet("destroyed", 0, 1), text("scalovacka/eaten_txt"));
-		_game.pocet_destroyed = 2; // the boss and one more broken between two checks (J29)
+		_game.pocet_destroyed = 2; // the boss and one more broken between two checks
 		Host.seconds(0.7f);
 		Assert.True(find("Canvas/well_done").activeSelf);
 		Assert.Equal(0, zvuk("blesk").plays);
@@ -163,7 +163,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J9_rex_dies_level_failed_then_R_restarts_it()
+	public void rex_dies_level_failed_then_R_restarts_it()
 	{
 		uroven.postav(3, null, () =>
 		{
@@ -172,7 +172,7 @@ public class LevelTests
 		});
 		stoj();
 		Host.seconds(3f);
-		dc.zivot = 0; // the rex's life runs out (J17)
+		dc.zivot = 0; // the rex's life runs out
 		Host.seconds(2.5f);
 		Assert.Equal("", text("failed/dovod_failed_txt"));
 		Assert.Equal(0f, hra.pos("Canvas/failed").x);
@@ -190,7 +190,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J9_late_failure_asks_for_an_ad_Space_restarts_and_continue_leaves()
+	public void late_failure_asks_for_an_ad_Space_restarts_and_continue_leaves()
 	{
 		uroven.postav(4, null, buttony);
 		Host.seconds(0.2f);
@@ -200,7 +200,7 @@ public class LevelTests
 		Host.tap(KeyCode.Space); // nothing to confirm while playing
 		Host.seconds(41f);
 		Assert.Equal("level004", scena);
-		game.failed_prid("food escaped"); // a civilian past the border (J26)
+		game.failed_prid("food escaped"); // a civilian past the border
 		Host.seconds(1.5f);
 		Assert.Equal("food escaped", text("failed/dovod_failed_txt"));
 		Assert.Equal(1, admobdemo.requests);
@@ -221,7 +221,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J10_pause_stops_time_sound_and_rex_then_resumes()
+	public void pause_stops_time_sound_and_rex_then_resumes()
 	{
 		uroven.postav(3);
 		stoj();
@@ -250,7 +250,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J11_three_stars_pop_out_when_their_holders_go_and_light_the_HUD()
+	public void three_stars_pop_out_when_their_holders_go_and_light_the_HUD()
 	{
 		_game g = uroven.postav(3, null, () => { for (int i = 1; i <= 3; i++) hviezda(i, 10 * i); });
 		stoj();
@@ -277,7 +277,7 @@ public class LevelTests
 		Assert.Equal(3, zvuk("positivewin").plays);
 
 		g.zavolaj_well_done();
-		Host.frames(1); // saved once the finish's call is over (J8)
+		Host.frames(1); // saved once the finish's call is over
 		Assert.True(find("well_done/hviezdy/hviezda03").activeSelf);
 		Assert.Equal(3, _menu.pole_hviezdy[2]);
 		Assert.Empty(Host.exceptions);

@@ -1,4 +1,4 @@
-// J1–J6: menu, level select, progress, sound settings, loading screen, logos.
+// Menu, level select, progress, sound settings, loading screen, logos.
 using System.IO;
 using System.Linq;
 using TMPro;
@@ -21,7 +21,7 @@ public class MenuTests
 	static void play() { Host.click(find("play_btn")); Host.pointer(find("play_btn"), "exit"); Host.seconds(1f); }
 
 	[Fact]
-	public void J1_menu_loads_progress_shows_totals_and_slides_buttons_in()
+	public void menu_loads_progress_shows_totals_and_slides_buttons_in()
 	{
 		bez_postupu();
 		_menu.pole_score[0] = 1200; _menu.pole_hviezdy[0] = 2; _menu.pole_hviezdy[1] = 3;
@@ -71,7 +71,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J2_play_shows_the_reached_page_and_a_level_button_loads_it_through_the_loading_scene()
+	public void play_shows_the_reached_page_and_a_level_button_loads_it_through_the_loading_scene()
 	{
 		_menu.levelka = 5;
 		bez_postupu();
@@ -104,7 +104,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J2_J3_rules_first_run_save_page_and_arrows_the_12_level_lock_and_space()
+	public void rules_first_run_save_page_and_arrows_the_12_level_lock_and_space()
 	{
 		// first run: nothing saved, so level 1 is saved and loaded back
 		Host.load("_menu"); Host.seconds(1f);
@@ -139,7 +139,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J3_progress_comes_back_in_a_new_run_cheats_unlock_and_delete()
+	public void progress_comes_back_in_a_new_run_cheats_unlock_and_delete()
 	{
 		_menu.levelka = 7; _menu.typ = 2;
 		bez_postupu();
@@ -175,7 +175,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J4_sound_toggles_set_the_mixer_swap_sprites_save_and_come_back()
+	public void sound_toggles_set_the_mixer_swap_sprites_save_and_come_back()
 	{
 		Host.load("_menu"); Host.seconds(1f);
 		Host.tap(KeyCode.Escape); Host.seconds(0.5f);
@@ -202,7 +202,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J5_loading_screen_fills_its_bar_then_activates_the_level()
+	public void loading_screen_fills_its_bar_then_activates_the_level()
 	{
 		Host.scene("level005", () => Host.make("level005_root"));
 		_menu.scena_po_medziscene = "level005";
@@ -217,7 +217,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J6_logos_follow_the_site_lock_and_links_open_the_fitting_address()
+	public void logos_follow_the_site_lock_and_links_open_the_fitting_address()
 	{
 		GameObject logo(string meno) => find("Canvas/logicko_btn").transform.Find(meno).gameObject;
 		(bool, bool, bool) loga() => (logo("norronor01_btn").activeSelf, logo("aldelio01_btn").activeSelf, logo("google01_btn").activeSelf);

@@ -1,4 +1,4 @@
-// People (J25–J28); where the absent Animator controller or an animation event would act, the test does.
+// People; where the absent Animator controller or an animation event would act, the test does.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -53,7 +53,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J25_person_takes_its_look_layers_and_life_bar()
+	public void person_takes_its_look_layers_and_life_bar()
 	{
 		// level 10 starts the look tables at 4 and 12: rows 5 and 13 come next
 		int[] c = { 6, 0, 9, 12, 13, 6 }, p = { 4, 11, 16, 26, 26, 1 };
@@ -85,7 +85,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J26_civilians_wake_flee_hide_and_escape()
+	public void civilians_wake_flee_hide_and_escape()
 	{
 		UnityEngine.Random.InitState(1); // draws under which no one stumbles back as it turns (podkni_sa, 1 in 4)
 		level(() =>
@@ -137,7 +137,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J27_police_keep_their_bands_aim_and_fire()
+	public void police_keep_their_bands_aim_and_fire()
 	{
 		level(() => { for (int i = 0; i < 3; i++) policajt("panko_" + i, 6 + i, 1 + i / 2); });
 		Host.seconds(9f); // they run at the rex till given bands by rank (now and then), then spread
@@ -161,7 +161,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J27_fire_by_weapon_type_and_end_of_the_fight()
+	public void fire_by_weapon_type_and_end_of_the_fight()
 	{
 		level(() => { for (int z = 3; z <= 7; z++) policajt("panko_" + z, 3 + z * 0.5f, z); });
 		var s = strelba(5f);
@@ -185,7 +185,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J28_knocked_down_gets_up_takes_its_gun_or_dies()
+	public void knocked_down_gets_up_takes_its_gun_or_dies()
 	{
 		level(() => { policajt("panko_1", 5, 1); policajt("panko_2", -5, 1); });
 		np("panko_2").neodpadnutelny = true;
@@ -226,7 +226,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J28_zones_and_thrown_objects()
+	public void zones_and_thrown_objects()
 	{
 		level(() => { zona<menic_zivota>("zona_zivota", -5, z => z.novy_zivot = 30f); zona<menic_hladiny>("zona_hladiny", -2); });
 		panko("panko_1", -5);

@@ -1,4 +1,4 @@
-// The rex's jobs J12–J18: joysticks, moving, eating, biting, stomp, health and death, camera.
+// The rex: joysticks, moving, eating, biting, stomp, health and death, camera.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -39,7 +39,7 @@ public class RexTests
 	static int hrane(string zvuk) => c<AudioSource>("trex/gramec/" + zvuk).plays;
 
 	[Fact]
-	public void J12_joysticks_follow_touches()
+	public void joysticks_follow_touches()
 	{
 		_game g = stoj();
 		Host.seconds(1);
@@ -77,7 +77,7 @@ public class RexTests
 	}
 
 	[Fact]
-	public void J13_the_stick_walks_turns_jumps_crouches_and_aims()
+	public void the_stick_walks_turns_jumps_crouches_and_aims()
 	{
 		stoj();
 		Host.seconds(1);
@@ -111,7 +111,7 @@ public class RexTests
 	static GameObject panko(float x) { o("strely"); return panko_builder.panko("objekty/panko01", new Vector3(x, 0, 0), 0); }
 
 	[Fact]
-	public void J14_a_person_in_reach_is_caught_and_swallowed()
+	public void a_person_in_reach_is_caught_and_swallowed()
 	{
 		GameObject p = null;
 		stoj(() => p = panko(2));
@@ -138,7 +138,7 @@ public class RexTests
 	}
 
 	[Fact]
-	public void J14_items_are_eaten_or_spat_out_cars_torn_and_rockets_spat_back()
+	public void items_are_eaten_or_spat_out_cars_torn_and_rockets_spat_back()
 	{
 		_game g = stoj(() => vec("maso_na_zozratie"));
 		Host.seconds(1.2f);
@@ -178,7 +178,7 @@ public class RexTests
 	}
 
 	[Fact]
-	public void J15_bites_free_the_tied_rex_break_wood_and_scratch_trucks()
+	public void bites_free_the_tied_rex_break_wood_and_scratch_trucks()
 	{
 		GameObject lano = null;
 		postav(1, null, () =>
@@ -226,7 +226,7 @@ public class RexTests
 	}
 
 	[Fact]
-	public void J17_damage_flashes_the_bar_follows_and_death_brings_the_ragdoll_and_failed()
+	public void damage_flashes_the_bar_follows_and_death_brings_the_ragdoll_and_failed()
 	{
 		stoj(() => o("trex/trex_anim/hips/telo", typeof(SpriteRenderer)));
 		Host.seconds(1);
@@ -261,7 +261,7 @@ public class RexTests
 	}
 
 	[Fact]
-	public void J18_the_camera_follows_looks_ahead_zooms_shakes_and_the_zones_and_background_move()
+	public void the_camera_follows_looks_ahead_zooms_shakes_and_the_zones_and_background_move()
 	{
 		GameObject hory = null;
 		stoj(() =>
@@ -306,7 +306,7 @@ public class RexTests
 	}
 
 	[Fact]
-	public void J16_landing_on_a_person_squashes_it()
+	public void landing_on_a_person_squashes_it()
 	{
 		GameObject p = null;
 		stoj(() => p = panko(0.5f));
@@ -334,7 +334,7 @@ public class RexTests
 	}
 
 	[Fact]
-	public void J13_thin_platforms_slopes_and_zones()
+	public void thin_platforms_slopes_and_zones()
 	{
 		EdgeCollider2D plosina = null;
 		stoj(() =>

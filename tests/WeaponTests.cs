@@ -1,4 +1,4 @@
-// J19–J24: the rex's weapons and the bullets, on the level of zbrane_builder.cs.
+// The rex's weapons and the bullets, on the level of zbrane_builder.cs.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -168,7 +168,7 @@ public class WeaponTests
 		Host.seconds(1.5f);
 		Assert.Equal(100, hra.pos("firebar/info").y, 1); // the hint leaves after the first use
 
-		// knocked down (issue 7 sets ragdoll2): the flames follow the torso; it burns to death
+		// knocked down (ragdoll2): the flames follow the torso; it burns to death
 		Transform torso = Host.make("bordel/ragdoll2/torso_ragdoll", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(target_skript)).transform;
 		torso.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeAll;
 		torso.GetComponent<target_skript>().target = panko.transform;

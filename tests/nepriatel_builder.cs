@@ -1,4 +1,4 @@
-// Test helper: enemies (issue 9) built in code with the children their scripts look up, on auto_builder's vehicles.
+// Test helper: enemies built in code with the children their scripts look up, on auto_builder's vehicles.
 using System;
 using UnityEngine;
 

@@ -56,7 +56,7 @@ public static class zbrane
 		return b;
 	}
 
-	/// <summary>The smallest person a bullet looks up (its scripts not run: issue 7's), with bones and flames.</summary>
+	/// <summary>The smallest person a bullet looks up (its scripts not run), with bones and flames.</summary>
 	public static panko_controller panko(Vector3 kde)
 	{
 		GameObject p = o("pankovia/panko01", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(nastav_panka_skript), typeof(panko_controller));
