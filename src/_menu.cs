@@ -99,24 +99,22 @@ public class _menu : MonoBehaviour
 
 	public static int total_score()
 	{
-		int num = 0;
-		int[] array = pole_score;
-		foreach (int num2 in array)
+		int sucet = 0;
+		foreach (int skore in pole_score)
 		{
-			num += num2;
+			sucet += skore;
 		}
-		return num;
+		return sucet;
 	}
 
 	public static int total_stars()
 	{
-		int num = 0;
-		int[] array = pole_hviezdy;
-		foreach (int num2 in array)
+		int sucet = 0;
+		foreach (int hviezdy in pole_hviezdy)
 		{
-			num += num2;
+			sucet += hviezdy;
 		}
-		return num;
+		return sucet;
 	}
 
 	public void prve_nacitanie()
