@@ -184,12 +184,11 @@ public class _menu : MonoBehaviour
 				ps.zahraj("xmelodia1");
 			}
 		});
-		Transform[] componentsInChildren = GameObject.Find("levs/lev_btns").GetComponentsInChildren<RectTransform>();
-		foreach (Transform transform in componentsInChildren)
+		foreach (Transform child in GameObject.Find("levs/lev_btns").GetComponentsInChildren<RectTransform>())
 		{
-			if (transform.name.IndexOf("lev") == 0 && transform.name != "lev_btns")
+			if (child.name.IndexOf("lev") == 0 && child.name != "lev_btns")
 			{
-				pole_lev_btns.Add(transform);
+				pole_lev_btns.Add(child);
 			}
 		}
 	}
@@ -215,11 +214,11 @@ public class _menu : MonoBehaviour
 
 	public void menu_prid()
 	{
-		float num = 60f;
-		LeanTween.moveX(play1, num, pauza).setEase(LeanTweenType.easeInQuad).setDelay(0f);
-		LeanTween.moveX(options1, num, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 1f);
-		LeanTween.moveX(how1, num, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 2f);
-		LeanTween.moveX(more1, num, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 3f);
+		float poloha_x = 60f;
+		LeanTween.moveX(play1, poloha_x, pauza).setEase(LeanTweenType.easeInQuad).setDelay(0f);
+		LeanTween.moveX(options1, poloha_x, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 1f);
+		LeanTween.moveX(how1, poloha_x, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 2f);
+		LeanTween.moveX(more1, poloha_x, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 3f);
 		LeanTween.moveY(tit1, -212f, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 4f);
 		LeanTween.delayedCall(pauza * 0.1f, new Action(rachot));
 		LeanTween.delayedCall(pauza * 1f, new Action(rachot));
@@ -234,31 +233,31 @@ public class _menu : MonoBehaviour
 
 	public void menu_prid_potichu()
 	{
-		float num = 60f;
-		LeanTween.moveX(play1, num, pauza).setEase(LeanTweenType.easeInQuad).setDelay(0f);
-		LeanTween.moveX(options1, num, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 1f * 0.2f);
-		LeanTween.moveX(how1, num, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 2f * 0.2f);
-		LeanTween.moveX(more1, num, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 3f * 0.2f);
+		float poloha_x = 60f;
+		LeanTween.moveX(play1, poloha_x, pauza).setEase(LeanTweenType.easeInQuad).setDelay(0f);
+		LeanTween.moveX(options1, poloha_x, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 1f * 0.2f);
+		LeanTween.moveX(how1, poloha_x, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 2f * 0.2f);
+		LeanTween.moveX(more1, poloha_x, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 3f * 0.2f);
 		LeanTween.moveY(tit1, -212f, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 4f * 0.2f);
 	}
 
 	public void menu_odid()
 	{
-		float num = 0.05f;
-		LeanTween.moveX(play1, -500f, num).setEase(LeanTweenType.easeInQuad).setDelay(0f);
-		LeanTween.moveX(options1, -500f, num).setEase(LeanTweenType.easeInQuad).setDelay(num * 1f);
-		LeanTween.moveX(how1, -500f, num).setEase(LeanTweenType.easeInQuad).setDelay(num * 2f);
-		LeanTween.moveX(more1, -500f, num).setEase(LeanTweenType.easeInQuad).setDelay(num * 3f);
-		LeanTween.moveY(tit1, 66f, num).setEase(LeanTweenType.easeInQuad).setDelay(num * 4f);
+		float trvanie = 0.05f;
+		LeanTween.moveX(play1, -500f, trvanie).setEase(LeanTweenType.easeInQuad).setDelay(0f);
+		LeanTween.moveX(options1, -500f, trvanie).setEase(LeanTweenType.easeInQuad).setDelay(trvanie * 1f);
+		LeanTween.moveX(how1, -500f, trvanie).setEase(LeanTweenType.easeInQuad).setDelay(trvanie * 2f);
+		LeanTween.moveX(more1, -500f, trvanie).setEase(LeanTweenType.easeInQuad).setDelay(trvanie * 3f);
+		LeanTween.moveY(tit1, 66f, trvanie).setEase(LeanTweenType.easeInQuad).setDelay(trvanie * 4f);
 	}
 
 	public void menu_odid_potichu()
 	{
-		float num = 0.05f;
-		LeanTween.moveX(play1, -500f, num).setEase(LeanTweenType.easeInQuad).setDelay(0f);
-		LeanTween.moveX(options1, -500f, num).setEase(LeanTweenType.easeInQuad).setDelay(num * 1f);
-		LeanTween.moveX(how1, -500f, num).setEase(LeanTweenType.easeInQuad).setDelay(num * 2f);
-		LeanTween.moveX(more1, -500f, num).setEase(LeanTweenType.easeInQuad).setDelay(num * 3f);
+		float trvanie = 0.05f;
+		LeanTween.moveX(play1, -500f, trvanie).setEase(LeanTweenType.easeInQuad).setDelay(0f);
+		LeanTween.moveX(options1, -500f, trvanie).setEase(LeanTweenType.easeInQuad).setDelay(trvanie * 1f);
+		LeanTween.moveX(how1, -500f, trvanie).setEase(LeanTweenType.easeInQuad).setDelay(trvanie * 2f);
+		LeanTween.moveX(more1, -500f, trvanie).setEase(LeanTweenType.easeInQuad).setDelay(trvanie * 3f);
 	}
 
 	public void options_menu_prid()
@@ -333,9 +332,8 @@ public class _menu : MonoBehaviour
 
 	public void lev_btn_click(GameObject go)
 	{
-		int num = int.Parse(go.name.Substring(3, 3));
-		hrana_levelka = num;
-		print("kliknuty_button: " + num);
+		hrana_levelka = int.Parse(go.name.Substring(3, 3));
+		print("kliknuty_button: " + hrana_levelka);
 		scena_po_medziscene = "level" + go.name.Substring(3, 3);
 		print("scena_po_medziscene: " + scena_po_medziscene);
 		spusti_nacitanu_scenu();
@@ -344,51 +342,51 @@ public class _menu : MonoBehaviour
 	public void space_btn_goto_level()
 	{
 		hrana_levelka = levelka;
-		string text = levelka.ToString();
-		while (text.Length < 3)
+		string cislo = levelka.ToString();
+		while (cislo.Length < 3)
 		{
-			text = "0" + text;
+			cislo = "0" + cislo;
 		}
-		scena_po_medziscene = "level" + text;
+		scena_po_medziscene = "level" + cislo;
 		print("scena_po_medziscene: " + scena_po_medziscene);
 		spusti_nacitanu_scenu();
 	}
 
 	public void nastav_levelky()
 	{
-		ScrollSnapRect component = GameObject.Find("Canvas/levelky/levs").GetComponent<ScrollSnapRect>();
+		ScrollSnapRect levs = GameObject.Find("Canvas/levelky/levs").GetComponent<ScrollSnapRect>();
 		int page = Mathf.CeilToInt((levelka - 1) / 4);
-		component.SetPage(page);
-		component.nastav_sipky();
-		int num = 0;
-		foreach (Transform pole_lev_btn in pole_lev_btns)
+		levs.SetPage(page);
+		levs.nastav_sipky();
+		int index_levelky = 0;
+		foreach (Transform lev_btn in pole_lev_btns)
 		{
-			if (num > levelka - 1)
+			if (index_levelky > levelka - 1)
 			{
-				pole_lev_btn.Find("hviezdy").gameObject.SetActive(false);
-				pole_lev_btn.GetComponent<Button>().interactable = false;
-				pole_lev_btn.GetComponent<zmen_kurzor>().aktivovane = false;
+				lev_btn.Find("hviezdy").gameObject.SetActive(false);
+				lev_btn.GetComponent<Button>().interactable = false;
+				lev_btn.GetComponent<zmen_kurzor>().aktivovane = false;
 			}
 			else
 			{
-				pole_lev_btn.GetComponent<Button>().interactable = true;
-				pole_lev_btn.GetComponent<zmen_kurzor>().aktivovane = true;
-				pole_lev_btn.Find("hviezdy").gameObject.SetActive(true);
-				pole_lev_btn.Find("zamok").gameObject.SetActive(false);
-				if (pole_hviezdy[num] < 3)
+				lev_btn.GetComponent<Button>().interactable = true;
+				lev_btn.GetComponent<zmen_kurzor>().aktivovane = true;
+				lev_btn.Find("hviezdy").gameObject.SetActive(true);
+				lev_btn.Find("zamok").gameObject.SetActive(false);
+				if (pole_hviezdy[index_levelky] < 3)
 				{
-					pole_lev_btn.Find("hviezdy/hviezda03").gameObject.SetActive(false);
+					lev_btn.Find("hviezdy/hviezda03").gameObject.SetActive(false);
 				}
-				if (pole_hviezdy[num] < 2)
+				if (pole_hviezdy[index_levelky] < 2)
 				{
-					pole_lev_btn.Find("hviezdy/hviezda02").gameObject.SetActive(false);
+					lev_btn.Find("hviezdy/hviezda02").gameObject.SetActive(false);
 				}
-				if (pole_hviezdy[num] < 1)
+				if (pole_hviezdy[index_levelky] < 1)
 				{
-					pole_lev_btn.Find("hviezdy/hviezda01").gameObject.SetActive(false);
+					lev_btn.Find("hviezdy/hviezda01").gameObject.SetActive(false);
 				}
 			}
-			num++;
+			index_levelky++;
 		}
 		singleton.log("PlayerPrefs.HasKey('no_ads')   " + PlayerPrefs.HasKey("no_ads"));
 		if (PlayerPrefs.HasKey("no_ads"))
