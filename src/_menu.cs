@@ -160,11 +160,11 @@ public class _menu : MonoBehaviour
 		zakrytie = GameObject.Find("Canvas_zakrytie").transform.Find("zakrytie").GetComponent<RectTransform>();
 		zakrytie.gameObject.SetActive(true);
 		LeanTween.alpha(zakrytie, 1f, 0f);
-		LeanTween.alpha(zakrytie, 0f, 2f).setDelay(0.2f).setOnComplete((Action)delegate
+		LeanTween.alpha(zakrytie, 0f, 2f).setDelay(0.2f).setOnComplete(() =>
 		{
 			zakrytie.gameObject.SetActive(false);
 		});
-		LeanTween.delayedCall(0.1f, (Action)delegate
+		LeanTween.delayedCall(0.1f, () =>
 		{
 			StartCoroutine(AsynchronousLoad("_scene_medzi"));
 			prve_nacitanie();
@@ -173,7 +173,7 @@ public class _menu : MonoBehaviour
 			if (!ukaz_hned_levelky)
 			{
 				menu_prid();
-				LeanTween.delayedCall(pauza * 6f, (Action)delegate
+				LeanTween.delayedCall(pauza * 6f, () =>
 				{
 					ps.zahraj("xmelodia1");
 				});
@@ -220,11 +220,11 @@ public class _menu : MonoBehaviour
 		LeanTween.moveX(how1, poloha_x, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 2f);
 		LeanTween.moveX(more1, poloha_x, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 3f);
 		LeanTween.moveY(tit1, -212f, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 4f);
-		LeanTween.delayedCall(pauza * 0.1f, new Action(rachot));
-		LeanTween.delayedCall(pauza * 1f, new Action(rachot));
-		LeanTween.delayedCall(pauza * 2f, new Action(rachot));
-		LeanTween.delayedCall(pauza * 3f, new Action(rachot2));
-		LeanTween.delayedCall(pauza * 4f, (Action)delegate
+		LeanTween.delayedCall(pauza * 0.1f, rachot);
+		LeanTween.delayedCall(pauza * 1f, rachot);
+		LeanTween.delayedCall(pauza * 2f, rachot);
+		LeanTween.delayedCall(pauza * 3f, rachot2);
+		LeanTween.delayedCall(pauza * 4f, () =>
 		{
 			GameObject.Find("pozadie_menu/pozadie").GetComponent<nastav_sprite_do_kamery>().trvanie_zemetrasenia = 0.35f;
 			GameObject.Find("pozadie_menu/pozadie/rex_menu").GetComponent<nastav_sprite_do_kamery>().trvanie_zemetrasenia = 0.35f;
@@ -318,7 +318,7 @@ public class _menu : MonoBehaviour
 			admobdemo.ukaz_reklamu();
 		}
 		menu_odid();
-		LeanTween.delayedCall(0.45f, (Action)delegate
+		LeanTween.delayedCall(0.45f, () =>
 		{
 			levelky_prid();
 		});
@@ -443,7 +443,7 @@ public class _menu : MonoBehaviour
 	{
 		LeanTween.alpha(zakrytie, 0f, 0f);
 		zakrytie.gameObject.SetActive(true);
-		LeanTween.alpha(zakrytie, 1f, 0.5f).setOnComplete((Action)delegate
+		LeanTween.alpha(zakrytie, 1f, 0.5f).setOnComplete(() =>
 		{
 			ao.allowSceneActivation = true;
 		});
