@@ -45,7 +45,7 @@ public class _game : MonoBehaviour
 
 	private AsyncOperation ao;
 	private float cas_posledneho_score;
-	private int hodnota2;
+	private int hodnota_serie;
 
 	void Awake()
 	{
@@ -300,9 +300,9 @@ public class _game : MonoBehaviour
 	{
 		Time.timeScale = 0f;
 		AudioListener.volume = 0f;
-		dino_controller a = GameObject.Find("trex").GetComponent<dino_controller>();
-		if (a.zivot > 0)
-			a.enabled = false;
+		dino_controller dino = GameObject.Find("trex").GetComponent<dino_controller>();
+		if (dino.zivot > 0)
+			dino.enabled = false;
 
 		_moje.zastav_trasenie();
 	}
@@ -310,9 +310,9 @@ public class _game : MonoBehaviour
 	{
 		Time.timeScale = 1f;
 		AudioListener.volume = 1f;
-		dino_controller a = GameObject.Find("trex").GetComponent<dino_controller>();
-		if (a.zivot > 0)
-			a.enabled = true;
+		dino_controller dino = GameObject.Find("trex").GetComponent<dino_controller>();
+		if (dino.zivot > 0)
+			dino.enabled = true;
 
 	}
 
@@ -341,8 +341,8 @@ public class _game : MonoBehaviour
 
 
 
-			GameObject a = failed.Find("buttons").gameObject;
-			LeanTween.scale(a, Vector3.zero, 0.0f);
+			GameObject buttons = failed.Find("buttons").gameObject;
+			LeanTween.scale(buttons, Vector3.zero, 0.0f);
 			if (Time.timeSinceLevelLoad > 40)
 			{
 				LeanTween.delayedCall(1.1f, () =>
@@ -351,7 +351,7 @@ public class _game : MonoBehaviour
 				});
 			}
 
-			LeanTween.scale(a, Vector3.one * 1.2f, 0.2f).setDelay(1.4f);
+			LeanTween.scale(buttons, Vector3.one * 1.2f, 0.2f).setDelay(1.4f);
 
 			LeanTween.moveX(failed, 0, 0.75f);
 			ps.zahraj_shot("svih3");
@@ -459,14 +459,14 @@ public class _game : MonoBehaviour
 	{
 		if (Time.time - cas_posledneho_score < 1f)
 		{
-			hodnota2 += hodnota;
+			hodnota_serie += hodnota;
 		}
 		else
 		{
-			hodnota2 = hodnota;
+			hodnota_serie = hodnota;
 		}
 		cas_posledneho_score = Time.time;
-		score_level += hodnota2;
+		score_level += hodnota_serie;
 		score_txt.gameObject.SetActive(true);
 		score_txt.text = "SCORE: " + score_level;
 
@@ -474,7 +474,7 @@ public class _game : MonoBehaviour
 		if (visible)
 		{
 			GameObject score_obj = Instantiate(vzor_skore, poloha, Quaternion.Euler(Vector3.zero));
-			score_obj.transform.Find("skore_anim").GetComponent<TextMeshPro>().text = "+" + hodnota2;
+			score_obj.transform.Find("skore_anim").GetComponent<TextMeshPro>().text = "+" + hodnota_serie;
 			score_obj.transform.parent = bordel;
 			score_obj.SetActive(true);
 		}
