@@ -232,7 +232,7 @@ public class _game : MonoBehaviour
 
 			LeanTween.delayedCall(0.3f, () =>
 			{
-				if ((parna_levelka()))
+				if (neparna_levelka())
 				{
 					ps.zastav("melodia2_1");
 				}
@@ -384,7 +384,7 @@ public class _game : MonoBehaviour
 
 	public void zahraj_melodiu2()
 	{
-		if ((parna_levelka()))
+		if (neparna_levelka())
 		{
 			ps.zahraj("melodia2_1");
 		}
@@ -405,19 +405,19 @@ public class _game : MonoBehaviour
 		}
 	}
 
-	bool parna_levelka()
+	bool neparna_levelka()
 	{
-		bool parna = true;
+		bool neparna = true;
 		int levelcislo = int.Parse(SceneManager.GetActiveScene().name.Substring(5, 3));
 		if ((levelcislo % 2 != 0))
 		{
-			parna = true;
+			neparna = true;
 		}
 		else
 		{
-			parna = false;
+			neparna = false;
 		}
-		return parna;
+		return neparna;
 
 	}
 
