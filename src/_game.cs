@@ -189,7 +189,7 @@ public class _game : MonoBehaviour
 		//control
 		if (Input.GetKeyDown(KeyCode.Space))
 		{
-			if ((well_done_vybehlo))
+			if (well_done_vybehlo)
 			{
 				continue_btn_click();
 			}
@@ -200,7 +200,7 @@ public class _game : MonoBehaviour
 		}
 		if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.P))
 		{
-			if ((!options_menu_prislo))
+			if (!options_menu_prislo)
 			{
 				options_menu_prid();
 			}
@@ -409,7 +409,7 @@ public class _game : MonoBehaviour
 	{
 		bool neparna = true;
 		int levelcislo = int.Parse(SceneManager.GetActiveScene().name.Substring(5, 3));
-		if ((levelcislo % 2 != 0))
+		if (levelcislo % 2 != 0)
 		{
 			neparna = true;
 		}
@@ -523,8 +523,8 @@ public class _game : MonoBehaviour
 			LeanTween.alpha(sipka, 1f, 0f);
 		}
 
-		LeanTween.scale(box, (Vector2.one) * 4f, 0f);
-		LeanTween.scale(box, (Vector2.one), 0.15f);
+		LeanTween.scale(box, Vector2.one * 4f, 0f);
+		LeanTween.scale(box, Vector2.one, 0.15f);
 
 		if (zvuk != string.Empty)
 		{
@@ -538,7 +538,7 @@ public class _game : MonoBehaviour
 
 		LeanTween.delayedCall(box, 3.5f, () =>
 		{
-			_moje.tween_alpha_tmpro(box.gameObject, 0, 1);
+			_moje.tween_alpha_tmpro(box, 0, 1);
 			LeanTween.alpha(sipka, 0f, 1f);
 		});
 	}
