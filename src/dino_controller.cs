@@ -345,7 +345,7 @@ public class dino_controller : MonoBehaviour
         GameObject zbran_copy = null;
 
         if (zbran == "minigun") {
-            zbran_copy = Instantiate(minigun, minigun.transform.position, minigun.transform.rotation) as GameObject;
+            zbran_copy = Instantiate(minigun, minigun.transform.position, minigun.transform.rotation);
             zbran_copy.transform.localScale = minigun.transform.lossyScale;
             zbran_copy.GetComponent<minigun_skript>().enabled = false;
             zbran_copy.GetComponent<Animator>().enabled = false;
@@ -355,7 +355,7 @@ public class dino_controller : MonoBehaviour
             zbran_copy.transform.parent = GameObject.Find("bordel").transform;
         }
         if (zbran == "lasergun") {
-            zbran_copy = Instantiate(lasergun, lasergun.transform.position, lasergun.transform.rotation) as GameObject;
+            zbran_copy = Instantiate(lasergun, lasergun.transform.position, lasergun.transform.rotation);
             zbran_copy.transform.localScale = lasergun.transform.lossyScale;
             zbran_copy.GetComponent<lasergun_skript>().enabled = false;
             zbran_copy.GetComponent<Rigidbody2D>().simulated = true;
@@ -364,7 +364,7 @@ public class dino_controller : MonoBehaviour
             zbran_copy.transform.parent = GameObject.Find("bordel").transform;
         }
         if (zbran == "rocketgun") {
-            zbran_copy = Instantiate(rocketgun, rocketgun.transform.position, rocketgun.transform.rotation) as GameObject;
+            zbran_copy = Instantiate(rocketgun, rocketgun.transform.position, rocketgun.transform.rotation);
             zbran_copy.transform.localScale = rocketgun.transform.lossyScale;
             zbran_copy.GetComponent<rocketgun_skript>().enabled = false;
             zbran_copy.GetComponent<Rigidbody2D>().simulated = true;
@@ -736,7 +736,7 @@ public class dino_controller : MonoBehaviour
             GameObject vrak_central = skutocny_predmet_v_hube.transform.Find("karoseria/vrak").gameObject;
 
            
-                GameObject copy_vrakcentral = Instantiate(vrak_central, vrak_central.transform.position, vrak_central.transform.rotation) as GameObject;
+                GameObject copy_vrakcentral = Instantiate(vrak_central, vrak_central.transform.position, vrak_central.transform.rotation);
                 copy_vrakcentral.transform.localScale = vrak_central.transform.lossyScale;
                 copy_vrakcentral.GetComponent<Collider2D>().enabled = true;
                 copy_vrakcentral.GetComponent<Rigidbody2D>().simulated = true;
