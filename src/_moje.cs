@@ -324,7 +324,7 @@ public class _moje{
 		Vector3 u = zdroj.transform.rotation.eulerAngles;
 		Quaternion u_tam = Quaternion.Euler(u + new Vector3(0f,0f,uhol ));
 
-		GameObject go = Object.Instantiate(zdroj, poloha, u_tam)as GameObject;
+		GameObject go = Object.Instantiate(zdroj, poloha, u_tam);
 		go.name = nazov_objektu_v_zdrojoch + "_kopia_zdroje";
 		go.transform.parent = GameObject.Find ("bordel").transform;
 		go.SetActive(true);
