@@ -563,15 +563,15 @@ public class _game : MonoBehaviour
 	}
 	public void nastav_pozadie()
 	{
-		foreach (Transform i in GameObject.Find("pozadie_camera").transform)
+		foreach (Transform child in GameObject.Find("pozadie_camera").transform)
 		{
-			if (i.name == "pozadie0" + pozadie)
+			if (child.name == "pozadie0" + pozadie)
 			{
-				i.gameObject.SetActive(true);
+				child.gameObject.SetActive(true);
 			}
 			else
 			{
-				i.gameObject.SetActive(false);
+				child.gameObject.SetActive(false);
 			}
 		}
 	}
