@@ -45,7 +45,7 @@ public class _game : MonoBehaviour
 
 	private AsyncOperation ao;
 	private float cas_posledneho_score;
-	private int hodnota2;
+	private int hodnota_serie;
 
 	void Awake()
 	{
@@ -189,7 +189,7 @@ public class _game : MonoBehaviour
 		//control
 		if (Input.GetKeyDown(KeyCode.Space))
 		{
-			if ((well_done_vybehlo))
+			if (well_done_vybehlo)
 			{
 				continue_btn_click();
 			}
@@ -200,7 +200,7 @@ public class _game : MonoBehaviour
 		}
 		if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.P))
 		{
-			if ((!options_menu_prislo))
+			if (!options_menu_prislo)
 			{
 				options_menu_prid();
 			}
@@ -232,7 +232,7 @@ public class _game : MonoBehaviour
 
 			LeanTween.delayedCall(0.3f, () =>
 			{
-				if ((parna_levelka()))
+				if (neparna_levelka())
 				{
 					ps.zastav("melodia2_1");
 				}
@@ -300,9 +300,9 @@ public class _game : MonoBehaviour
 	{
 		Time.timeScale = 0f;
 		AudioListener.volume = 0f;
-		dino_controller a = GameObject.Find("trex").GetComponent<dino_controller>();
-		if (a.zivot > 0)
-			a.enabled = false;
+		dino_controller dino = GameObject.Find("trex").GetComponent<dino_controller>();
+		if (dino.zivot > 0)
+			dino.enabled = false;
 
 		_moje.zastav_trasenie();
 	}
@@ -310,9 +310,9 @@ public class _game : MonoBehaviour
 	{
 		Time.timeScale = 1f;
 		AudioListener.volume = 1f;
-		dino_controller a = GameObject.Find("trex").GetComponent<dino_controller>();
-		if (a.zivot > 0)
-			a.enabled = true;
+		dino_controller dino = GameObject.Find("trex").GetComponent<dino_controller>();
+		if (dino.zivot > 0)
+			dino.enabled = true;
 
 	}
 
@@ -341,8 +341,8 @@ public class _game : MonoBehaviour
 
 
 
-			GameObject a = failed.Find("buttons").gameObject;
-			LeanTween.scale(a, Vector3.zero, 0.0f);
+			GameObject buttons = failed.Find("buttons").gameObject;
+			LeanTween.scale(buttons, Vector3.zero, 0.0f);
 			if (Time.timeSinceLevelLoad > 40)
 			{
 				LeanTween.delayedCall(1.1f, () =>
@@ -351,7 +351,7 @@ public class _game : MonoBehaviour
 				});
 			}
 
-			LeanTween.scale(a, Vector3.one * 1.2f, 0.2f).setDelay(1.4f);
+			LeanTween.scale(buttons, Vector3.one * 1.2f, 0.2f).setDelay(1.4f);
 
 			LeanTween.moveX(failed, 0, 0.75f);
 			ps.zahraj_shot("svih3");
@@ -384,7 +384,7 @@ public class _game : MonoBehaviour
 
 	public void zahraj_melodiu2()
 	{
-		if ((parna_levelka()))
+		if (neparna_levelka())
 		{
 			ps.zahraj("melodia2_1");
 		}
@@ -405,19 +405,19 @@ public class _game : MonoBehaviour
 		}
 	}
 
-	bool parna_levelka()
+	bool neparna_levelka()
 	{
-		bool parna = true;
+		bool neparna = true;
 		int levelcislo = int.Parse(SceneManager.GetActiveScene().name.Substring(5, 3));
-		if ((levelcislo % 2 != 0))
+		if (levelcislo % 2 != 0)
 		{
-			parna = true;
+			neparna = true;
 		}
 		else
 		{
-			parna = false;
+			neparna = false;
 		}
-		return parna;
+		return neparna;
 
 	}
 
@@ -459,14 +459,14 @@ public class _game : MonoBehaviour
 	{
 		if (Time.time - cas_posledneho_score < 1f)
 		{
-			hodnota2 += hodnota;
+			hodnota_serie += hodnota;
 		}
 		else
 		{
-			hodnota2 = hodnota;
+			hodnota_serie = hodnota;
 		}
 		cas_posledneho_score = Time.time;
-		score_level += hodnota2;
+		score_level += hodnota_serie;
 		score_txt.gameObject.SetActive(true);
 		score_txt.text = "SCORE: " + score_level;
 
@@ -474,7 +474,7 @@ public class _game : MonoBehaviour
 		if (visible)
 		{
 			GameObject score_obj = Instantiate(vzor_skore, poloha, Quaternion.Euler(Vector3.zero));
-			score_obj.transform.Find("skore_anim").GetComponent<TextMeshPro>().text = "+" + hodnota2;
+			score_obj.transform.Find("skore_anim").GetComponent<TextMeshPro>().text = "+" + hodnota_serie;
 			score_obj.transform.parent = bordel;
 			score_obj.SetActive(true);
 		}
@@ -523,8 +523,8 @@ public class _game : MonoBehaviour
 			LeanTween.alpha(sipka, 1f, 0f);
 		}
 
-		LeanTween.scale(box, (Vector2.one) * 4f, 0f);
-		LeanTween.scale(box, (Vector2.one), 0.15f);
+		LeanTween.scale(box, Vector2.one * 4f, 0f);
+		LeanTween.scale(box, Vector2.one, 0.15f);
 
 		if (zvuk != string.Empty)
 		{
@@ -538,7 +538,7 @@ public class _game : MonoBehaviour
 
 		LeanTween.delayedCall(box, 3.5f, () =>
 		{
-			_moje.tween_alpha_tmpro(box.gameObject, 0, 1);
+			_moje.tween_alpha_tmpro(box, 0, 1);
 			LeanTween.alpha(sipka, 0f, 1f);
 		});
 	}
@@ -563,15 +563,15 @@ public class _game : MonoBehaviour
 	}
 	public void nastav_pozadie()
 	{
-		foreach (Transform i in GameObject.Find("pozadie_camera").transform)
+		foreach (Transform child in GameObject.Find("pozadie_camera").transform)
 		{
-			if (i.name == "pozadie0" + pozadie)
+			if (child.name == "pozadie0" + pozadie)
 			{
-				i.gameObject.SetActive(true);
+				child.gameObject.SetActive(true);
 			}
 			else
 			{
-				i.gameObject.SetActive(false);
+				child.gameObject.SetActive(false);
 			}
 		}
 	}

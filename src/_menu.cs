@@ -99,24 +99,22 @@ public class _menu : MonoBehaviour
 
 	public static int total_score()
 	{
-		int num = 0;
-		int[] array = pole_score;
-		foreach (int num2 in array)
+		int sucet = 0;
+		foreach (int skore in pole_score)
 		{
-			num += num2;
+			sucet += skore;
 		}
-		return num;
+		return sucet;
 	}
 
 	public static int total_stars()
 	{
-		int num = 0;
-		int[] array = pole_hviezdy;
-		foreach (int num2 in array)
+		int sucet = 0;
+		foreach (int hviezdy in pole_hviezdy)
 		{
-			num += num2;
+			sucet += hviezdy;
 		}
-		return num;
+		return sucet;
 	}
 
 	public void prve_nacitanie()
@@ -162,11 +160,11 @@ public class _menu : MonoBehaviour
 		zakrytie = GameObject.Find("Canvas_zakrytie").transform.Find("zakrytie").GetComponent<RectTransform>();
 		zakrytie.gameObject.SetActive(true);
 		LeanTween.alpha(zakrytie, 1f, 0f);
-		LeanTween.alpha(zakrytie, 0f, 2f).setDelay(0.2f).setOnComplete((Action)delegate
+		LeanTween.alpha(zakrytie, 0f, 2f).setDelay(0.2f).setOnComplete(() =>
 		{
 			zakrytie.gameObject.SetActive(false);
 		});
-		LeanTween.delayedCall(0.1f, (Action)delegate
+		LeanTween.delayedCall(0.1f, () =>
 		{
 			StartCoroutine(AsynchronousLoad("_scene_medzi"));
 			prve_nacitanie();
@@ -175,7 +173,7 @@ public class _menu : MonoBehaviour
 			if (!ukaz_hned_levelky)
 			{
 				menu_prid();
-				LeanTween.delayedCall(pauza * 6f, (Action)delegate
+				LeanTween.delayedCall(pauza * 6f, () =>
 				{
 					ps.zahraj("xmelodia1");
 				});
@@ -186,12 +184,11 @@ public class _menu : MonoBehaviour
 				ps.zahraj("xmelodia1");
 			}
 		});
-		Transform[] componentsInChildren = GameObject.Find("levs/lev_btns").GetComponentsInChildren<RectTransform>();
-		foreach (Transform transform in componentsInChildren)
+		foreach (Transform child in GameObject.Find("levs/lev_btns").GetComponentsInChildren<RectTransform>())
 		{
-			if (transform.name.IndexOf("lev") == 0 && transform.name != "lev_btns")
+			if (child.name.IndexOf("lev") == 0 && child.name != "lev_btns")
 			{
-				pole_lev_btns.Add(transform);
+				pole_lev_btns.Add(child);
 			}
 		}
 	}
@@ -217,17 +214,17 @@ public class _menu : MonoBehaviour
 
 	public void menu_prid()
 	{
-		float num = 60f;
-		LeanTween.moveX(play1, num, pauza).setEase(LeanTweenType.easeInQuad).setDelay(0f);
-		LeanTween.moveX(options1, num, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 1f);
-		LeanTween.moveX(how1, num, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 2f);
-		LeanTween.moveX(more1, num, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 3f);
+		float poloha_x = 60f;
+		LeanTween.moveX(play1, poloha_x, pauza).setEase(LeanTweenType.easeInQuad).setDelay(0f);
+		LeanTween.moveX(options1, poloha_x, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 1f);
+		LeanTween.moveX(how1, poloha_x, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 2f);
+		LeanTween.moveX(more1, poloha_x, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 3f);
 		LeanTween.moveY(tit1, -212f, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 4f);
-		LeanTween.delayedCall(pauza * 0.1f, new Action(rachot));
-		LeanTween.delayedCall(pauza * 1f, new Action(rachot));
-		LeanTween.delayedCall(pauza * 2f, new Action(rachot));
-		LeanTween.delayedCall(pauza * 3f, new Action(rachot2));
-		LeanTween.delayedCall(pauza * 4f, (Action)delegate
+		LeanTween.delayedCall(pauza * 0.1f, rachot);
+		LeanTween.delayedCall(pauza * 1f, rachot);
+		LeanTween.delayedCall(pauza * 2f, rachot);
+		LeanTween.delayedCall(pauza * 3f, rachot2);
+		LeanTween.delayedCall(pauza * 4f, () =>
 		{
 			GameObject.Find("pozadie_menu/pozadie").GetComponent<nastav_sprite_do_kamery>().trvanie_zemetrasenia = 0.35f;
 			GameObject.Find("pozadie_menu/pozadie/rex_menu").GetComponent<nastav_sprite_do_kamery>().trvanie_zemetrasenia = 0.35f;
@@ -236,31 +233,31 @@ public class _menu : MonoBehaviour
 
 	public void menu_prid_potichu()
 	{
-		float num = 60f;
-		LeanTween.moveX(play1, num, pauza).setEase(LeanTweenType.easeInQuad).setDelay(0f);
-		LeanTween.moveX(options1, num, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 1f * 0.2f);
-		LeanTween.moveX(how1, num, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 2f * 0.2f);
-		LeanTween.moveX(more1, num, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 3f * 0.2f);
+		float poloha_x = 60f;
+		LeanTween.moveX(play1, poloha_x, pauza).setEase(LeanTweenType.easeInQuad).setDelay(0f);
+		LeanTween.moveX(options1, poloha_x, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 1f * 0.2f);
+		LeanTween.moveX(how1, poloha_x, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 2f * 0.2f);
+		LeanTween.moveX(more1, poloha_x, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 3f * 0.2f);
 		LeanTween.moveY(tit1, -212f, pauza).setEase(LeanTweenType.easeInQuad).setDelay(pauza * 4f * 0.2f);
 	}
 
 	public void menu_odid()
 	{
-		float num = 0.05f;
-		LeanTween.moveX(play1, -500f, num).setEase(LeanTweenType.easeInQuad).setDelay(0f);
-		LeanTween.moveX(options1, -500f, num).setEase(LeanTweenType.easeInQuad).setDelay(num * 1f);
-		LeanTween.moveX(how1, -500f, num).setEase(LeanTweenType.easeInQuad).setDelay(num * 2f);
-		LeanTween.moveX(more1, -500f, num).setEase(LeanTweenType.easeInQuad).setDelay(num * 3f);
-		LeanTween.moveY(tit1, 66f, num).setEase(LeanTweenType.easeInQuad).setDelay(num * 4f);
+		float trvanie = 0.05f;
+		LeanTween.moveX(play1, -500f, trvanie).setEase(LeanTweenType.easeInQuad).setDelay(0f);
+		LeanTween.moveX(options1, -500f, trvanie).setEase(LeanTweenType.easeInQuad).setDelay(trvanie * 1f);
+		LeanTween.moveX(how1, -500f, trvanie).setEase(LeanTweenType.easeInQuad).setDelay(trvanie * 2f);
+		LeanTween.moveX(more1, -500f, trvanie).setEase(LeanTweenType.easeInQuad).setDelay(trvanie * 3f);
+		LeanTween.moveY(tit1, 66f, trvanie).setEase(LeanTweenType.easeInQuad).setDelay(trvanie * 4f);
 	}
 
 	public void menu_odid_potichu()
 	{
-		float num = 0.05f;
-		LeanTween.moveX(play1, -500f, num).setEase(LeanTweenType.easeInQuad).setDelay(0f);
-		LeanTween.moveX(options1, -500f, num).setEase(LeanTweenType.easeInQuad).setDelay(num * 1f);
-		LeanTween.moveX(how1, -500f, num).setEase(LeanTweenType.easeInQuad).setDelay(num * 2f);
-		LeanTween.moveX(more1, -500f, num).setEase(LeanTweenType.easeInQuad).setDelay(num * 3f);
+		float trvanie = 0.05f;
+		LeanTween.moveX(play1, -500f, trvanie).setEase(LeanTweenType.easeInQuad).setDelay(0f);
+		LeanTween.moveX(options1, -500f, trvanie).setEase(LeanTweenType.easeInQuad).setDelay(trvanie * 1f);
+		LeanTween.moveX(how1, -500f, trvanie).setEase(LeanTweenType.easeInQuad).setDelay(trvanie * 2f);
+		LeanTween.moveX(more1, -500f, trvanie).setEase(LeanTweenType.easeInQuad).setDelay(trvanie * 3f);
 	}
 
 	public void options_menu_prid()
@@ -321,7 +318,7 @@ public class _menu : MonoBehaviour
 			admobdemo.ukaz_reklamu();
 		}
 		menu_odid();
-		LeanTween.delayedCall(0.45f, (Action)delegate
+		LeanTween.delayedCall(0.45f, () =>
 		{
 			levelky_prid();
 		});
@@ -335,9 +332,8 @@ public class _menu : MonoBehaviour
 
 	public void lev_btn_click(GameObject go)
 	{
-		int num = int.Parse(go.name.Substring(3, 3));
-		hrana_levelka = num;
-		print("kliknuty_button: " + num);
+		hrana_levelka = int.Parse(go.name.Substring(3, 3));
+		print("kliknuty_button: " + hrana_levelka);
 		scena_po_medziscene = "level" + go.name.Substring(3, 3);
 		print("scena_po_medziscene: " + scena_po_medziscene);
 		spusti_nacitanu_scenu();
@@ -346,51 +342,51 @@ public class _menu : MonoBehaviour
 	public void space_btn_goto_level()
 	{
 		hrana_levelka = levelka;
-		string text = levelka.ToString();
-		while (text.Length < 3)
+		string cislo = levelka.ToString();
+		while (cislo.Length < 3)
 		{
-			text = "0" + text;
+			cislo = "0" + cislo;
 		}
-		scena_po_medziscene = "level" + text;
+		scena_po_medziscene = "level" + cislo;
 		print("scena_po_medziscene: " + scena_po_medziscene);
 		spusti_nacitanu_scenu();
 	}
 
 	public void nastav_levelky()
 	{
-		ScrollSnapRect component = GameObject.Find("Canvas/levelky/levs").GetComponent<ScrollSnapRect>();
+		ScrollSnapRect levs = GameObject.Find("Canvas/levelky/levs").GetComponent<ScrollSnapRect>();
 		int page = Mathf.CeilToInt((levelka - 1) / 4);
-		component.SetPage(page);
-		component.nastav_sipky();
-		int num = 0;
-		foreach (Transform pole_lev_btn in pole_lev_btns)
+		levs.SetPage(page);
+		levs.nastav_sipky();
+		int index_levelky = 0;
+		foreach (Transform lev_btn in pole_lev_btns)
 		{
-			if (num > levelka - 1)
+			if (index_levelky > levelka - 1)
 			{
-				pole_lev_btn.Find("hviezdy").gameObject.SetActive(false);
-				pole_lev_btn.GetComponent<Button>().interactable = false;
-				pole_lev_btn.GetComponent<zmen_kurzor>().aktivovane = false;
+				lev_btn.Find("hviezdy").gameObject.SetActive(false);
+				lev_btn.GetComponent<Button>().interactable = false;
+				lev_btn.GetComponent<zmen_kurzor>().aktivovane = false;
 			}
 			else
 			{
-				pole_lev_btn.GetComponent<Button>().interactable = true;
-				pole_lev_btn.GetComponent<zmen_kurzor>().aktivovane = true;
-				pole_lev_btn.Find("hviezdy").gameObject.SetActive(true);
-				pole_lev_btn.Find("zamok").gameObject.SetActive(false);
-				if (pole_hviezdy[num] < 3)
+				lev_btn.GetComponent<Button>().interactable = true;
+				lev_btn.GetComponent<zmen_kurzor>().aktivovane = true;
+				lev_btn.Find("hviezdy").gameObject.SetActive(true);
+				lev_btn.Find("zamok").gameObject.SetActive(false);
+				if (pole_hviezdy[index_levelky] < 3)
 				{
-					pole_lev_btn.Find("hviezdy/hviezda03").gameObject.SetActive(false);
+					lev_btn.Find("hviezdy/hviezda03").gameObject.SetActive(false);
 				}
-				if (pole_hviezdy[num] < 2)
+				if (pole_hviezdy[index_levelky] < 2)
 				{
-					pole_lev_btn.Find("hviezdy/hviezda02").gameObject.SetActive(false);
+					lev_btn.Find("hviezdy/hviezda02").gameObject.SetActive(false);
 				}
-				if (pole_hviezdy[num] < 1)
+				if (pole_hviezdy[index_levelky] < 1)
 				{
-					pole_lev_btn.Find("hviezdy/hviezda01").gameObject.SetActive(false);
+					lev_btn.Find("hviezdy/hviezda01").gameObject.SetActive(false);
 				}
 			}
-			num++;
+			index_levelky++;
 		}
 		singleton.log("PlayerPrefs.HasKey('no_ads')   " + PlayerPrefs.HasKey("no_ads"));
 		if (PlayerPrefs.HasKey("no_ads"))
@@ -447,7 +443,7 @@ public class _menu : MonoBehaviour
 	{
 		LeanTween.alpha(zakrytie, 0f, 0f);
 		zakrytie.gameObject.SetActive(true);
-		LeanTween.alpha(zakrytie, 1f, 0.5f).setOnComplete((Action)delegate
+		LeanTween.alpha(zakrytie, 1f, 0.5f).setOnComplete(() =>
 		{
 			ao.allowSceneActivation = true;
 		});
