@@ -190,7 +190,7 @@ public class panko_controller : MonoBehaviour
         timer_strielanie = 0f;
 
         zoradovac_pankov = GameObject.Find("pankovia").GetComponent<zoradovac_pankov>();
-        zoradovac_pankov.pankovia.Add(this.gameObject);
+        zoradovac_pankov.pankovia.Add(gameObject);
         _game = Camera.main.GetComponent<_game>();
 
         border_top = GameObject.Find("objekty/border_top").transform;
@@ -201,13 +201,13 @@ public class panko_controller : MonoBehaviour
 
         if(nastavenie.zmrznuty)
         {
-            this.enabled = false;
+            enabled = false;
             GetComponent<Rigidbody2D>().simulated = false;
         }
 
         if (nastavenie.neviditelny)
         {
-            this.enabled = false;
+            enabled = false;
             GetComponent<Rigidbody2D>().simulated = false;
             bones.gameObject.SetActive(false);
             iks.gameObject.SetActive(false);
@@ -293,7 +293,7 @@ public class panko_controller : MonoBehaviour
             if(Vector2.Distance(policecar_karo.transform.position, transform.position) > 2.5f)
             {
                 policecar_karo = null;
-                _moje.zmen_hladinu(this.gameObject, "panko_vpredu");
+                _moje.zmen_hladinu(gameObject, "panko_vpredu");
                 aktualna_hladina = "panko_vpredu";
             }
         }
@@ -312,7 +312,7 @@ public class panko_controller : MonoBehaviour
     }
     private void nastav_odpadnutie_rozpucenim()
     {
-        if(dotyk_pata.rozpucenec == this.gameObject)
+        if(dotyk_pata.rozpucenec == gameObject)
         {
             zivot -= 51f / nastavenie.koef_vydrz;
             odpadni();
@@ -326,7 +326,7 @@ public class panko_controller : MonoBehaviour
 
         if (Vector2.Distance(cumitko.position, zbran.position) < 0.2f) { return; }
 
-        float angle = Mathf.Atan2(cumitko.position.y - zbran.position.y, cumitko.position.x - zbran.position.x) * 180 / 3.1415927f;
+        float angle = Mathf.Atan2(cumitko.position.y - zbran.position.y, cumitko.position.x - zbran.position.x) * 180 / Mathf.PI;
         if (facing_right == false) { angle = angle + 180; }
         if (angle > 180) { angle -= 360; }
         if (angle < -180) { angle += 360; }
@@ -537,14 +537,14 @@ public class panko_controller : MonoBehaviour
             if( (_moje.random_range(1, 4) == 1 && dc.zivot > 0f) || (_moje.random_range(1, 25) == 1 && dc.zivot <= 0f))
             {
                 casovac_nastavenia_vzd = 0f;
-                zoradovac_pankov.nastav_vzdialenosti(this.gameObject);
+                zoradovac_pankov.nastav_vzdialenosti(gameObject);
             }
         }
 
         if (_game.well_done_vybehlo && panko_po_well_done_zoradeny == false)
         {
             panko_po_well_done_zoradeny = true;
-            zoradovac_pankov.nastav_vzdialenosti(this.gameObject);
+            zoradovac_pankov.nastav_vzdialenosti(gameObject);
         }
 
         if (nastavenie.samovrah == true)
@@ -737,16 +737,16 @@ public class panko_controller : MonoBehaviour
 
     void vypusti_broky(int pocet_brokov)
     {
-        float uhol0 = ustie.transform.rotation.eulerAngles.z;
-        Quaternion vector0 = ustie.transform.rotation;
+        float povodny_uhol = ustie.transform.rotation.eulerAngles.z;
+        Quaternion povodna_rotacia = ustie.transform.rotation;
 
         for (int i = 0; i < pocet_brokov; i++)
         {
-            ustie.transform.rotation = Quaternion.Euler(vector0.eulerAngles.x, vector0.eulerAngles.y, uhol0 + (i * 6) - ((pocet_brokov - 1) * 6 / 2));
+            ustie.transform.rotation = Quaternion.Euler(povodna_rotacia.eulerAngles.x, povodna_rotacia.eulerAngles.y, povodny_uhol + (i * 6) - ((pocet_brokov - 1) * 6 / 2));
             strely_skript.vypusti_strelu(ustie, 3, false, rb.velocity, 0.25f);
         }
 
-        ustie.transform.rotation = vector0;
+        ustie.transform.rotation = povodna_rotacia;
     }
 
     private void nastav_polohu_stratenec()
