@@ -1240,15 +1240,15 @@ public class panko_controller : MonoBehaviour
         if(nastavenie.prva_animacia == null) { return; }
 
 
-        Animator anim3 = GetComponent<Animator>();
-        anim3.enabled = true;
+        Animator animator = GetComponent<Animator>();
+        animator.enabled = true;
 
 
         int index = (nastavenie.prva_animacia + "").IndexOf(" (");
         if(index > 0)
         {
-            string str1 = (nastavenie.prva_animacia + "").Substring(0, index);
-            anim3.Play(str1, 0, Random.Range(0f, anim3.GetCurrentAnimatorStateInfo(0).length));
+            string nazov_animacie = (nastavenie.prva_animacia + "").Substring(0, index);
+            animator.Play(nazov_animacie, 0, Random.Range(0f, animator.GetCurrentAnimatorStateInfo(0).length));
         }
 
 
@@ -1275,12 +1275,12 @@ public class panko_controller : MonoBehaviour
         }
     }
 
-    public void panko_bolest(GameObject gg)
+    public void panko_bolest(GameObject kosti)
     {
-        float smer = Mathf.Sign(rex.transform.position.x - gg.transform.position.x);
-        LeanTween.value(gg, smer * 40f, 0f, 0.3f).setOnUpdate((float val) => 
+        float smer = Mathf.Sign(rex.transform.position.x - kosti.transform.position.x);
+        LeanTween.value(kosti, smer * 40f, 0f, 0.3f).setOnUpdate((float val) => 
         {
-            gg.transform.rotation = Quaternion.Euler(0f, 0f, val);
+            kosti.transform.rotation = Quaternion.Euler(0f, 0f, val);
         });
     }
 
