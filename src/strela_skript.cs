@@ -76,7 +76,7 @@ public class strela_skript : MonoBehaviour
 		}
 
 		//na zaciatok aj ked sa strela postretne s predmetom, u ktoreho nenastane kolizia
-		if (v_pohybe && !_moje.on_screen(this.transform, 5f))
+		if (v_pohybe && !_moje.on_screen(transform, 5f))
 		{
 			deaktivuj_podstrely ();
 			presun_na_zac ();
@@ -307,20 +307,18 @@ public class strela_skript : MonoBehaviour
 						}
 					});
 
-					SpriteRenderer[] ms = trafeny.GetComponentsInChildren<SpriteRenderer>(false);
-					foreach (SpriteRenderer m in ms)
+					foreach (SpriteRenderer rend in trafeny.GetComponentsInChildren<SpriteRenderer>(false))
 					{
 						if (_moje.random_range(1,2) == 1)
-							_moje.opekacka(m.transform);
+							_moje.opekacka(rend.transform);
 
 					}
 
 				} else {
-					SpriteRenderer[] ms = trafeny.GetComponentsInChildren<SpriteRenderer>(false);
-					foreach (SpriteRenderer m in ms)
+					foreach (SpriteRenderer rend in trafeny.GetComponentsInChildren<SpriteRenderer>(false))
 					{
 						if (_moje.random_range(1, 5) == 1)
-							_moje.krvavnicka(m.transform);
+							_moje.krvavnicka(rend.transform);
 					}
 				}
 			}
