@@ -257,14 +257,14 @@ public class megatank_skript : MonoBehaviour {
 		}
 
 		// duplikuj bombu
-		GameObject novaBomba = Object.Instantiate (bomba, bomba.transform.position, bomba.transform.rotation);
+		GameObject nova_bomba = Object.Instantiate (bomba, bomba.transform.position, bomba.transform.rotation);
 
-		novaBomba.transform.localScale = Vector3.one;
-		novaBomba.transform.parent = GameObject.Find ("bordel").transform;
+		nova_bomba.transform.localScale = Vector3.one;
+		nova_bomba.transform.parent = GameObject.Find ("bordel").transform;
 
-		novaBomba.SetActive (true);
+		nova_bomba.SetActive (true);
 
-		novaBomba.transform.Find ("zavazie").GetComponent <Rigidbody2D> ().velocity = new Vector2 (this.smer * -5, sila);
+		nova_bomba.transform.Find ("zavazie").GetComponent <Rigidbody2D> ().velocity = new Vector2 (smer * -5, sila);
 
 		_moje.vytvor_objekt ("vybuch_moj_velmi_maly2", new Vector2 (ustie_bomba.position.x, ustie_bomba.position.y), 0f);
 	}
