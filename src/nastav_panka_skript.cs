@@ -140,7 +140,7 @@ public class nastav_panka_skript : MonoBehaviour {
 	
 	void Start () {
 		if(gameObject.name.IndexOf("zradlo") == -1){
-			if(this.gameObject.transform.position.y < GameObject.Find("border_top").transform.position.y){
+			if(gameObject.transform.position.y < GameObject.Find("border_top").transform.position.y){
 				_game.to_eat += 1;
 			}
 		}
