@@ -136,8 +136,8 @@ public class auto_skript : MonoBehaviour
                     foreach (Transform child in pasy)
                     {
                         child.GetComponent<SpriteRenderer>().sortingLayerName = "poda";
-                        SpriteRenderer cc = child.GetComponent<SpriteRenderer>();
-                        cc.sortingOrder = cc.sortingOrder - 200;
+                        SpriteRenderer sr = child.GetComponent<SpriteRenderer>();
+                        sr.sortingOrder = sr.sortingOrder - 200;
                         if (child.GetComponent<Joint2D>() != null && _moje.random_range(1, 3) == 1)
                         {
                             Destroy(child.GetComponent<Joint2D>());
