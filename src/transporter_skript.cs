@@ -70,24 +70,24 @@ public class transporter_skript : MonoBehaviour
 
         //brzd pred rexom
         vzd = Mathf.Abs(rex.transform.position.x - karo.transform.position.x);
-        if (vzd < 10 && vzd_zaloha > 10 && uz_zastavil_v_tomto_smere == false && this.GetComponent<auto_skript>().zivot > 0)
+        if (vzd < 10 && vzd_zaloha > 10 && uz_zastavil_v_tomto_smere == false && GetComponent<auto_skript>().zivot > 0)
         {
             karo_rb.velocity = Vector2.zero;
             uz_zastavil_v_tomto_smere = true;
             ochromeny = true;
 
             //vystrel z kanona 2x
-            float de = 1f;
+            float pauza = 1f;
 
-            LeanTween.delayedCall(de, () =>
+            LeanTween.delayedCall(pauza, () =>
             {
                 vystrel();
             });
-            LeanTween.delayedCall(4 * de, () =>
+            LeanTween.delayedCall(4 * pauza, () =>
             {
                 vystrel();
             });
-            LeanTween.delayedCall(de * 6, () =>
+            LeanTween.delayedCall(pauza * 6, () =>
             {
                 ochromeny = false;
             });
@@ -99,10 +99,10 @@ public class transporter_skript : MonoBehaviour
             karo_rb.velocity = new Vector2(0, karo_rb.velocity.y);
         }
 
-        var a = Mathf.InverseLerp(0, 10, karo_rb.velocity.magnitude);
+        var normalizovana_rychlost = Mathf.InverseLerp(0, 10, karo_rb.velocity.magnitude);
         if (ochromeny == false)
         {
-            snd.pitch = Mathf.Lerp(0.6f, 2, a);
+            snd.pitch = Mathf.Lerp(0.6f, 2, normalizovana_rychlost);
         }
         else
         {
