@@ -61,7 +61,7 @@ public class lano_skript : MonoBehaviour
 				koef = offset_koeficient;
 			clanok.transform.localScale = new Vector3(transform.localScale.x / pocet_clankov * 10f * koef, clanok.transform.localScale.y, clanok.transform.localScale.z);
 			clanok.transform.parent = otyc;
-			clanok.name = this.name + "_clanok" + (i + 1);
+			clanok.name = name + "_clanok" + (i + 1);
 			clanok.GetComponent<Collider2D>().enabled = true;
 			clanok.GetComponent<Collider2D>().isTrigger = is_trigger;
 			clanky.Add(clanok);
@@ -96,8 +96,8 @@ public class lano_skript : MonoBehaviour
 			klbik.GetComponent<SpriteRenderer>().enabled = true;
 			klbik.GetComponent<Renderer>().sortingLayerName = hladina;
 			klbik.GetComponent<Renderer>().sortingOrder = cislo_hladiny + clanky.Count;
-			Vector3 core = klbik.transform.parent.transform.lossyScale;
-			LeanTween.scale(klbik, new Vector3(core.y / core.x * zvacsenie, 1f * zvacsenie, 1), 0);
+			Vector3 skala = klbik.transform.parent.transform.lossyScale;
+			LeanTween.scale(klbik, new Vector3(skala.y / skala.x * zvacsenie, 1f * zvacsenie, 1), 0);
 		}
 
 		if(ukaz_klbik_koniec) 
@@ -106,8 +106,8 @@ public class lano_skript : MonoBehaviour
 			klbik.GetComponent<SpriteRenderer>().enabled = true;
 			klbik.GetComponent<Renderer>().sortingLayerName = hladina;
 			klbik.GetComponent<Renderer>().sortingOrder = cislo_hladiny + clanky.Count;
-			Vector3 core = klbik.transform.parent.transform.lossyScale;
-			LeanTween.scale(klbik, new Vector3(core.y / core.x * zvacsenie, 1f * zvacsenie, 1), 0);
+			Vector3 skala = klbik.transform.parent.transform.lossyScale;
+			LeanTween.scale(klbik, new Vector3(skala.y / skala.x * zvacsenie, 1f * zvacsenie, 1), 0);
 		}
 
 		Destroy(vzor);
