@@ -102,17 +102,17 @@ public class lasergun_skript : MonoBehaviour
 		if(cas_vystrelu > kadencia)
 		{
 			cas_vystrelu = 0;
-			Transform ustie = this.ustie1;
-			Transform muzzle = this.muzzle1;
+			Transform ustie = ustie1;
+			Transform muzzle = muzzle1;
 			if(cislo_ustia == 2)
 			{
-				ustie = this.ustie2;
-				muzzle = this.muzzle2;
+				ustie = ustie2;
+				muzzle = muzzle2;
 			}
 			if(cislo_ustia == 3)
 			{
-				ustie = this.ustie3;
-				muzzle = this.muzzle3;
+				ustie = ustie3;
+				muzzle = muzzle3;
 			}
 
 			ps.zahraj_shot("strela_laser01");
