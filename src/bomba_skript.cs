@@ -40,10 +40,10 @@ public class bomba_skript : MonoBehaviour
     {
         if (other.transform.parent != null && other.transform.parent.name.IndexOf("trex_coll") > -1 && other.name.IndexOf("tail") == -1)
         {
-            Vector2 offset_sprite3 = (dc.transform.position - transform.position).normalized;
+            Vector2 smer = (dc.transform.position - transform.position).normalized;
             if (dc.GetComponent<Rigidbody2D>().velocity.y < 3)
             {
-                dc.GetComponent<Rigidbody2D>().AddForce(offset_sprite3 * 100);
+                dc.GetComponent<Rigidbody2D>().AddForce(smer * 100);
             }
             dc.zivot -= 19;
             vybuch.transform.parent = GameObject.Find("bordel").transform;
