@@ -69,14 +69,14 @@ public class bombarder_skript : MonoBehaviour
         if (kadencia < 0 && Mathf.Abs(vzd) < 10 && rex.GetComponent<dino_controller>().zivot > 0)
         {
             kadencia = kadencia_original;
-            GameObject eins = Instantiate(bomba_vzor, bomba_vzor.transform.position, bomba_vzor.transform.rotation);
-            LeanTween.scale(eins, Vector3.one, 0);
-            eins.transform.parent = bordel;
-            eins.name = "bomba_copy";
-            Physics2D.IgnoreCollision(eins.GetComponent<Collider2D>(), karo_rb.GetComponent<Collider2D>());
-            eins.SetActive(true);
-            eins.GetComponent<Rigidbody2D>().velocity = karo_rb.velocity;
-            eins.transform.Find("zavazie").GetComponent<Rigidbody2D>().velocity = karo_rb.velocity;
+            GameObject bomba = Instantiate(bomba_vzor, bomba_vzor.transform.position, bomba_vzor.transform.rotation);
+            LeanTween.scale(bomba, Vector3.one, 0);
+            bomba.transform.parent = bordel;
+            bomba.name = "bomba_copy";
+            Physics2D.IgnoreCollision(bomba.GetComponent<Collider2D>(), karo_rb.GetComponent<Collider2D>());
+            bomba.SetActive(true);
+            bomba.GetComponent<Rigidbody2D>().velocity = karo_rb.velocity;
+            bomba.transform.Find("zavazie").GetComponent<Rigidbody2D>().velocity = karo_rb.velocity;
         }
     }
 }
