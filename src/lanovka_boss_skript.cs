@@ -46,9 +46,9 @@ public class lanovka_boss_skript : MonoBehaviour
 		if(aktivny)
 			nastav_rychlost_trucku();
 
-		float pitch = Mathf.InverseLerp(0, 10, karo_rb.velocity.magnitude);
+		float normalizovana_rychlost = Mathf.InverseLerp(0, 10, karo_rb.velocity.magnitude);
 		if(aktivny)
-			snd.pitch = Mathf.Lerp(.9f, 1.1f, pitch);
+			snd.pitch = Mathf.Lerp(.9f, 1.1f, normalizovana_rychlost);
 		else
 			snd.pitch = .4f;
 	}
