@@ -8,7 +8,7 @@ public class ciel_skript : MonoBehaviour {
 	int pocet_pankov_v_hube;
 	bool moznost_ukazania_go_back = true;
 
-const string WELL_DONE = "svih3";
+	const string zvuk_go_back = "svih3";
 	// Use this for initialization
 	void Start () {
 		_game = Camera.main.GetComponent<_game>();	
@@ -41,7 +41,7 @@ const string WELL_DONE = "svih3";
 					_game.zavolaj_well_done();			
 				} else {
 					if (moznost_ukazania_go_back){
-						_game.ukaz_textbox("go back and\neat them all!", false, true, WELL_DONE);
+						_game.ukaz_textbox("go back and\neat them all!", false, true, zvuk_go_back);
 						moznost_ukazania_go_back = false;
 					}
 				}
@@ -58,7 +58,7 @@ const string WELL_DONE = "svih3";
 					_game.zavolaj_well_done();			
 				} else {
 					if (moznost_ukazania_go_back){
-						_game.ukaz_textbox("go back and\ndestroy them all!", false, true, WELL_DONE);
+						_game.ukaz_textbox("go back and\ndestroy them all!", false, true, zvuk_go_back);
 						moznost_ukazania_go_back = false;
 					}
 				}
