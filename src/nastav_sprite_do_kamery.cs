@@ -42,7 +42,7 @@ public class nastav_sprite_do_kamery : MonoBehaviour
 
     void ResizeSpriteToScreen()
     {
-        GameObject theSprite = this.gameObject;
+        GameObject theSprite = gameObject;
         var cam = Camera.main;
 
         theSprite.transform.position = cam.transform.position + Vector3.forward * 5 + (Vector3)zemetras;
