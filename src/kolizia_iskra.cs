@@ -40,7 +40,6 @@ public class kolizia_iskra : MonoBehaviour
 							v.y = bod_dotyku.y;
 							go.transform.position = v;
 							go_gramec.transform.position = v;
-							Quaternion rot = go.transform.rotation;
 							float angle = Vector2.Angle(coll.relativeVelocity, new Vector2(1, 0));
 							go.transform.rotation = Quaternion.Euler(angle, -90f, 0f);
 							par_iskra.Play();
@@ -55,12 +54,12 @@ public class kolizia_iskra : MonoBehaviour
 	void zahraj()
 	{
 		ps = transform.Find("gramec").GetComponent<PlaySound>();
-		int x = _moje.random_range(1, 3);
-		if(x == 1)
+		int cislo_zvuku = _moje.random_range(1, 3);
+		if(cislo_zvuku == 1)
 			ps.zahraj_shot("metal01");
-		if(x == 2)
+		if(cislo_zvuku == 2)
 			ps.zahraj_shot("metal02");
-		if(x == 3)
+		if(cislo_zvuku == 3)
 			ps.zahraj_shot("metal03");
 	}
 }

@@ -50,10 +50,10 @@ public class kolizia_prach : MonoBehaviour
 
 	void zahraj()
 	{
-		int x = _moje.random_range(1, 2);
-		if(x == 1)
+		int cislo_zvuku = _moje.random_range(1, 2);
+		if(cislo_zvuku == 1)
 			ps.zahraj_shot("buch01");
-		if(x == 2)
+		if(cislo_zvuku == 2)
 			ps.zahraj_shot("mech_land");
 	}
 }
