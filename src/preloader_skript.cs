@@ -30,7 +30,7 @@ public class preloader_skript : MonoBehaviour {
 
 		}
 		
-		progress_fake+=Time.deltaTime*0.5f;;
+		progress_fake+=Time.deltaTime*0.5f;
 		progress_zobrazeny = progress_fake;
 		if (  progress < progress_fake &&  progress > akoze_nahrava_do ){
 			progress_zobrazeny = progress;
