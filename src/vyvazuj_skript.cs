@@ -31,7 +31,6 @@ public class vyvazuj_skript : MonoBehaviour
             uhol += 360;
         }
 
-        var a = Mathf.Abs(uhol - max_naklon);
         if (uhol > max_naklon)
         {
             rb.angularVelocity = -10f * rychlost_vracania;
