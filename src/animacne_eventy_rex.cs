@@ -19,15 +19,15 @@ public class animacne_eventy_rex : MonoBehaviour {
 
 
 
-	public void zahraj_shoot (string str) {
+	public void zahraj_shoot (string zvuk) {
 
-		ps.zahraj_shot (str);
+		ps.zahraj_shot (zvuk);
 	}
 	//podla eventu touch foot IK
 	public void vytvor_prach_landing() {
-		GameObject ob = GameObject.Instantiate (prach_vzor, r_foot_ik.position, Quaternion.Euler(Vector3.zero));
+		GameObject prach = GameObject.Instantiate (prach_vzor, r_foot_ik.position, Quaternion.Euler(Vector3.zero));
 
-		ob.SetActive (true);
+		prach.SetActive (true);
 		_moje.zatras (1);
 
 	}
