@@ -27,9 +27,9 @@ public class ScrollSnapRect : MonoBehaviour
 	}
 
 	//klik na sipku: -1 vlavo, 1 vpravo
-	public void posun(int o)
+	public void posun(int smer)
 	{
-		SetPage(strana + o);
+		SetPage(strana + smer);
 		nastav_sipky();
 	}
 }
