@@ -19,8 +19,8 @@ public class bar3_skript : MonoBehaviour
 
     void FixedUpdate()
     {
-        float zz = Mathf.Lerp(0, original_size.x, hodnota * 0.01f);
-        zaklad.GetComponent<RectTransform>().sizeDelta = new Vector2(zz, original_size.y);
+        float sirka = Mathf.Lerp(0, original_size.x, hodnota * 0.01f);
+        zaklad.GetComponent<RectTransform>().sizeDelta = new Vector2(sirka, original_size.y);
         hodnota_zaloha = hodnota;
     }
 }
