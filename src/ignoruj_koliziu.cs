@@ -12,14 +12,14 @@ public class ignoruj_koliziu : MonoBehaviour
 		foreach(Collider2D c in FindObjectsOfType<Collider2D>())
 		{
 			//ignoruj layer
-			foreach(string s in this.ignorovane_layers)
+			foreach(string s in ignorovane_layers)
 			{
 				if(c.gameObject.layer == LayerMask.NameToLayer(s))
 					Physics2D.IgnoreCollision(c, GetComponent<Collider2D>());
 			}
 
 			//ignoruj meno
-			foreach(string s in this.ignorovane_names)
+			foreach(string s in ignorovane_names)
 			{
 				if(c.gameObject.name.IndexOf(s) > -1)
 					Physics2D.IgnoreCollision(c, GetComponent<Collider2D>());
@@ -30,14 +30,14 @@ public class ignoruj_koliziu : MonoBehaviour
 	void OnCollisionEnter2D(Collision2D coll)
 	{
 		//ignoruj layer
-		foreach(string s in this.ignorovane_layers)
+		foreach(string s in ignorovane_layers)
 		{
 			if(coll.gameObject.layer == LayerMask.NameToLayer(s))
 				Physics2D.IgnoreCollision(coll.collider, GetComponent<Collider2D>());
 		}
 
 		//ignoruj meno
-		foreach(string s in this.ignorovane_names)
+		foreach(string s in ignorovane_names)
 		{
 			if(coll.gameObject.name.IndexOf(s) > -1)
 				Physics2D.IgnoreCollision(coll.collider, GetComponent<Collider2D>());
