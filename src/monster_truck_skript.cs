@@ -66,7 +66,7 @@ public class monster_truck_skript : MonoBehaviour
 			casovac_bomby=0;
 			GameObject bomba1=karo.Find("bomba02").gameObject;
 			
-			GameObject instanc=Instantiate(bomba1,bomba1.transform.position,Quaternion.Euler(Vector3.zero)) as GameObject;
+			GameObject instanc=Instantiate(bomba1,bomba1.transform.position,Quaternion.Euler(Vector3.zero));
 			instanc.transform.localScale=bomba1.transform.lossyScale;
 			instanc.transform.parent=GameObject.Find("bordel").transform;
 			instanc.SetActive(true);
