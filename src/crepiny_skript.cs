@@ -34,7 +34,7 @@ public class crepiny_skript : MonoBehaviour {
 		for (int i = 0; i < pocet_crepin; i++) {
 			float uhol = min_uhol + i  * rozpatie;
 
-			GameObject obj = GameObject.Instantiate (vzor, vzor.transform.position, vzor.transform.rotation);
+			GameObject crepina = GameObject.Instantiate (vzor, vzor.transform.position, vzor.transform.rotation);
 				
 			Vector2 smer = Quaternion.Euler (0, 0, uhol) * Vector3.right;
 			float extra_rychlost = _moje.random_range ((int)(rychlost*-0.6f), (int)(rychlost* 0.2f));
@@ -49,12 +49,12 @@ public class crepiny_skript : MonoBehaviour {
 			}
 
 
-			obj.GetComponent<Rigidbody2D> ().velocity = smer * (rychlost + extra_rychlost) + rodic_rychlost;
-			obj.GetComponent<Rigidbody2D> ().angularVelocity = _moje.random_range (-1 * uhlova_rychlost, uhlova_rychlost);
-			obj.transform.parent = bordel;
+			crepina.GetComponent<Rigidbody2D> ().velocity = smer * (rychlost + extra_rychlost) + rodic_rychlost;
+			crepina.GetComponent<Rigidbody2D> ().angularVelocity = _moje.random_range (-1 * uhlova_rychlost, uhlova_rychlost);
+			crepina.transform.parent = bordel;
 
 			//sa znici ak ju nic nezdrzuje
-			LeanTween.alpha (obj, 0, 1).setDelay(cas_destroy + _moje.random_range(0,4) ).setDestroyOnComplete (true);
+			LeanTween.alpha (crepina, 0, 1).setDelay(cas_destroy + _moje.random_range(0,4) ).setDestroyOnComplete (true);
 		
 		}
 
