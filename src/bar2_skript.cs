@@ -48,8 +48,8 @@ public class bar2_skript : MonoBehaviour
                     LeanTween.alpha(gameObject, 1, 0); //rychlo zobrazit
                     LeanTween.alpha(gameObject, 0, 1.2f).setDelay(1); //pomaly zmiznut
 
-                    float cislo = Mathf.Lerp(0, original_size.x, hodnota * 0.01f);
-                    zaklad.GetComponent<SpriteRenderer>().size = new Vector2(cislo, original_size.y);
+                    float sirka = Mathf.Lerp(0, original_size.x, hodnota * 0.01f);
+                    zaklad.GetComponent<SpriteRenderer>().size = new Vector2(sirka, original_size.y);
                 }
             }
         }
