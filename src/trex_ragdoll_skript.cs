@@ -51,12 +51,12 @@ public class trex_ragdoll_skript : MonoBehaviour
 
                 float max = limity.max;
                 float min = limity.min;
-                bool enabled = HJ.useLimits;
+                bool limity_zapnute = HJ.useLimits;
 
                 limity.min = -max;
                 limity.max = -min;
                 HJ.limits = limity;
-                HJ.useLimits = enabled;
+                HJ.useLimits = limity_zapnute;
             }
         }
     }
