@@ -37,8 +37,8 @@ public class tlakovka_skript : MonoBehaviour
         Vector2 forceVector = (rb.position - exploPosition).normalized;
 
 
-        float distDivRadius = Vector2.Distance(exploPosition, rb.position);
-        float force = Mathf.Max(0f, (radius - distDivRadius) / radius);
+        float distance = Vector2.Distance(exploPosition, rb.position);
+        float force = Mathf.Max(0f, (radius - distance) / radius);
 
 
         force = force * sila;
