@@ -23,7 +23,6 @@ public class vytvor_strely_skript : MonoBehaviour
         for (int i = 0; i <= pocet_striel; i++)
         {
             GameObject nova = Instantiate(vzor, vzor.transform.position, vzor.transform.rotation);
-            Vector2 smer = Quaternion.Euler(0, 0, 0) * Vector3.right;
             nova.transform.parent = kontajner;
             strely_list.Add(nova);
 
