@@ -22,12 +22,6 @@ public class odovzdaj_transform : MonoBehaviour
     void zapni_joint()
     {
         HingeJoint2D hinge = GetComponent<HingeJoint2D>();
-        JointAngleLimits2D limits = hinge.limits;
-
-        float upperLimit = limits.max;
-        float lowerLimit = limits.min;
-
-        bool useLimits = hinge.useLimits;
 
         hinge.useLimits = true;
 
