@@ -62,7 +62,7 @@ public class _moje{
 
     public static int random_range(int od_vratane, int do_vratane){
 		Random.InitState (seedko);
-		seedko = seedko + 123;;
+		seedko = seedko + 123;
 		int i = Random.Range (od_vratane, do_vratane+1);
         i = Mathf.FloorToInt(i);
 		return i;
